@@ -1,0 +1,281 @@
+using UnityEngine;
+
+/// <summary>
+/// Ui buy item win.
+/// </summary>
+public class UiBuyItemWin : MonoBehaviour
+{
+    private Client m_Client;
+    private GameObject m_Win;
+    private GameObject m_StarBtn;
+    public GameObject m_LockBtn;
+    public int m_nCurrentMotoIndex;//当前摩托的下标
+    private GameObject m_MotoNode;//摩托的节点
+    private int m_nDaoDanID=19;
+
+    void Awake()
+    {
+        m_Client = Client.GetInstance();
+        // Registered on Client in Awake, so other windows can reach this one before its Start
+        // runs.
+        m_Client.m_BuyItemWin = this;
+    }
+
+    void Start()
+    {
+        m_Win = GameObject.Find("BuyItemPanel");
+        m_MotoNode = m_Win.transform.Find("moto").gameObject;
+        m_StarBtn = m_Win.transform.Find("StarGame").gameObject;
+        m_LockBtn = m_Win.transform.Find("lock").gameObject;
+
+        ShowItemList();
+        // Browsing starts at the player's current bike. The lookups above must run first because
+        // ShowMoto uses m_MotoNode and m_StarBtn.
+        m_nCurrentMotoIndex = m_Client.m_nPlayerBase.m_nCurrentMotoIndex;
+        ShowMoto(m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex]);
+        WinEvent();
+        m_LockBtn.SetActive(false);
+    }
+
+    /// <summary>
+    /// Wins the event.
+    /// </summary>
+    private void WinEvent() 
+    {
+        m_Win.transform.Find("StarGame").GetComponent<UIGameEvent>().onClick = BuyItem_StarGameBt_Event;
+        m_Win.transform.Find("back").GetComponent<UIGameEvent>().onClick = Main_BackBt_Event;
+        m_Win.transform.Find("font").GetComponent<UIGameEvent>().onClick = Main_FrontBt_Event;
+        m_Win.transform.Find("lock").GetComponent<UIGameEvent>().onClick = Item_BuyBt_Event;
+    }
+
+    /// <summary>
+    /// Buys the item star game bt_ event.
+    /// </summary>
+    /// <param name="obj">Object.</param>
+    /// <param name="index">Index.</param>
+    private void BuyItem_StarGameBt_Event(GameObject obj,int index)
+    {
+        SoundManger.playOneShot(Comm.SOUND_BTN, 1f);
+
+		MotoItem motoItem = m_Client.m_nPlayerBase.m_lMotaItmes [m_nCurrentMotoIndex];
+        // A locked bike (state 0) opens the gift window instead of starting a race. An owned bike
+        // still needs at least PHYSICL_REDUCE stamina.
+        if (motoItem.m_nState == 0)
+        {
+			m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate (15);
+            m_Client.m_PublicWin.ShowGiftInfo();
+		}else
+        {
+            if (m_Client.m_nPlayerBase.m_nPhysical >= Comm.PHYSICL_REDUCE)
+            {
+                m_Client.m_LoadWin.SetActive(true);
+			    m_Client.ShowBattleWindow();
+                m_Client.m_PublicWin.ShowPublic(false);
+
+            }else
+            {
+                m_Client.m_PublicWin.UIPublic_PhysicalBt_Event(gameObject, 0);
+            }
+		}
+
+    }
+	void Update(){
+	}
+
+    /// <summary>
+    /// Shows the item list.
+    /// </summary>
+    private void ShowItemList()
+    {
+        Transform item = m_Win.transform.Find("List").Find("ItemList");
+        Transform child = null;
+        UILabel label ;
+        UIGameEvent eventObj ;
+
+        // Assumes ItemList has a child named "0", "1", … for every price entry, and that
+        // m_nItemsCount is at least as long as ITEM_PRICE.
+        for (int i = 0; i < Comm.ITEM_PRICE.Length; i++)
+        {
+            child = item.Find(i.ToString());
+            label = child.Find("count").GetComponent<UILabel>();
+            label.text = m_Client.m_nPlayerBase.m_nItemsCount[i].ToString();
+
+            label = child.Find("const").GetComponent<UILabel>();
+            label.text=Comm.ITEM_PRICE[i].ToString();
+            eventObj = child.Find("Buy").GetComponent<UIGameEvent>();
+            eventObj.onClick = BuyItem_BuyBt_Event;
+            eventObj.m_nIndex = i;
+        }
+    }
+
+    /// <summary>
+    /// Shows the moto.
+    /// </summary>
+    /// <param name="motoItem">Moto item.</param>
+    private void ShowMoto(MotoItem motoItem)
+    {
+        //清空之前的显示
+        ClearMotoModle();
+
+        MainWin.LoadMoto(motoItem.m_nTemplate.m_strUimesh, m_MotoNode);
+        m_Client.m_PublicWin.ShowMotoName(motoItem);
+        //解锁状态才显示出来为启动
+        if (motoItem.m_nState ==0)
+        {
+            m_StarBtn.GetComponent<UISprite>().spriteName = "Main_lock_bt";
+            
+        }else if(motoItem.m_nState == 1)
+        {
+            // Just viewing an owned bike (state 1) selects it. The old current bike drops to 1
+            // before the current index is overwritten. If these two lines were swapped, the old
+            // bike would keep state 2.
+            m_Client.m_nPlayerBase.m_lMotaItmes[m_Client.m_nPlayerBase.m_nCurrentMotoIndex].m_nState = 1;
+            m_Client.m_nPlayerBase.m_nCurrentMotoIndex = m_nCurrentMotoIndex;
+            motoItem.m_nState = 2;
+            
+            m_StarBtn.GetComponent<UISprite>().spriteName = "Main_Start_Bt";
+        }else
+        {
+            m_StarBtn.GetComponent<UISprite>().spriteName = "Main_Start_Bt";
+        }
+    }
+
+    /// <summary>
+    /// Ups the date item count.
+    /// </summary>
+    public  void UpDateItemCount(int index)
+    {
+        m_Win.transform.Find("List").Find("ItemList").Find(index.ToString()).Find("count").GetComponent<UILabel>().text = m_Client.m_nPlayerBase.m_nItemsCount[index].ToString();
+    }
+
+    /// <summary>
+    /// Buys the item buy bt_ event.
+    /// </summary>
+    /// <param name="obj">Object.</param>
+    /// <param name="index">Index.</param>
+    private void BuyItem_BuyBt_Event(GameObject obj, int index)
+    {
+        Debug.Log(index);
+
+        // Slot 0 is never bought with gold. It always opens the gift window with template
+        // m_nDaoDanID.
+        if (index == 0)
+        {
+            SoundManger.playOneShot(Comm.SOUND_BTN, 1f);
+            m_Client.m_PublicWin.m_nGiftType = 10;
+            m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(m_nDaoDanID);
+            m_Client.m_PublicWin.ShowGiftInfo();
+            return;
+        }
+
+
+        //判断钱是否够
+        if (m_Client.m_nPlayerBase.m_nGold >= Comm.ITEM_PRICE[index])
+        {
+            SoundManger.playOneShot(Comm.SOUND_BTN, 1f);
+            // UseGold is given a negative amount to spend. The item count and the gold are each
+            // saved right after they change.
+            m_Client.m_nPlayerBase.m_nItemsCount[index]++;
+            m_Client.m_nPlayerBase.SaveItemCount(); 
+            m_Client.m_nPlayerBase.UseGold(-Comm.ITEM_PRICE[index]);
+            m_Client.m_nPlayerBase.SaveCurrency();
+
+            m_Client.m_PublicWin.ShowCurrency(); 
+            UpDateItemCount(index); 
+        }
+        else
+        {
+            Debug.LogWarning("金币不够"); 
+			
+		    m_Client.m_PublicWin.UIPublic_GoldBt_Event(gameObject, 0);
+        }
+    }
+
+    /// <summary>
+    /// Main_s the font bt_ event.
+    /// </summary>
+    /// <param name="index">Index.</param>
+    private void Main_FrontBt_Event(GameObject obj, int index) 
+    {
+        SoundManger.playOneShot(Comm.SOUND_BTN, 1f);
+        // Wraps around. With 3 bikes, stepping back from 0 lands on 2, and BackBt steps from 2 to
+        // 0.
+        m_nCurrentMotoIndex--;
+        if (m_nCurrentMotoIndex == -1)
+        {
+            m_nCurrentMotoIndex = m_Client.m_nPlayerBase.m_lMotaItmes.Count - 1;
+        }
+         ShowMoto(m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex]);  
+    }
+
+    /// <summary>
+    /// Main_s the back bt_ event.
+    /// </summary>
+    private void Main_BackBt_Event(GameObject obj, int index) 
+    {
+        SoundManger.playOneShot(Comm.SOUND_BTN, 1f);
+        m_nCurrentMotoIndex++;
+        if (m_nCurrentMotoIndex == m_Client.m_nPlayerBase.m_lMotaItmes.Count)
+        {
+            m_nCurrentMotoIndex = 0;
+        }
+        ShowMoto(m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex]); 
+    }
+
+    /// <summary>
+    /// Clears the moto modle.
+    /// </summary>
+    public void ClearMotoModle()
+    {
+        // Destroy only takes effect at the end of the frame, so childCount stays fixed during the
+        // loop and every child is removed.
+        for (int i = 0; i < m_MotoNode.transform.childCount; i++)
+        {
+            Destroy(m_MotoNode.transform.GetChild(i).gameObject);
+        }
+
+    }
+
+    /// <summary>
+    /// Item_s the buy bt_ event.
+    /// </summary>
+    /// <param name="obj">Object.</param>
+    /// <param name="index">Index.</param>
+    public void Item_BuyBt_Event(GameObject obj, int index)
+    {
+        SoundManger.playOneShot(Comm.SOUND_BTN, 1f);
+        //获取要购买的物品
+        MotoItem buyMotoItems = m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex];
+
+        //判断钱是否够
+        if (m_Client.m_nPlayerBase.m_nGold >= buyMotoItems.m_nTemplate.m_nDiamond_Price)
+        {
+            // The same price field is both checked and charged. BuyMotoUpdate marks the bike as
+            // owned and current before the purchase is saved.
+            BuyMotoUpdate();
+            m_Client.m_nPlayerBase.UseGold(-buyMotoItems.m_nTemplate.m_nDiamond_Price);
+            //购买完保存摩托
+            m_Client.m_nPlayerBase.SaveCurrency();
+            m_Client.m_nPlayerBase.SaveMotoItem();
+            m_Client.m_PublicWin.ShowCurrency(); 
+        }
+        else
+        {
+			m_Client.m_PublicWin.m_bIsMotoGold = true;//用于本界面显示
+			m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(10);	
+            m_Client.m_PublicWin.ShowGiftInfo();      
+        }
+    }
+
+    //更换当前车的信息
+    public void BuyMotoUpdate()
+    {
+		m_StarBtn.GetComponent<UISprite> ().spriteName = "Main_Start_Bt";
+
+        // The old current bike must be set back to 1 before the index moves, just as in ShowMoto.
+        m_Client.m_nPlayerBase.m_lMotaItmes[m_Client.m_nPlayerBase.m_nCurrentMotoIndex].m_nState = 1;
+        m_Client.m_nPlayerBase.m_nCurrentMotoIndex = m_nCurrentMotoIndex;
+        m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex].m_nState = 2;
+    }
+
+}
