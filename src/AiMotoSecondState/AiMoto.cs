@@ -581,6 +581,17 @@ public class AiMoto
 
 namespace AiMotoSecondState
 {
+	/// <summary>
+	/// Ai摩托攻击状态
+	/// </summary>
+	public enum STATUS
+	{
+		NONE,
+		IDLE,
+		ATTACK_LEFT,
+		ATTACK_RIGHT,
+	}
+
 	public class None: State<AiMoto>
 	{
 		public None(AiMoto owner)

@@ -2,6 +2,24 @@ using UnityEngine;
 
 namespace AiMotoState
 {
+    /// <summary>
+    /// Ai摩托状态
+    /// </summary>
+    public enum STATUS
+    {
+        NONE,
+        CREATE,
+        IDLE,
+        RESET,
+        READY,
+        WALK,
+        HIT,
+        JUMP_LEFT,
+        JUMP_RIGHT,
+        JUMP,
+        STOP,
+    }
+
     public class JumpRight : State<AiMoto>
     {
         private float m_nHeight = 0;

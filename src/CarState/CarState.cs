@@ -1,6 +1,19 @@
 using UnityEngine;
 
 namespace CarState {
+    /// <summary>
+    /// 障碍车状态
+    /// </summary>
+    public enum STATUS
+    {
+        NONE,
+        CREATE,
+        IDLE,
+        WALK,
+        STOP,
+        DEATH,
+    }
+
     public class None : State<Car>
     {
 

@@ -565,6 +565,27 @@ public class Item {
 
 namespace ItemState
 {
+	/// <summary>
+	/// 物品状态
+	/// </summary>
+	public enum STATUS
+	{
+		NONE,
+		CREATE,
+		IDLE,
+		PATROL,
+		ROTATION,
+		ZOOM,
+		GOLD_ATTRACE,
+		NITROGEN_ATTRACE,
+		MAGNET_ATTRACE,
+		MISSILE,
+		BREACH,
+		PICK_WEAPONS,
+		THROW_WEAPONS,
+		DEATH,
+	}
+
 	public class None : State<Item>  
 	{
 		public None( Item owner ){

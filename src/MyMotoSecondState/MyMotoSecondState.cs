@@ -6,6 +6,19 @@ using AiMotoState;
 namespace MyMotoSecondState
 {
     /// <summary>
+    /// 玩家摩托攻击状态
+    /// </summary>
+    public enum STATUS
+    {
+        NONE,
+        IDLE,
+        ATTACK_LEFT,
+        ATTACK_RIGHT,
+        ATTACK_FORWARD,
+        AUTO_ATTACK,
+    }
+
+    /// <summary>
     /// Second-layer state that does nothing per frame; it only records NONE as the second status.
     /// </summary>
     public class None : State<MyMoto>

@@ -3,6 +3,26 @@ using UnityEngine;
 #pragma warning disable 0219
 namespace MyMotoState
 {
+    /// <summary>
+    /// 玩家摩托状态
+    /// </summary>
+    public enum STATUS
+    {
+        NONE,
+        CREATE,
+        IDLE,
+        RESET,
+        READY,
+        WALK,
+        MOVE_LEFT,
+        MOVE_RIGHT,
+        JUMP_LEFT,
+        JUMP_RIGHT,
+        JUMP,
+        STOP,
+        DEATH,
+    }
+
     public class None : State<MyMoto>
     {
         public None(MyMoto owner)
@@ -715,6 +735,65 @@ namespace MyMotoState
 
         }
 
+    }
+
+    /// <summary>
+    /// Start line during the countdown: the bike rocks forward in four small nudges 0.15 s apart,
+    /// then snaps back to where it stood, as a rival does in AiMotoState.Ready; the camera keeps
+    /// following.
+    /// </summary>
+    public class Ready : State<MyMoto>
+    {
+        public Ready(MyMoto owner)
+        {
+            m_pOwner = owner;
+        }
+
+        private float m_nSpeed;
+        private Vector3 m_OldPos = new Vector3();
+
+        public override void Enter()
+        {
+            m_pOwner.m_eStatus = STATUS.READY;
+            m_nTick = 1;
+            m_nTime = 0;
+            m_nTimeMax = 0.15f;
+            m_nFrame = 0;
+            m_nSpeed = 0.01f;
+
+            m_OldPos.Set(m_pOwner.m_Obj.transform.position.x, m_pOwner.m_Obj.transform.position.y, m_pOwner.m_Obj.transform.position.z);
+        }
+
+        public override void Execute(float nTime)
+        {
+            m_pOwner.m_Win.m_Scene.FollowCamera();
+
+            if (m_nTick == 1)
+            {
+                m_nTime = m_nTime + nTime;
+                if (m_nTime > m_nTimeMax)
+                {
+                    m_nTime = 0;
+                    if (m_nFrame < 4)
+                    {
+                        m_nSpeed += 0.001f;
+                        m_pOwner.m_Obj.transform.position += m_pOwner.m_Obj.transform.forward * m_nSpeed;
+                        m_nFrame++;
+                    }
+                    else
+                    {
+                        m_pOwner.m_Obj.transform.position = m_OldPos;
+                        m_nFrame = 0;
+                        m_nSpeed = 0.01f;
+                    }
+                }
+            }
+        }
+
+        public override void Exit()
+        {
+
+        }
     }
 
     /// <summary>

@@ -3,6 +3,19 @@ using UnityEngine;
 namespace SceneState
 {
     /// <summary>
+    /// 场景状态
+    /// </summary>
+    public enum STATUS
+    {
+        NONE,
+        CREATE,
+        RACE,
+        SLOW,
+        STOP,
+        END,
+    }
+
+    /// <summary>
     /// 空闲状态
     /// </summary>
     public class None : State<Scene>
@@ -314,6 +327,7 @@ namespace SceneState
                 {
                     if(m_pOwner.m_Template.m_nLimit_Time[i] >= (int)m_pOwner.m_fCurrenTime)
                     {
+                        m_pOwner.m_nRank = i + 1;
                         break;
                     }
                 }
