@@ -82,7 +82,7 @@ public class RoadTemplateManager
         rt.m_nBrith_Pos = new float[] { -7.4f, 12f, 0f };
         rt.m_nAimoto_List = new int[] { 4, 5, 6 };
         rt.m_nAimoto_Birth_Pos = new float[][] { new float[] { -6.5f, 18f, 0f, 0f }, new float[] { -3f, 14f, 0f, 0f }, new float[] { 1f, 16f, 0f, 0f } };
-        rt.m_nAimoto_Speed = new float[] { 30f, 28f, 26f };
+        rt.m_nAimoto_Speed = new float[] { 28f, 26f, 24f };
         rt.m_nCar_List = new int[] { 21 };
         rt.m_nCar_Birth_Pos = new float[][] { new float[] { 32f, 0f } };
         rt.m_nCar_Speed = new float[] { 12f };
