@@ -1,4 +1,4 @@
-// The project's own shared constants, missing from the first commit (sound names, stamina, prices and item values).
+// Shared constants (sound names, stamina, prices and item values).
 
 public static class Comm
 {

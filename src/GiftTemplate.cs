@@ -1,4 +1,4 @@
-// The project's own pack template, missing from the first commit (filled by GiftTemplateManager.Create).
+// Pack template (filled by GiftTemplateManager.Create).
 
 /// <summary>
 /// 礼包模板

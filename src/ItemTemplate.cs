@@ -1,4 +1,4 @@
-// The project's own item template, missing from the first commit (filled by ItemTemplateManager.Create).
+// Item template (filled by ItemTemplateManager.Create).
 
 /// <summary>
 /// 道具模板

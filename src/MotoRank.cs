@@ -1,4 +1,4 @@
-// The project's own ranking entry, missing from the first commit (Scene.MotoRankSort builds and sorts them).
+// Ranking entry (Scene.MotoRankSort builds and sorts them).
 
 /// <summary>
 /// 摩托车排名：Index 为 Ai摩托下标（玩家为 8），Distance 为比赛里程。

@@ -1,4 +1,4 @@
-// The project's own bike template, missing from the first commit (filled by MotoTemplateManager.Create).
+// Bike template (filled by MotoTemplateManager.Create).
 
 /// <summary>
 /// 摩托车模板

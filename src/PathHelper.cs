@@ -1,4 +1,4 @@
-// The project's own path smoother, missing from the first commit (Scene.Create smooths the iTween paths with it).
+// Path smoother (Scene.Create smooths the iTween paths with it).
 using UnityEngine;
 
 public static class PathHelper

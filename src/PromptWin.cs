@@ -1,4 +1,4 @@
-// The project's own prompt window script, missing from the first commit (added to the UI Anchor after the PromptWin window loads).
+// Prompt window script (added to the UI Anchor after the PromptWin window loads).
 using UnityEngine;
 
 /// <summary>

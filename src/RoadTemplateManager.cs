@@ -1,4 +1,4 @@
-// The project's own level templates and their manager, missing from the first commit (Client.Start fills them; the map placeholders are Perfabs/Map1*).
+// Level templates and their manager (Client.Start fills them; the map placeholders are Perfabs/Map1*).
 using System.Collections;
 
 /// <summary>

@@ -1,4 +1,4 @@
-// The project's own sound manager, missing from the first commit (music, the engine channel and sound effects, with their switches).
+// Sound manager (music, the engine channel and sound effects, with their switches).
 using UnityEngine;
 
 /// <summary>

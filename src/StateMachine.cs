@@ -1,4 +1,4 @@
-// The project's own state base and state machine, missing from the first commit (used by every *State namespace).
+// State base and state machine (used by every *State namespace).
 
 /// <summary>
 /// 状态基类：m_nTick 为阶段，m_nTime 累计时间，到 m_nTimeMax 时进入下一步。

@@ -1,4 +1,4 @@
-// The project's own NGUI event receiver, missing from the first commit (on every button: taps and presses come as OnClick/OnPress messages).
+// NGUI event receiver (on every button: taps and presses come as OnClick/OnPress messages).
 using UnityEngine;
 
 public class UIGameEvent : MonoBehaviour

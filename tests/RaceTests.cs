@@ -214,6 +214,22 @@ public class RaceTests
     }
 
     [Fact]
+    public void ARaceOutsideTheTopThreeIsLostAndCostsStamina()
+    {
+        using (Play p = Race())
+        {
+            p.Do("press " + Battle + "Right/Brake", "wait 60", "release " + Battle + "Right/Brake");
+            Until(p, () => p.Shown(Result + "exit"));
+            Assert.Equal(4, Scene(p).m_nRank);
+            Assert.EndsWith("(未进前三失败)", p.Text(Result + "Rank"));
+            Assert.Equal("battle_fail", p.Sprite(Result + "win"));
+            Assert.False(p.Shown(Result + "next"));
+            Assert.Equal(2, p.Player.m_lLevelItems[1].m_nState);
+            Assert.Equal(Comm.PHYSICL_MAX - Comm.PHYSICL_REDUCE, p.Player.m_nPhysical);
+        }
+    }
+
+    [Fact]
     public void ResultButtonsLeadToPreRaceNextLevelAndMap()
     {
         using (Play p = Race())
