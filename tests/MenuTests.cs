@@ -226,6 +226,11 @@ public class MenuTests
             Assert.Equal("1", p.Text(Items + "2/count"));
             p.Do("click " + Items + "0/Buy");
             Assert.Equal("豪华大礼包", p.Text(Pack + "name"));
+            p.Do("click " + Pack + "Close", "click BuyItemPanel/font");
+            Assert.Equal("Main_lock_bt", p.Sprite("BuyItemPanel/StarGame"));
+            p.Do("click BuyItemPanel/StarGame");
+            Assert.Equal("川崎忍者礼包", p.Text(Pack + "name"));
+            Assert.Null(p.Client.m_SceneWin);
             p.Do("click " + Pack + "Close", "click UIPublicPanel/Info/Return");
             Assert.True(p.Shown("MapPanel/start"));
         }
