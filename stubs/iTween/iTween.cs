@@ -47,7 +47,7 @@ public class iTweenPath : MonoBehaviour
         iTweenPath path;
         if (!s_Paths.TryGetValue(requestedName, out path))
         {
-            Debug.Log("No path with that name (" + requestedName + ") exists! Are you sure you wrote it correctly?");
+            Debug.Log("iTweenPath: no path named " + requestedName);
         }
         return path;
     }
