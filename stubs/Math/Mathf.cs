@@ -8,7 +8,6 @@ namespace UnityEngine
         public const float PI = (float)Math.PI;
         public const float Deg2Rad = PI / 180f;
         public const float Rad2Deg = 180f / PI;
-        public const float Infinity = float.PositiveInfinity;
         public static readonly float Epsilon = float.Epsilon;
 
         public static float Abs(float f) { return Math.Abs(f); }
@@ -63,29 +62,22 @@ namespace UnityEngine
             return Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta;
         }
 
+        // Unity's formula with no speed limit, over this frame's Time.deltaTime
         public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime)
         {
-            return SmoothDamp(current, target, ref currentVelocity, smoothTime, Infinity, Time.deltaTime);
-        }
-
-        public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
-        {
+            float deltaTime = Time.deltaTime;
             smoothTime = Max(0.0001f, smoothTime);
             float num = 2f / smoothTime;
             float num2 = num * deltaTime;
             float d = 1f / (1f + num2 + 0.48f * num2 * num2 + 0.235f * num2 * num2 * num2);
             float change = current - target;
-            float original = target;
-            float maxChange = maxSpeed * smoothTime;
-            change = Clamp(change, -maxChange, maxChange);
-            target = current - change;
             float temp = (currentVelocity + num * change) * deltaTime;
             currentVelocity = (currentVelocity - num * temp) * d;
             float output = target + (change + temp) * d;
-            if (original - current > 0f == output > original)
+            if (target - current > 0f == output > target)
             {
-                output = original;
-                currentVelocity = (output - original) / deltaTime;
+                output = target;
+                currentVelocity = 0f;
             }
             return output;
         }

@@ -101,32 +101,22 @@ namespace UnityEngine
             return onNormal * Dot(vector, onNormal) / n;
         }
 
+        // Unity's formula with no speed limit, over this frame's Time.deltaTime
         public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime)
         {
-            return SmoothDamp(current, target, ref currentVelocity, smoothTime, Mathf.Infinity, Time.deltaTime);
-        }
-
-        public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
-        {
+            float deltaTime = Time.deltaTime;
             smoothTime = Mathf.Max(0.0001f, smoothTime);
             float num = 2f / smoothTime;
             float num2 = num * deltaTime;
             float d = 1f / (1f + num2 + 0.48f * num2 * num2 + 0.235f * num2 * num2 * num2);
             Vector3 change = current - target;
-            Vector3 original = target;
-            float maxLength = maxSpeed * smoothTime;
-            if (change.sqrMagnitude > maxLength * maxLength)
-            {
-                change = change.normalized * maxLength;
-            }
-            target = current - change;
             Vector3 temp = (currentVelocity + change * num) * deltaTime;
             currentVelocity = (currentVelocity - temp * num) * d;
             Vector3 output = target + (change + temp) * d;
-            if (Dot(original - current, output - original) > 0f)
+            if (Dot(target - current, output - target) > 0f)
             {
-                output = original;
-                currentVelocity = (output - original) / deltaTime;
+                output = target;
+                currentVelocity = zero;
             }
             return output;
         }
