@@ -99,7 +99,12 @@ public class MotoChangeWin : MonoBehaviour
 	//开始过关
 	void MotoChange_StartGameBt_Event(GameObject obj, int index)
 	{
-		// Starts the race and hides the shared public UI.
+		// Hands the picked bike on as the current one and saves it, then starts the race and hides
+		// the shared public UI.
+		m_Client.m_nPlayerBase.m_lMotaItmes[m_Client.m_nPlayerBase.m_nCurrentMotoIndex].m_nState = 1;
+		m_Client.m_nPlayerBase.m_nCurrentMotoIndex = m_nCurrentMotoIndex;
+		m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex].m_nState = 2;
+		m_Client.m_nPlayerBase.SaveMotoItem();
 		m_Client.ShowBattleWindow();
 		m_Client.m_PublicWin.ShowPublic(false);
 	}
@@ -107,5 +112,20 @@ public class MotoChangeWin : MonoBehaviour
 	//购买
 	void MotoChange_BuyBt_Event(GameObject obj, int index)
 	{
+		MotoItem motoItem = m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex];
+		if(m_Client.m_nPlayerBase.m_nGold >= motoItem.m_nTemplate.m_nDiamond_Price)
+		{
+			motoItem.m_nState = 1;
+			m_Client.m_nPlayerBase.UseGold(-motoItem.m_nTemplate.m_nDiamond_Price);
+			m_Client.m_nPlayerBase.SaveCurrency();
+			m_Client.m_nPlayerBase.SaveMotoItem();
+			m_Client.m_PublicWin.ShowCurrency();
+			ShowMoto();
+		}
+		else
+		{
+			m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(10);
+			m_Client.m_PublicWin.ShowGiftInfo();
+		}
 	}
 }

@@ -887,6 +887,7 @@ public class SceneWin : MonoBehaviour
         m_Client.m_nPlayerBase.SavePhysiclMax();
         m_Client.m_nPlayerBase.SaveCurrency();
         m_Client.m_nPlayerBase.SaveItemCount();
+        m_Client.m_PublicWin.ShowCurrency();
     }
 
     private void PasusPanel_ExitBt_Event(GameObject ojb, int index)

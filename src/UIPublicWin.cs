@@ -1190,6 +1190,9 @@ public class UIPublicWin : MonoBehaviour {
             m_Client.m_SceneWin.ShowDanDanCount();
             m_Client.m_SceneWin.m_bIsPase = false;
         }
+
+        // Handled: reset as the Close buttons do, so a later purchase does not repeat it.
+        m_nGiftType = 0;
     }
 
     void Gilf_TipBt_Event(GameObject obj, int index)

@@ -58,11 +58,11 @@ public class UiBuyItemWin : MonoBehaviour
         SoundManger.playOneShot(Comm.SOUND_BTN, 1f);
 
 		MotoItem motoItem = m_Client.m_nPlayerBase.m_lMotaItmes [m_nCurrentMotoIndex];
-        // A locked bike (state 0) opens the gift window instead of starting a race. An owned bike
-        // still needs at least PHYSICL_REDUCE stamina.
+        // A locked bike (state 0) opens its own gift window (index 2: 15, otherwise 14) instead of
+        // starting a race. An owned bike still needs at least PHYSICL_REDUCE stamina.
         if (motoItem.m_nState == 0)
         {
-			m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate (15);
+			m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate (m_nCurrentMotoIndex == 2 ? 15 : 14);
             m_Client.m_PublicWin.ShowGiftInfo();
 		}else
         {

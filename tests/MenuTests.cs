@@ -167,6 +167,21 @@ public class MenuTests
     }
 
     [Fact]
+    public void APaidAnswerIsHandledOnlyForThePackItAnswers()
+    {
+        using (Play p = new Play())
+        {
+            BillingStandIn.AnswerPaid = true;
+            p.Do("click " + SmallPack + "Close", "click MainPanel/start", "click MapPanel/start",
+                "click BuyItemPanel/List/ItemList/0/Buy", "click " + Pack + "Buy", "click " + Prompt + "ok",
+                "click UIPublicPanel/Info/Return", "click UIPublicPanel/Info/Return");
+            Assert.True(p.Shown("MainPanel/start"));
+            // Dispose fails on the exception a second handling of the pre-race pack would log.
+            p.Do("click UIPublicPanel/Info/gold/add", "click UIPublicPanel/GoldGift/Info/Buy");
+        }
+    }
+
+    [Fact]
     public void TheMapPagesShowsLevelsAndUnlocksForGold()
     {
         using (Play p = new Play())
@@ -230,6 +245,8 @@ public class MenuTests
             Assert.Equal("Main_lock_bt", p.Sprite("BuyItemPanel/StarGame"));
             p.Do("click BuyItemPanel/StarGame");
             Assert.Equal("川崎忍者礼包", p.Text(Pack + "name"));
+            p.Do("click " + Pack + "Close", "click BuyItemPanel/font", "click BuyItemPanel/StarGame");
+            Assert.Equal("蓝宝龙300礼包", p.Text(Pack + "name"));
             Assert.Null(p.Client.m_SceneWin);
             p.Do("click " + Pack + "Close", "click UIPublicPanel/Info/Return");
             Assert.True(p.Shown("MapPanel/start"));
@@ -273,13 +290,19 @@ public class MenuTests
     {
         using (Play p = new Play())
         {
+            p.Player.m_nGold = p.Player.m_lMotaItmes[1].m_nTemplate.m_nDiamond_Price;
             p.Client.ShowMotoChangerWindow();
-            p.Do("wait 0.1", "click MotoChangePanel/back");
+            p.Do("click " + SmallPack + "Close", "click MotoChangePanel/back");
             Assert.False(p.Shown("MotoChangePanel/StarGame"));
-            p.Do("click MotoChangePanel/font");
+            p.Do("click MotoChangePanel/Buy");
             Assert.True(p.Shown("MotoChangePanel/StarGame"));
-            p.Do("click MotoChangePanel/StarGame");
+            Assert.Equal("0", p.Text("UIPublicPanel/Info/gold/Label"));
+            p.Do("click MotoChangePanel/back", "click MotoChangePanel/Buy");
+            Assert.Equal("金币大礼包", p.Text(SmallPack + "name"));
+            p.Do("click " + SmallPack + "Close", "click MotoChangePanel/font", "click MotoChangePanel/StarGame");
             Assert.NotNull(p.Client.m_SceneWin);
+            Assert.Equal(new[] { 1, 2, 0 }, p.Player.m_lMotaItmes.ConvertAll(m => m.m_nState).ToArray());
+            Assert.Equal(1, p.Player.m_nCurrentMotoIndex);
         }
     }
 

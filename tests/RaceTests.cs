@@ -237,6 +237,7 @@ public class RaceTests
             Until(p, () => p.Shown(Result + "next"));
             p.Do("click " + Result + "restart");
             Assert.True(p.Shown("BuyItemPanel/StarGame"));
+            Assert.Equal("" + p.Player.m_nGold, p.Text("UIPublicPanel/Info/gold/Label"));
             Assert.Equal(0, p.Player.m_nChangerMapIndex);
             p.Do("click BuyItemPanel/StarGame", "wait 4");
             Until(p, () => p.Shown(Result + "next"));
