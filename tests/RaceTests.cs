@@ -109,6 +109,23 @@ public class RaceTests
     }
 
     [Fact]
+    public void ABikeTappedOffTheMiddleDrivesTheWholeLoopBeforeALapCounts()
+    {
+        using (Play p = Race())
+        {
+            MyMoto moto = Scene(p).m_MyMoto;
+            p.Do("wait 0.5", "press " + Battle + "Right/RightBtn", "wait 0.2", "release " + Battle + "Right/RightBtn");
+            float farthest = 0;
+            Until(p, () =>
+            {
+                farthest = Mathf.Max(farthest, moto.m_Obj.transform.position.x);
+                return moto.m_nMotoCircleCount == 2;
+            });
+            Assert.True(farthest > 150, "turned back at x " + farthest);
+        }
+    }
+
+    [Fact]
     public void PickUpsAreCountedAndCoinsBecomeGold()
     {
         using (Play p = Race())
