@@ -85,8 +85,8 @@ public class Car
         // Trucks use path lists 3 to 5, chosen by index, so index 7 takes list 4.
         m_PathList = m_Win.m_Scene.m_PathList[(m_nIndex % 3) + 3];
         m_nRoadDir = tTemp.m_nDir;
-        // This starting point is replaced by the birth position read below when that position
-        // exists.
+        // This first target is replaced by the point after the birth position read below when
+        // that position exists.
         if (m_nRoadDir == 1)
         {
             //前进的
@@ -108,13 +108,15 @@ public class Car
         m_nCurrentSpeed = m_nSpeed;
 
         float[] nData = tTemp.m_nCar_Birth_Pos[m_nIndex];
-        // A birth entry that is too short leaves the truck at its default path point and spawn
-        // transform, logging an error.
+        // A birth entry that is too short, or whose point index is outside the path, leaves the truck at
+        // its default path point and spawn transform, logging an error. Otherwise the truck
+        // stands on its birth point and heads for the next point in its road direction.
         try
         {
-            m_nCurrentPos = (int)nData[0];
-            m_Obj.transform.position = m_PathList[m_nCurrentPos];
+            Vector3 nBirthPos = m_PathList[(int)nData[0]];
             m_Obj.transform.localEulerAngles = new Vector3(0, nData[1], 0);
+            m_Obj.transform.position = nBirthPos;
+            m_nCurrentPos = ((int)nData[0] + m_nRoadDir + m_PathList.Length) % m_PathList.Length;
         }
         catch (System.IndexOutOfRangeException)
         {
@@ -214,9 +216,9 @@ public class Car
                         m_nCurrentPos = m_PathList.Length - 1;
                     }
                 }
-                // The target rotation faces the point just reached; the turn is applied gradually
-                // only while moving.
-                m_TargetQuat = Quaternion.LookRotation(nDir);
+                // The target rotation faces the next point; the turn is applied gradually only
+                // while moving.
+                m_TargetQuat = Quaternion.LookRotation(m_PathList[m_nCurrentPos] - nCurrentPos);
             }
             else
             {

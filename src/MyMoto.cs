@@ -445,7 +445,8 @@ public class MyMoto
 
 	/// <summary>
 	/// Braking costs 2 speed, never going below 3, and cancels nitrogen. The effects are updated
-	/// before the slots are cleared, so they still reflect the flags at that moment.
+	/// before the slots are cleared, so they still reflect the flags at that moment; the cap is
+	/// then recomputed from the cleared slots.
 	/// </summary>
 	public void Brake()
 	{
@@ -460,6 +461,7 @@ public class MyMoto
         ShowAddSpeed();
         m_AddSpeed[0] = 0f;
         m_AddSpeed[1] = 0f;
+        Speed(0);
 	}
 
 	/// <summary>
@@ -564,7 +566,7 @@ public class MyMoto
                 }
                 m_bBeginAddSpeedEnable = false;
 
-                m_AddSpeed[1] = 0f;
+                m_AddSpeed[1] = m_bNitrogenEnable ? 2f : 0f;
                 Speed(0);
 
             }
@@ -628,7 +630,7 @@ public class MyMoto
                     m_nNitrogenValue = 0;
                     m_bNitrogenEnable = false;
 
-                    m_AddSpeed[1] = 0f;
+                    m_AddSpeed[1] = m_bBeginAddSpeedEnable ? 2f : 0f;
                     Speed(0);
                 }
             }
@@ -658,8 +660,14 @@ public class MyMoto
         }
         else
         {
+            // Switching nitrogen off restores the engine sound unless another boost still runs,
+            // and a running start boost keeps its bonus in the shared slot.
+            if (m_bNitrogenEnable && !m_bAddSpeedArea && !m_bBeginAddSpeedEnable)
+            {
+                SoundManger.playAnotherMusic(Comm.SOUND_MOTO, true, 0.7f);
+            }
             m_bNitrogenEnable = false;
-            m_AddSpeed[1] = 0f;
+            m_AddSpeed[1] = m_bBeginAddSpeedEnable ? 2f : 0f;
             Speed(0);
         }
 
@@ -746,13 +754,14 @@ public class MyMoto
         Vector3 v = Vector3.zero;
         float nForward = 40f;
         
-        if (m_Obj.transform.localPosition.x - obj.transform.localPosition.x < 0)
+        // The bike's side is taken in the prop's own frame, the frame the force is given in.
+        if (Vector3.Dot(m_Obj.transform.position - obj.transform.position, obj.transform.right) < 0)
         {
-            v = obj.transform.TransformDirection(new Vector3(-5, 0, nForward));
+            v = obj.transform.TransformDirection(new Vector3(5, 0, nForward));
         }
         else
         {
-            v = obj.transform.TransformDirection(new Vector3(5, 0, nForward));
+            v = obj.transform.TransformDirection(new Vector3(-5, 0, nForward));
         }
 
 
@@ -862,7 +871,7 @@ public class MyMoto
     public float Distance(Vector3 target, Vector3 a, Vector3 b)
     {
         // 投影在start{end上面的点
-        Vector3 point = Vector3.Project(a, b);
+        Vector3 point = a + Vector3.Project(target - a, b - a);
 
         // 计算投影点到目标点的距离
         float len = (target - point).magnitude;

@@ -50,8 +50,17 @@ public class RaceTests
     [Fact]
     public void TheCountdownStartsTheRaceAndTheHudFollowsIt()
     {
-        using (Play p = Race(countdown: false))
+        using (Play p = Race(1, countdown: false))
         {
+            for (int i = 0; i < 15; i++)
+            {
+                p.Do("wait 0.03");
+                foreach (Car car in Scene(p).m_CarList)
+                {
+                    Vector3 way = car.m_PathList[car.m_nCurrentPos] - car.m_Obj.transform.position;
+                    Assert.InRange(Mathf.DeltaAngle(car.m_Obj.transform.eulerAngles.y, Mathf.Atan2(way.x, way.z) * Mathf.Rad2Deg), -5f, 5f);
+                }
+            }
             Until(p, () => p.Shown("SceneWin/Number"), 3);
             Assert.Equal("3", p.Sprite("SceneWin/Number"));
             Assert.Equal(SceneState.STATUS.CREATE, Scene(p).m_eStatus);
@@ -66,6 +75,8 @@ public class RaceTests
             Assert.Equal("圈数: 1/2", p.Text(Battle + "ciclecount/Label"));
             Assert.StartsWith("00:0", p.Text(Battle + "time/Label"));
             Assert.Equal("1", p.Text(Battle + "Missle/Label"));
+            p.Do("wait 15");
+            Assert.Equal(Array.FindAll(Scene(p).m_MotoList, m => m.m_nSpeedFlag == 1).Length, Scene(p).m_nAddSpeedCount);
         }
     }
 
@@ -81,6 +92,9 @@ public class RaceTests
             Assert.True(moto.m_bNitrogenEnable);
             Assert.Equal(cap + 2, moto.m_nMaxCurrentSpeed);
             Assert.True(moto.m_nNitrogenValue < 4);
+            p.Do("press " + Battle + "Right/Brake", "wait 0.2", "release " + Battle + "Right/Brake");
+            Assert.False(moto.m_bNitrogenEnable);
+            Assert.Equal(cap, moto.m_nMaxCurrentSpeed);
 
             Until(p, () => moto.m_eStatus == MyMotoState.STATUS.WALK, 5);
             float yaw = moto.m_Obj.transform.eulerAngles.y;
@@ -105,6 +119,17 @@ public class RaceTests
             Assert.InRange(Mathf.DeltaAngle(yaw, moto.m_Obj.transform.eulerAngles.y), 2f, 90f);
             p.Do("click " + Battle + "Mode");
             Assert.True(p.Shown(Battle + "Left/LeftBtn"));
+        }
+        using (Play p = Race(countdown: false))
+        {
+            p.Player.m_nItemsCount[(int)Comm.SceneItemType.ENUM_ITEN_ADDSTARTPLAYER] = 1;
+            p.Do("wait 4");
+            MyMoto moto = Scene(p).m_MyMoto;
+            Until(p, () => moto.m_bBeginAddSpeedEnable, 2);
+            float boosted = moto.m_nMaxCurrentSpeed;
+            moto.Nitrogen();
+            p.Do("click " + Battle + "Nitrogen", "click " + Battle + "Nitrogen");
+            Assert.Equal(boosted, moto.m_nMaxCurrentSpeed);
         }
     }
 
@@ -137,6 +162,8 @@ public class RaceTests
             Assert.True(got[11] + got[12] > 0);
             Assert.Equal("" + got[1], p.Text(Result + "gold/Label"));
             Assert.Equal(got[1] + 200, p.Player.m_nGold);
+            Assert.All(Array.ConvertAll(scene.m_MotoList, m => m.m_TurnObj), turn => Assert.Equal(Vector3.zero, turn.transform.localEulerAngles));
+            Assert.Equal(Vector3.zero, scene.m_MyMoto.m_TurnObj.transform.localEulerAngles);
         }
     }
 

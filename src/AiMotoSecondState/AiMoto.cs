@@ -156,6 +156,10 @@ public class AiMoto
 				m_nCurrentSpeed -= 2 * m_Template.m_nAdd_Speed * nTime;
 				if(m_nCurrentSpeed < m_nSpeed ){
 					m_nCurrentSpeed = m_nSpeed;
+					// A boost starts above its target, so it usually ends here.
+					if(m_nSpeedFlag == 1){
+						m_Scene.m_nAddSpeedCount--;
+					}
 					m_nSpeedFlag = 0;
 				}
 			}else{
@@ -435,9 +439,8 @@ public class AiMoto
 						m_nCurrentPos = m_PathList.Length - 1;
 					}
 				}
-				// The heading is aimed at the waypoint just reached. The else branch eases toward
-				// it.
-				m_TargetQuat = Quaternion.LookRotation (directionPos);
+				// The heading is aimed at the next waypoint. The else branch eases toward it.
+				m_TargetQuat = Quaternion.LookRotation (m_PathList[m_nCurrentPos] - currentPos);
 			} else {
 				if(bRotation){
 					// The lerp factor is step × 36.6. At 0.01 s that is 0.366 of the remaining
@@ -1026,15 +1029,16 @@ namespace AiMotoState
 					}
 				}
 
-				// The spin starts above half the peak height. Each step adds 2 more degrees than
-				// the last, so the roll speeds up. It snaps to 0 once it passes 360.
+				// The spin starts above half the peak height. Its speed grows by 7200 degrees a
+				// second each second (2 a step at 60 steps a second), so the roll passes 360 after
+				// about 0.3 s at any frame rate. It snaps to 0 once it passes 360.
 				if(m_nHeight >= 1.25f && m_nAngle < 360){
 					m_pOwner.m_TurnObj.transform.localEulerAngles = new Vector3(0, 0, m_nAngle);
-					m_nAngle += m_nAgleSpeed;
+					m_nAngle += m_nAgleSpeed * m_nTimeCount;
 					if(m_nAngle >= 360f){
 						m_pOwner.m_TurnObj.transform.localEulerAngles = new Vector3(0, 0, 0);
 					}
-					m_nAgleSpeed = m_nAgleSpeed + 2f;
+					m_nAgleSpeed = m_nAgleSpeed + 7200f * m_nTimeCount;
 				}
 				m_pOwner.Forward(m_nTimeCount, m_nHeight, false, true);
 			}

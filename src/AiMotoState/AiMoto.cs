@@ -89,12 +89,12 @@ namespace AiMotoState
                 }
 
                 // The flip starts only once the rider is above half the jump peak (1.25 of 2.5);
-                // each step adds 2 to the turn speed, so the angle runs -15, -15, -17, -21, ...
-                // until it passes -360.
+                // the turn speed grows by 7200 degrees a second each second (2 a step at 60 steps
+                // a second), so the angle passes -360 after about 0.3 s at any frame rate.
                 if (m_nHeight >= 10.0f / 8.0f && m_nAngle > -360)
                 {
                     m_pOwner.m_TurnObj.transform.localEulerAngles = new Vector3(0, 0, m_nAngle);
-                    m_nAngle -= m_nAgleSpeed;
+                    m_nAngle -= m_nAgleSpeed * m_nTimeCount;
                     // Once the full turn is done the roll is snapped to zero so the sign of any
                     // overshoot past -360 is not left on the model.
                     if (m_nAngle <= -360)
@@ -102,7 +102,7 @@ namespace AiMotoState
                         //结束后矫正
                         m_pOwner.m_TurnObj.transform.localEulerAngles = new Vector3(0, 0, 0);
                     }
-                    m_nAgleSpeed += 2.0f;
+                    m_nAgleSpeed += 7200f * m_nTimeCount;
                 }
 
                 m_pOwner.Forward(m_nTimeCount, m_nHeight, false, true);
@@ -184,13 +184,13 @@ namespace AiMotoState
                     // Unlike JumpRight, this jump spins around the Y axis instead of rolling
                     // around Z.
                     m_pOwner.m_TurnObj.transform.localEulerAngles = new Vector3(0, m_nAngle, 0);
-                    m_nAngle -= m_nAgleSpeed;
+                    m_nAngle -= m_nAgleSpeed * m_nTimeCount;
                     if (m_nAngle <= -360)
                     {
                         //结束后矫正
                         m_pOwner.m_TurnObj.transform.localEulerAngles = new Vector3(0, 0, 0);
                     }
-                    m_nAgleSpeed += 2.0f;
+                    m_nAgleSpeed += 7200f * m_nTimeCount;
                 }
 
                 m_pOwner.Forward(m_nTimeCount, m_nHeight, false, true);

@@ -890,10 +890,10 @@ namespace ItemState
 				m_nTime += nTime;
 				if( m_nTime >= m_nTimeMax )
 				{
-					// Only the time of steps that fired is summed, and the coin is placed from its
-					// start position by that total × 35. This ties the flight to time rather than
-					// frame count. For example, 0.06 s puts it 2.1 units along.
-					m_nTimeCount += nTime;
+					// The time of each step is summed, and the coin is placed from its start
+					// position by that total × 35. This ties the flight to time rather than frame
+					// count. For example, 0.06 s puts it 2.1 units along.
+					m_nTimeCount += m_nTime;
 					m_nTime = 0;
 					Vector3 motoPos = m_pOwner.m_Scene.m_MyMoto.m_Obj.transform.localPosition;
 					float nDis = Vector3.Distance( m_pOwner.m_Obj.transform.localPosition, motoPos );

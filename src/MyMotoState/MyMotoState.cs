@@ -515,15 +515,16 @@ namespace MyMotoState
 
                 if (m_nHeight >= 1.25f)
                 {
-                    // Roll speed grows by 2 each step, so the turn speeds up; once it passes 360
-                    // the roll is set back to 0 and stops.
+                    // Roll speed grows by 7200 degrees a second each second (2 a step at 60 steps a
+                    // second), so the roll passes 360 after about 0.3 s at any frame rate; then it
+                    // is set back to 0 and stops.
                     if (m_nAngle < 360)
                     {
                         m_pOwner.m_TurnObj.transform.localEulerAngles = new Vector3(0, 0, m_nAngle);
-                        m_nAngle += m_nAgleSpeed;
+                        m_nAngle += m_nAgleSpeed * m_nTimeCount;
                         if (m_nAngle >= 360)
                             m_pOwner.m_TurnObj.transform.localEulerAngles = new Vector3(0, 0, 0);
-                        m_nAgleSpeed = m_nAgleSpeed + 2;
+                        m_nAgleSpeed = m_nAgleSpeed + 7200f * m_nTimeCount;
                     }
                 }
 
@@ -602,10 +603,10 @@ namespace MyMotoState
                     if (m_nAngle > -360)
                     {
                         m_pOwner.m_TurnObj.transform.localEulerAngles = new Vector3(0, 0, m_nAngle);
-                        m_nAngle -= m_nAgleSpeed;
+                        m_nAngle -= m_nAgleSpeed * m_nTimeCount;
                         if (m_nAngle <= -360)
                             m_pOwner.m_TurnObj.transform.localEulerAngles = new Vector3(0, 0, 0);
-                        m_nAgleSpeed = m_nAgleSpeed + 2;
+                        m_nAgleSpeed = m_nAgleSpeed + 7200f * m_nTimeCount;
                     }
                 }
                 m_pOwner.Forward(m_nTimeCount, m_nHeight, true);
@@ -687,10 +688,10 @@ namespace MyMotoState
                     if (m_nAngle > -360)
                     {
                         m_pOwner.m_TurnObj.transform.localEulerAngles = new Vector3(0, m_nAngle, 0);
-                        m_nAngle -= m_nAgleSpeed;
+                        m_nAngle -= m_nAgleSpeed * m_nTimeCount;
                         if (m_nAngle <= -360)
                             m_pOwner.m_TurnObj.transform.localEulerAngles = new Vector3(0, 0, 0);
-                        m_nAgleSpeed = m_nAgleSpeed + 2;
+                        m_nAgleSpeed = m_nAgleSpeed + 7200f * m_nTimeCount;
                     }
                 }
 
