@@ -76,10 +76,6 @@ public class Client : MonoBehaviour
         Application.targetFrameRate = 30;
 
         m_SceneRoot = GameObject.Find("Scene Root");
-        // m_nRatio is still 0 here because Start sets it later, so both values come out 0 unless
-        // the field was set in the inspector.
-        m_nLeft = (-Screen.width / 2.0f) * m_nRatio;
-        m_nTop = ((Screen.height / 2.0f) - (Screen.height * 0.22f)) * m_nRatio;
     }
 
     void Start()
@@ -93,6 +89,8 @@ public class Client : MonoBehaviour
         // UI units per screen pixel: with an active height of 640 on a 1280 pixel screen this
         // gives 0.5.
         m_nRatio = ((float)root.activeHeight / (float)Screen.height);
+        m_nLeft = (-Screen.width / 2.0f) * m_nRatio;
+        m_nTop = ((Screen.height / 2.0f) - (Screen.height * 0.22f)) * m_nRatio;
 
 
         m_UiAnchor = GameObject.Find("Anchor");

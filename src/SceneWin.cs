@@ -327,7 +327,7 @@ public class SceneWin : MonoBehaviour
     #region 删除窗口
     void OnDestroy()
     {
-        m_Client.m_MainWin = null;
+        m_Client.m_SceneWin = null;
     }
     #endregion
 

@@ -271,13 +271,12 @@ public class UIPublicWin : MonoBehaviour {
         if (m_Client.m_strCurrentScriptName == "UiMapWin")
         {
             m_Client.ShowMainWindow();
-            m_bIsGoldGift = true;
-            // Going back from the map queues the gold-priced pack (template 20). It pops up only
-            // when the SDK popup order is non-zero.
+            // Going back from the map queues the gold-priced pack (template 20). It pops up, and
+            // its flow starts, only when the SDK popup order is non-zero.
             m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(20);
             if (m_Client.m_RunSdk.GetPopupOrder() != 0)
             {
-
+                m_bIsGoldGift = true;
                 ShowGiftInfo();
             }
         }

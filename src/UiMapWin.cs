@@ -243,8 +243,8 @@ public class UiMapWin : MonoBehaviour
                     level[i].gameObject.SetActive(false);
                 }
 
-                // Clears every slot's frame; ShowChange below then highlights slot 0.
-                parent[i].GetComponent<UISprite>().spriteName = string.Empty;
+                // Gives every slot the normal frame; ShowChange below then highlights slot 0.
+                parent[i].GetComponent<UISprite>().spriteName = "map_frame_2";
             }
             else
             {

@@ -24,6 +24,7 @@ public class MenuTests
             Assert.Equal(p.Player.m_lMotaItmes[0].m_nTemplate.m_strDes, p.Text("MainPanel/MotoDes"));
             Assert.Equal("免费大礼包", p.Text(SmallPack + "name"));
             Assert.Equal("免费获取", p.Text(SmallPack + "Buy/Label"));
+            Assert.Equal(-Screen.width / 2f * p.Client.m_nRatio, p.Client.m_nLeft);
         }
     }
 
