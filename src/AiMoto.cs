@@ -986,7 +986,7 @@ namespace AiMotoState
 		private float m_nHeight;
 		private float m_nAngle;
 		private float m_nFieldOfView;
-		private float m_nAgleSpeed;
+		private float m_nAngleSpeed;
 		private float yVelocity = 0.0F;
 
 		public override void Enter() 
@@ -1001,7 +1001,7 @@ namespace AiMotoState
 			m_nHeight = 0f;
 
 			m_nFieldOfView = m_pOwner.m_Win.m_Client.m_Camera.fieldOfView;
-			m_nAgleSpeed = 0f;
+			m_nAngleSpeed = 0f;
 			m_pOwner.m_SubObj.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
 		}
 
@@ -1034,11 +1034,11 @@ namespace AiMotoState
 				// about 0.3 s at any frame rate. It snaps to 0 once it passes 360.
 				if(m_nHeight >= 1.25f && m_nAngle < 360){
 					m_pOwner.m_TurnObj.transform.localEulerAngles = new Vector3(0, 0, m_nAngle);
-					m_nAngle += m_nAgleSpeed * m_nTimeCount;
+					m_nAngle += m_nAngleSpeed * m_nTimeCount;
 					if(m_nAngle >= 360f){
 						m_pOwner.m_TurnObj.transform.localEulerAngles = new Vector3(0, 0, 0);
 					}
-					m_nAgleSpeed = m_nAgleSpeed + 7200f * m_nTimeCount;
+					m_nAngleSpeed = m_nAngleSpeed + 7200f * m_nTimeCount;
 				}
 				m_pOwner.Forward(m_nTimeCount, m_nHeight, false, true);
 			}

@@ -39,12 +39,12 @@ public class Client : MonoBehaviour
     public RoadTemplateManager m_RoadTemplateManager;
     public ItemTemplateManager m_ItemManager;
     public MotoTemplateManager m_MotoTemplateManager;
-    public GiftTemplateManager m_GiftEemplateManger;
+    public GiftTemplateManager m_GiftTemplateManager;
 
     public int m_nGoldCount = 0;
     public int m_nNitrogenCount = 0;
 
-    public PlayerBase m_nPlayerBase;
+    public PlayerBase m_PlayerBase;
     private float m_fLastTime;
     public int m_nFPS;
     public int m_nCount;
@@ -106,11 +106,11 @@ public class Client : MonoBehaviour
         m_MotoTemplateManager = new MotoTemplateManager();
         m_MotoTemplateManager.Create();
 
-        m_GiftEemplateManger = new GiftTemplateManager();
-        m_GiftEemplateManger.Create();
+        m_GiftTemplateManager = new GiftTemplateManager();
+        m_GiftTemplateManager.Create();
 
-        m_nPlayerBase = new PlayerBase();
-        m_nPlayerBase.Init();
+        m_PlayerBase = new PlayerBase();
+        m_PlayerBase.Init();
 
         m_LoadWin = LoadWindow("LoadPanel");
         m_LoadWin.SetActive(false);

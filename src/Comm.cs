@@ -14,7 +14,7 @@ public static class Comm
     public const string SOUND_REDUCE_SPEED = "brake";       //刹车
     public const string SOUND_ATTACK = "attack";            //攻击
     public const string SOUND_GOLD = "gold";                //金币
-    public const string SOUND_SUCESS = "success";           //胜利
+    public const string SOUND_SUCCESS = "success";           //胜利
     public const string SOUND_FAIL = "fail";                //失败
     public const string MUSIC_PICK = "pick";                //捡武器
     public const string MUSIC_PACKAGE = "package";          //礼物怪物
@@ -22,9 +22,9 @@ public static class Comm
     public const string DAODAN_BAOZHA = "missile_burst";    //导弹爆炸
 
     //体力
-    public const int PHYSICL_MAX = 10;          //体力上限
-    public const int PHYSICL_ADD_TIME = 300;    //恢复一点体力的秒数
-    public const int PHYSICL_REDUCE = 2;        //一场比赛消耗的体力
+    public const int PHYSICAL_MAX = 10;          //体力上限
+    public const int PHYSICAL_ADD_TIME = 300;    //恢复一点体力的秒数
+    public const int PHYSICAL_REDUCE = 2;        //一场比赛消耗的体力
 
     public const int LOCK_NEED_GOLD = 300;      //金币解锁关卡
 

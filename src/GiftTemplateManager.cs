@@ -174,7 +174,7 @@ public class GiftTemplateManager{
         template.m_strLogo = "caozhi";
         template.m_nPrice = 4f;
         // Type 11 with amount 1 matches this gift raising the stamina cap, which PlayerBase keeps
-        // in m_nMaxPhyscil and saves with SavePhysiclMax.
+        // in m_nMaxPhysical and saves with SavePhysicalMax.
         template.m_nContent = new int[1][] { new int[2] { 11, 1 } };
         template.m_strDes_Flag = "libao_flag4";
         template.m_strDes = "体力上限+1";

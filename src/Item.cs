@@ -554,9 +554,9 @@ public class Item {
 		// any element can be drawn.
 		giftCode = Client.GetInstance().m_PublicWin.m_n20RMBGift[Random.Range(0,Client.GetInstance().m_PublicWin.m_n20RMBGift.Length)];
 		// The scene is paused while the gift info is shown.
-		Client.GetInstance().m_SceneWin.m_bIsPase = true;
+		Client.GetInstance().m_SceneWin.m_bIsPause = true;
 		Client.GetInstance().m_PublicWin.m_nGiftType =11;
-		Client.GetInstance().m_PublicWin.m_nGiftTemplate = Client.GetInstance().m_GiftEemplateManger.GetTemplate(giftCode);
+		Client.GetInstance().m_PublicWin.m_GiftTemplate = Client.GetInstance().m_GiftTemplateManager.GetTemplate(giftCode);
 		Client.GetInstance().m_PublicWin.ShowGiftInfo();
 		// Only the effect object is hidden; the item is not sent to Death.
 		m_ShowObj.SetActive (false);
@@ -956,8 +956,8 @@ namespace ItemState
 			m_nFrame = 0;
 			m_pOwner.m_Scene.m_MyMoto.Nitrogen();
 			//增加氮气吸收特效
-			m_pOwner.m_Scene.m_MyMoto.m_GetN20Effect.SetActive (false);
-			m_pOwner.m_Scene.m_MyMoto.m_GetN20Effect.SetActive (true);
+			m_pOwner.m_Scene.m_MyMoto.m_GetN2OEffect.SetActive (false);
+			m_pOwner.m_Scene.m_MyMoto.m_GetN2OEffect.SetActive (true);
 		}
 		
 		public override void Execute( float nTime )

@@ -11,7 +11,7 @@ public class MainWin : MonoBehaviour
 	public float				m_nTop;						//摩托上边
 	public GameObject			m_MotoNodeObj;				//摩托显示坐标
 	public int					m_nCurrentMotoIndex;		//当前摩托位置
-	public GameObject			m_StarBtn;					//开始按钮
+	public GameObject			m_StartBtn;					//开始按钮
 	public GameObject			m_LockBtn;					//购买按钮
 
 	//-----------------------------
@@ -22,7 +22,7 @@ public class MainWin : MonoBehaviour
 
 	//---------------------------
 	public GameObject			m_GiftObj;					//主窗口的
-	public GiftTemplate			m_nGiftTemplate;
+	public GiftTemplate			m_GiftTemplate;
 	public int					m_nGiftType;				//礼包类型 1新手 2每日
 
 	public int					m_nNewGiftID = 5;			//新手礼包id
@@ -53,7 +53,7 @@ public class MainWin : MonoBehaviour
 		// Start runs after every Awake, so the client singleton is already set here. The panel
 		// lookups below depend on these child names.
 		m_Win = GameObject.Find("MainPanel");
-		m_StarBtn	=m_Win.transform.Find("start").gameObject;
+		m_StartBtn	=m_Win.transform.Find("start").gameObject;
 		m_SetWin	=m_Win.transform.Find("SetPanel").gameObject;
 		m_GiftObj	=m_Win.transform.Find("gift").gameObject;
 		m_AboutWin	=m_Win.transform.Find("AboutPanel").gameObject;
@@ -68,9 +68,9 @@ public class MainWin : MonoBehaviour
 		
 
 		m_MotoNodeObj = m_Win.transform.Find("moto").gameObject;
-		// Opens on the bike the player last used. The saved index must be within m_lMotaItmes.
-		m_nCurrentMotoIndex = m_Client.m_nPlayerBase.m_nCurrentMotoIndex;
-		ShowMoto(m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex]);
+		// Opens on the bike the player last used. The saved index must be within m_lMotoItems.
+		m_nCurrentMotoIndex = m_Client.m_PlayerBase.m_nCurrentMotoIndex;
+		ShowMoto(m_Client.m_PlayerBase.m_lMotoItems[m_nCurrentMotoIndex]);
 
 		// The more-games button is shown only when the SDK reports a count above zero.
 		if(m_Client.m_RunSdk.GetMoreGame() > 0)
@@ -82,10 +82,10 @@ public class MainWin : MonoBehaviour
 			m_MoreGameObj.SetActive(false);
 		}
 
-		WindEvent();
+		WinEvent();
 		ShowAboutInfo();
 		
-		// Sub-panels are hidden only after WindEvent has found them. Transform.Find does not
+		// Sub-panels are hidden only after WinEvent has found them. Transform.Find does not
 		// return inactive children of an inactive parent, so hiding them earlier would break the
 		// lookups.
 		m_SetWin.SetActive(false);
@@ -96,13 +96,13 @@ public class MainWin : MonoBehaviour
 	}
 	
 	//按钮消息挂接
-	void WindEvent()
+	void WinEvent()
 	{
 		//开始
 		m_Win.transform.Find("start").GetComponent<UIGameEvent>().onClick = Main_StartBt_Event;
 		m_Win.transform.Find("lock").GetComponent<UIGameEvent>().onClick = Main_BuyBt_Event;
 		m_Win.transform.Find("set").GetComponent<UIGameEvent>().onClick = Main_SetBt_Event;
-		m_Win.transform.Find("shop").GetComponent<UIGameEvent>().onClick = Main_ShoBt_Event;
+		m_Win.transform.Find("shop").GetComponent<UIGameEvent>().onClick = Main_ShopBt_Event;
 		m_Win.transform.Find("about").GetComponent<UIGameEvent>().onClick = Main_AboutBt_Event;
 		m_Win.transform.Find("help").GetComponent<UIGameEvent>().onClick = Main_HelpBt_Event;
 		m_MoreGameObj.GetComponent<UIGameEvent>().onClick = Main_MoreBt_Event;
@@ -145,8 +145,8 @@ public class MainWin : MonoBehaviour
 	//显示摩托车
 	void ShowMoto(MotoItem motoItem)
 	{
-		ClearMotoModle();
-		LoadMoto(motoItem.m_nTemplate.m_strUimesh, m_MotoNodeObj);
+		ClearMotoModel();
+		LoadMoto(motoItem.m_Template.m_strUimesh, m_MotoNodeObj);
 
 		m_Client.m_PublicWin.ShowMotoName(motoItem);
 
@@ -154,42 +154,42 @@ public class MainWin : MonoBehaviour
 		// unchanged.
 		if(motoItem.m_nState == 0)
 		{
-			m_StarBtn.GetComponent<UISprite>().spriteName = "Main_lock_bt";
+			m_StartBtn.GetComponent<UISprite>().spriteName = "Main_lock_bt";
 		}
 		else if(motoItem.m_nState == 1)
 		{
 			// Browsing to an owned bike makes it the current ride. The old current bike drops back
 			// to 1, and this one becomes 2. For example, current 0 and viewing 1 makes state[0] =
 			// 1 and state[1] = 2.
-			m_Client.m_nPlayerBase.m_lMotaItmes[m_Client.m_nPlayerBase.m_nCurrentMotoIndex].m_nState = 1;
-			m_Client.m_nPlayerBase.m_nCurrentMotoIndex = m_nCurrentMotoIndex;
+			m_Client.m_PlayerBase.m_lMotoItems[m_Client.m_PlayerBase.m_nCurrentMotoIndex].m_nState = 1;
+			m_Client.m_PlayerBase.m_nCurrentMotoIndex = m_nCurrentMotoIndex;
 			motoItem.m_nState = 2;
-			m_StarBtn.GetComponent<UISprite>().spriteName = "Main_Start_Bt";
+			m_StartBtn.GetComponent<UISprite>().spriteName = "Main_Start_Bt";
 		}
 		else
 		{			
-			m_StarBtn.GetComponent<UISprite>().spriteName = "Main_Start_Bt";
+			m_StartBtn.GetComponent<UISprite>().spriteName = "Main_Start_Bt";
 		}
 
-		m_MotoDes.text = motoItem.m_nTemplate.m_strDes;
+		m_MotoDes.text = motoItem.m_Template.m_strDes;
 	}
 
 	//开始
 	public void Main_StartBt_Event(GameObject obj, int index)
 	{
 		SoundManger.playOneShot(Comm.SOUND_BTN, 1);
-		MotoItem motoItem = m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex];
+		MotoItem motoItem = m_Client.m_PlayerBase.m_lMotoItems[m_nCurrentMotoIndex];
 		if(motoItem.m_nState == 0)
 		{
 			if(m_nCurrentMotoIndex == 2)
 			{
 				//购买摩托车界面
-				m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(15);
+				m_Client.m_PublicWin.m_GiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(15);
 				m_Client.m_PublicWin.ShowGiftInfo();
 			}
 			else
 			{
-				m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(14);
+				m_Client.m_PublicWin.m_GiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(14);
 			}
 			
 			m_Client.m_PublicWin.ShowGiftInfo();
@@ -197,10 +197,10 @@ public class MainWin : MonoBehaviour
 		else
 		{
 			// The chosen bike is stored before the map opens and the save is written.
-			m_Client.m_nPlayerBase.m_nCurrentMotoIndex = m_nCurrentMotoIndex;
+			m_Client.m_PlayerBase.m_nCurrentMotoIndex = m_nCurrentMotoIndex;
 			
 			m_Client.ShowMapWindow();
-			m_Client.m_nPlayerBase.SaveMotoItem();
+			m_Client.m_PlayerBase.SaveMotoItem();
 
 			// A popup order of 1 adds a random gift offer. The date type picks the 10 or 20 gift
 			// list, and each list must be non-empty.
@@ -215,7 +215,7 @@ public class MainWin : MonoBehaviour
 				{
 					giftId = m_Client.m_PublicWin.m_n20RMBGift[Random.Range(0, m_Client.m_PublicWin.m_n20RMBGift.Length)];
 				}
-				m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(giftId);
+				m_Client.m_PublicWin.m_GiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(giftId);
 				m_Client.m_PublicWin.ShowGiftInfo();
 			}
 		}
@@ -225,22 +225,22 @@ public class MainWin : MonoBehaviour
 	public void Main_BuyBt_Event(GameObject obj, int index)
 	{	
 		SoundManger.playOneShot(Comm.SOUND_BTN, 1);
-		MotoItem motoItem = m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex];
-		if(m_Client.m_nPlayerBase.m_nGold >= motoItem.m_nTemplate.m_nDiamond_Price)
+		MotoItem motoItem = m_Client.m_PlayerBase.m_lMotoItems[m_nCurrentMotoIndex];
+		if(m_Client.m_PlayerBase.m_nGold >= motoItem.m_Template.m_nDiamond_Price)
 		{
 			// Ownership is updated before the gold is taken. Both are then saved, and the display
 			// is refreshed.
 			BuyMotoUpdate();
 			// UseGold is passed a negative price to spend gold.
-			m_Client.m_nPlayerBase.UseGold(-motoItem.m_nTemplate.m_nDiamond_Price);
-			m_Client.m_nPlayerBase.SaveCurrency();	
-			m_Client.m_nPlayerBase.SaveMotoItem();
+			m_Client.m_PlayerBase.UseGold(-motoItem.m_Template.m_nDiamond_Price);
+			m_Client.m_PlayerBase.SaveCurrency();	
+			m_Client.m_PlayerBase.SaveMotoItem();
 			m_Client.m_PublicWin.ShowCurrency();
 		}	
 		else
 		{
 			m_Client.m_PublicWin.m_bIsMotoGold = true;
-			m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(10);
+			m_Client.m_PublicWin.m_GiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(10);
 			m_Client.m_PublicWin.ShowGiftInfo();
 		}
 	}
@@ -251,10 +251,10 @@ public class MainWin : MonoBehaviour
 	/// </summary>
 	public void BuyMotoUpdate()
 	{
-		m_StarBtn.GetComponent<UISprite>().spriteName = "Main_Start_Bt";
-		m_Client.m_nPlayerBase.m_lMotaItmes[m_Client.m_nPlayerBase.m_nCurrentMotoIndex].m_nState = 1; 
-		m_Client.m_nPlayerBase.m_nCurrentMotoIndex = m_nCurrentMotoIndex;
-		m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex].m_nState = 2;
+		m_StartBtn.GetComponent<UISprite>().spriteName = "Main_Start_Bt";
+		m_Client.m_PlayerBase.m_lMotoItems[m_Client.m_PlayerBase.m_nCurrentMotoIndex].m_nState = 1; 
+		m_Client.m_PlayerBase.m_nCurrentMotoIndex = m_nCurrentMotoIndex;
+		m_Client.m_PlayerBase.m_lMotoItems[m_nCurrentMotoIndex].m_nState = 2;
 	}
 	
 	public void Main_SetBt_Event(GameObject ojb, int index)
@@ -265,7 +265,7 @@ public class MainWin : MonoBehaviour
 		ShowSetPanel();
 	}
 	
-	public void Main_ShoBt_Event(GameObject obj, int index)
+	public void Main_ShopBt_Event(GameObject obj, int index)
 	{		
 		// Reuses the shop's gift button handler, passing the shop's own gift object and index 0.
 		m_Client.m_PublicWin.ShopPanel_GiftBt_Event(m_Client.m_PublicWin.m_ShopWin.transform.Find("GoldList").Find("gift").gameObject,0);
@@ -279,10 +279,10 @@ public class MainWin : MonoBehaviour
 		// Wraps from the first bike to the last. With 3 bikes, index 0 moves to 2.
 		if(m_nCurrentMotoIndex == -1)
 		{
-			m_nCurrentMotoIndex = m_Client.m_nPlayerBase.m_lMotaItmes.Count - 1;
+			m_nCurrentMotoIndex = m_Client.m_PlayerBase.m_lMotoItems.Count - 1;
 		}
 		
-		ShowMoto(m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex]);
+		ShowMoto(m_Client.m_PlayerBase.m_lMotoItems[m_nCurrentMotoIndex]);
 	}
 	
 	//向右
@@ -292,15 +292,15 @@ public class MainWin : MonoBehaviour
 		
 		m_nCurrentMotoIndex++;
 		// Wraps from the last bike back to 0.
-		if(m_nCurrentMotoIndex == m_Client.m_nPlayerBase.m_lMotaItmes.Count)
+		if(m_nCurrentMotoIndex == m_Client.m_PlayerBase.m_lMotoItems.Count)
 		{
 			m_nCurrentMotoIndex = 0;
 		}
 		
-		ShowMoto(m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex]);
+		ShowMoto(m_Client.m_PlayerBase.m_lMotoItems[m_nCurrentMotoIndex]);
 	}
 	
-	public void ClearMotoModle()
+	public void ClearMotoModel()
 	{
 		for(int i = 0; i < m_MotoNodeObj.transform.childCount; i++)
 		{
@@ -381,7 +381,7 @@ public class MainWin : MonoBehaviour
 			SoundManger.isButtonSound = !SoundManger.isButtonSound;
 		}
 		
-		SoundManger.SaveEnble();
+		SoundManger.SaveEnable();
 		ShowSetPanel();
 	}
 
@@ -390,7 +390,7 @@ public class MainWin : MonoBehaviour
 	{
 		SoundManger.playOneShot(Comm.SOUND_BTN, 1);
 
-		m_Client.m_PublicWin.m_nGiftTemplate = m_nGiftTemplate;
+		m_Client.m_PublicWin.m_GiftTemplate = m_GiftTemplate;
 		m_Client.m_PublicWin.ShowGiftInfo();
 	}
 
@@ -400,10 +400,10 @@ public class MainWin : MonoBehaviour
 		// Picks a random gift from the 20 list for the main-window gift button. The list must not
 		// be empty.
 		int id = m_Client.m_PublicWin.m_n20RMBGift[Random.Range(0, m_Client.m_PublicWin.m_n20RMBGift.Length)];
-		m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(id);
+		m_GiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(id);
 		
 		UILabel label = m_GiftObj.GetComponentInChildren<UILabel>();
-		label.text = m_nGiftTemplate.m_strName;
+		label.text = m_GiftTemplate.m_strName;
 	}
 
 	//关于

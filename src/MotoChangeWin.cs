@@ -11,7 +11,7 @@ public class MotoChangeWin : MonoBehaviour
 	
 
 	private GameObject		m_StartGameBtn;					//开始游戏
-	private GameObject		m_ButMotoBtn;					//购买摩托车
+	private GameObject		m_BuyMotoBtn;					//购买摩托车
 	
 	private int				m_nCurrentMotoIndex;			//当前摩托位置
 	
@@ -27,12 +27,12 @@ public class MotoChangeWin : MonoBehaviour
 		m_Win = GameObject.Find("MotoChangePanel");
 		
 		m_StartGameBtn = m_Win.transform.Find("StarGame").gameObject;
-		m_ButMotoBtn = m_Win.transform.Find("Buy").gameObject;
+		m_BuyMotoBtn = m_Win.transform.Find("Buy").gameObject;
 		
 		// Always opens on the first bike, not the saved current one.
 		m_nCurrentMotoIndex = 0;
 		ShowMoto();
-		WindEvent();
+		WinEvent();
 	}
 	
 	// Update is called once per frame
@@ -41,32 +41,32 @@ public class MotoChangeWin : MonoBehaviour
 	}
 	
 	//按钮消息挂接
-	void WindEvent()
+	void WinEvent()
 	{
 		//左右
 		m_Win.transform.Find("back").GetComponent<UIGameEvent>().onClick = MotoChange_BackBt_Event;
 		m_Win.transform.Find("font").GetComponent<UIGameEvent>().onClick = MotoChange_FrontBt_Event;
 		
 		m_StartGameBtn.GetComponent<UIGameEvent>().onClick = MotoChange_StartGameBt_Event;
-		m_ButMotoBtn.GetComponent<UIGameEvent>().onClick = MotoChange_BuyBt_Event;
+		m_BuyMotoBtn.GetComponent<UIGameEvent>().onClick = MotoChange_BuyBt_Event;
 	}
 	
 	//显示摩托车
 	void ShowMoto()
 	{
-		MotoItem motoItem = m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex];
+		MotoItem motoItem = m_Client.m_PlayerBase.m_lMotoItems[m_nCurrentMotoIndex];
 		m_Client.m_PublicWin.ShowMotoName(motoItem);
 
 		// Only state 0 counts as locked. Both 1 and 2 allow starting.
 		if(motoItem.m_nState == 0)
 		{
 			m_StartGameBtn.SetActive(false);
-			m_ButMotoBtn.SetActive(true);
+			m_BuyMotoBtn.SetActive(true);
 		}
 		else
 		{
 			m_StartGameBtn.SetActive(true);
-			m_ButMotoBtn.SetActive(false);
+			m_BuyMotoBtn.SetActive(false);
 		}
 	}
 	
@@ -77,7 +77,7 @@ public class MotoChangeWin : MonoBehaviour
 		// Wraps left from 0 to the last index.
 		if(m_nCurrentMotoIndex == -1)
 		{
-			m_nCurrentMotoIndex = m_Client.m_nPlayerBase.m_lMotaItmes.Count - 1;
+			m_nCurrentMotoIndex = m_Client.m_PlayerBase.m_lMotoItems.Count - 1;
 		}
 		
 		ShowMoto();
@@ -88,7 +88,7 @@ public class MotoChangeWin : MonoBehaviour
 	{
 		m_nCurrentMotoIndex++;
 		// Wraps right from Count back to 0.
-		if(m_nCurrentMotoIndex == m_Client.m_nPlayerBase.m_lMotaItmes.Count)
+		if(m_nCurrentMotoIndex == m_Client.m_PlayerBase.m_lMotoItems.Count)
 		{
 			m_nCurrentMotoIndex = 0;
 		}
@@ -101,10 +101,10 @@ public class MotoChangeWin : MonoBehaviour
 	{
 		// Hands the picked bike on as the current one and saves it, then starts the race and hides
 		// the shared public UI.
-		m_Client.m_nPlayerBase.m_lMotaItmes[m_Client.m_nPlayerBase.m_nCurrentMotoIndex].m_nState = 1;
-		m_Client.m_nPlayerBase.m_nCurrentMotoIndex = m_nCurrentMotoIndex;
-		m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex].m_nState = 2;
-		m_Client.m_nPlayerBase.SaveMotoItem();
+		m_Client.m_PlayerBase.m_lMotoItems[m_Client.m_PlayerBase.m_nCurrentMotoIndex].m_nState = 1;
+		m_Client.m_PlayerBase.m_nCurrentMotoIndex = m_nCurrentMotoIndex;
+		m_Client.m_PlayerBase.m_lMotoItems[m_nCurrentMotoIndex].m_nState = 2;
+		m_Client.m_PlayerBase.SaveMotoItem();
 		m_Client.ShowBattleWindow();
 		m_Client.m_PublicWin.ShowPublic(false);
 	}
@@ -112,19 +112,19 @@ public class MotoChangeWin : MonoBehaviour
 	//购买
 	void MotoChange_BuyBt_Event(GameObject obj, int index)
 	{
-		MotoItem motoItem = m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex];
-		if(m_Client.m_nPlayerBase.m_nGold >= motoItem.m_nTemplate.m_nDiamond_Price)
+		MotoItem motoItem = m_Client.m_PlayerBase.m_lMotoItems[m_nCurrentMotoIndex];
+		if(m_Client.m_PlayerBase.m_nGold >= motoItem.m_Template.m_nDiamond_Price)
 		{
 			motoItem.m_nState = 1;
-			m_Client.m_nPlayerBase.UseGold(-motoItem.m_nTemplate.m_nDiamond_Price);
-			m_Client.m_nPlayerBase.SaveCurrency();
-			m_Client.m_nPlayerBase.SaveMotoItem();
+			m_Client.m_PlayerBase.UseGold(-motoItem.m_Template.m_nDiamond_Price);
+			m_Client.m_PlayerBase.SaveCurrency();
+			m_Client.m_PlayerBase.SaveMotoItem();
 			m_Client.m_PublicWin.ShowCurrency();
 			ShowMoto();
 		}
 		else
 		{
-			m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(10);
+			m_Client.m_PublicWin.m_GiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(10);
 			m_Client.m_PublicWin.ShowGiftInfo();
 		}
 	}

@@ -9,7 +9,7 @@ public class MotorCamera : MonoBehaviour {
 	
 	private float m_nSmooth;		//平滑
 	private float m_nDistance;		//距离
-	private float m_nHaight;		//高度
+	private float m_nHeight;		//高度
 	private float m_nAngle;
 	
 	/// <summary>
@@ -22,7 +22,7 @@ public class MotorCamera : MonoBehaviour {
 	{
 		m_nSmooth = 0.3f;
 		m_nDistance = 1.2f;
-		m_nHaight = 1.3f;
+		m_nHeight = 1.3f;
 		m_nAngle = 26;
 	}
 	
@@ -46,6 +46,6 @@ public class MotorCamera : MonoBehaviour {
 		
 		Vector3 backV = transform.rotation * -Vector3.forward;
 		// Sits 1.3 above the target and 3.3 behind along the pitched view direction.
-		transform.position = target.position + new Vector3(0, m_nHaight, 0) + backV * 3.3f;
+		transform.position = target.position + new Vector3(0, m_nHeight, 0) + backV * 3.3f;
 	}
 }

@@ -84,11 +84,11 @@ public class MyMoto
 
     public GameObject m_MagnetEffect;//磁铁道具特效
     public GameObject m_GoldEffect;//加速器道具特效
-    public GameObject m_GetN20Effect;// 氮气道具特效
+    public GameObject m_GetN2OEffect;// 氮气道具特效
     public GameObject m_ScreenEffect;// 道具使
-    public float m_fColliSionTime = 0f;
+    public float m_fCollisionTime = 0f;
 
-    public bool m_bColliSionFlag = false;
+    public bool m_bCollisionFlag = false;
 
 
      
@@ -113,7 +113,7 @@ public class MyMoto
     public float m_nSceneDistance = 0;
     public MotoTemplate m_Template;
     public Transform m_LastHit;
-    public Material m_MoToMaterial;
+    public Material m_MotoMaterial;
     //保持TurnObj的localEulerAngles不变
     public Vector3 m_TurnObjEulerAngles = Vector3.zero;
     //保持MotoPlayer的localEulerAngles不变
@@ -223,12 +223,12 @@ public class MyMoto
 
         // After a collision, the flag stays set for 2 s. While it is set, CheckItem ignores boost
         // pickups and does not kill the bike on obstacles.
-        if(m_bColliSionFlag)
+        if(m_bCollisionFlag)
         {
-            m_fColliSionTime += nTime;
-            if(m_fColliSionTime >= 2f)
+            m_fCollisionTime += nTime;
+            if(m_fCollisionTime >= 2f)
             {
-                m_bColliSionFlag = false;
+                m_bCollisionFlag = false;
             }
         }
 
@@ -244,7 +244,7 @@ public class MyMoto
     public bool Create()
     {
      
-		m_Template = m_Client.m_nPlayerBase.GetCurrentTemplate();
+		m_Template = m_Client.m_PlayerBase.GetCurrentTemplate();
 
         GameObject objLoad = Resources.Load("Perfabs/" + m_Template.m_strMesh) as GameObject;
 		m_Obj = UnityEngine.Object.Instantiate(objLoad) as GameObject;
@@ -294,11 +294,11 @@ public class MyMoto
         RoadTemplate template = m_Client.m_SceneWin.m_Scene.m_Template;
 
         //计算目标地点
-        m_Obj.transform.position = new Vector3(template.m_nBrith_Pos[0], 1f, template.m_nBrith_Pos[1]);
+        m_Obj.transform.position = new Vector3(template.m_nBirth_Pos[0], 1f, template.m_nBirth_Pos[1]);
         // The visible model sits at m_OffsetPos from the root, raised 1 unit above the spawn
         // height.
         m_SubObj.transform.position = new Vector3(m_Obj.transform.position.x + m_OffsetPos.x, 1 + m_OffsetPos.y, m_Obj.transform.position.z + m_OffsetPos.z);
-        m_Obj.transform.localEulerAngles = new Vector3(0, template.m_nBrith_Pos[2], 0);
+        m_Obj.transform.localEulerAngles = new Vector3(0, template.m_nBirth_Pos[2], 0);
         m_Obj.transform.Find("Shadow").localPosition = new Vector3(0f, -0.45f, m_OffsetPos.z);
 
 		//创建火花
@@ -349,12 +349,12 @@ public class MyMoto
         m_GoldEffect.SetActive(false);
 
         magnetObj = Resources.Load("effect/Effect_GetN2O") as GameObject;
-        m_GetN20Effect = UnityEngine.Object.Instantiate(magnetObj) as GameObject;
-        m_GetN20Effect.name = "getn20Effect";
-        m_GetN20Effect.transform.parent = m_TurnObj.transform;
-        m_GetN20Effect.transform.localPosition = new Vector3(0f, 1.29f, 0f);
-        m_GetN20Effect.transform.localEulerAngles = new Vector3(180f, 0f, 0f);
-        m_GetN20Effect.SetActive(false);
+        m_GetN2OEffect = UnityEngine.Object.Instantiate(magnetObj) as GameObject;
+        m_GetN2OEffect.name = "getn20Effect";
+        m_GetN2OEffect.transform.parent = m_TurnObj.transform;
+        m_GetN2OEffect.transform.localPosition = new Vector3(0f, 1.29f, 0f);
+        m_GetN2OEffect.transform.localEulerAngles = new Vector3(180f, 0f, 0f);
+        m_GetN2OEffect.SetActive(false);
 
         magnetObj = Resources.Load("effect/Effect_Speed") as GameObject;
         m_AddSpeedPs = UnityEngine.Object.Instantiate(magnetObj) as GameObject;
@@ -397,31 +397,31 @@ public class MyMoto
     {
 
         //使用道具
-        if(m_Client.m_nPlayerBase.m_nItemsCount[(int)Comm.SceneItemType.ENUM_ITEM_N2O] > 0)
+        if(m_Client.m_PlayerBase.m_nItemsCount[(int)Comm.SceneItemType.ENUM_ITEM_N2O] > 0)
         {
             m_nMaxNitrogenValue *= Comm.ITEM_ATTRIBUTE[(int)Comm.SceneItemType.ENUM_ITEM_N2O];
-            m_Client.m_nPlayerBase.m_nItemsCount[(int)Comm.SceneItemType.ENUM_ITEM_N2O] -= 1;
+            m_Client.m_PlayerBase.m_nItemsCount[(int)Comm.SceneItemType.ENUM_ITEM_N2O] -= 1;
         }
 
-        if(m_Client.m_nPlayerBase.m_nItemsCount[(int)Comm.SceneItemType.ENUM_ITEN_ADDPLAYER] > 0)
+        if(m_Client.m_PlayerBase.m_nItemsCount[(int)Comm.SceneItemType.ENUM_ITEN_ADDPLAYER] > 0)
         {
             m_nSpeed += Comm.ITEM_ATTRIBUTE[(int)Comm.SceneItemType.ENUM_ITEN_ADDPLAYER];
-            m_Client.m_nPlayerBase.m_nItemsCount[(int)Comm.SceneItemType.ENUM_ITEN_ADDPLAYER] -= 1;
+            m_Client.m_PlayerBase.m_nItemsCount[(int)Comm.SceneItemType.ENUM_ITEN_ADDPLAYER] -= 1;
         }
 
-        if(m_Client.m_nPlayerBase.m_nItemsCount[(int)Comm.SceneItemType.ENUM_ITEM_STARTACCELERATION] > 0)
+        if(m_Client.m_PlayerBase.m_nItemsCount[(int)Comm.SceneItemType.ENUM_ITEM_STARTACCELERATION] > 0)
         {
             m_nMotoBeginAddSpeed += Comm.ITEM_ATTRIBUTE[(int)Comm.SceneItemType.ENUM_ITEM_STARTACCELERATION];
-            m_Client.m_nPlayerBase.m_nItemsCount[(int)Comm.SceneItemType.ENUM_ITEM_STARTACCELERATION] -= 1;
+            m_Client.m_PlayerBase.m_nItemsCount[(int)Comm.SceneItemType.ENUM_ITEM_STARTACCELERATION] -= 1;
         }
 
-        if(m_Client.m_nPlayerBase.m_nItemsCount[(int)Comm.SceneItemType.ENUM_ITEN_ADDSTARTPLAYER] > 0)
+        if(m_Client.m_PlayerBase.m_nItemsCount[(int)Comm.SceneItemType.ENUM_ITEN_ADDSTARTPLAYER] > 0)
         {
             BeginAddSpeed();
-            m_Client.m_nPlayerBase.m_nItemsCount[(int)Comm.SceneItemType.ENUM_ITEN_ADDSTARTPLAYER] -= 1;
+            m_Client.m_PlayerBase.m_nItemsCount[(int)Comm.SceneItemType.ENUM_ITEN_ADDSTARTPLAYER] -= 1;
         }
 
-        m_Client.m_nPlayerBase.SaveItemCount();
+        m_Client.m_PlayerBase.SaveItemCount();
     }
 
     public void Release()
@@ -1135,8 +1135,8 @@ public class MyMoto
         Vector3 screen_pos = m_Client.m_Camera.WorldToScreenPoint(world_pos);
         Vector3 ui_pos = m_Client.m_UiCamera.ScreenToWorldPoint(screen_pos);
         ui_pos.z = 0f;
-        m_Win.m_AimSprte.gameObject.SetActive(true);
-        m_Win.m_AimSprte.transform.position = ui_pos;
+        m_Win.m_AimSprite.gameObject.SetActive(true);
+        m_Win.m_AimSprite.transform.position = ui_pos;
 
         Debug.DrawRay(frontCollectPos, m_Obj.transform.forward * nDistance, Color.white);
 
@@ -1177,7 +1177,7 @@ public class MyMoto
                 Item item = m_Win.m_Scene.m_ItemList[nIndex - 100];
                 // During the collision window, items with template id 13 or 14 cannot be picked
                 // up.
-                if(m_bColliSionFlag)  // 碰撞时间限制
+                if(m_bCollisionFlag)  // 碰撞时间限制
                 {
                     //如果碰撞的是加减速，不允许吃
                     if (item.m_Template.m_nId == 13 || item.m_Template.m_nId == 14)
@@ -1191,7 +1191,7 @@ public class MyMoto
             }
             else
             {   //碰撞的不是物品
-                if(!m_bColliSionFlag)
+                if(!m_bCollisionFlag)
                 {
                     ChangeToDeath();
 					m_nCurrentSpeed = 0;

@@ -17,10 +17,10 @@ public class PlayerBase
 	public int m_nChangerMapIndex = 0;  					//当前地图id
 	public int[] m_nItemsCount = null; 		//当前拥有的道具数量
 	
-	public List<MotoItem> m_lMotaItmes = new List<MotoItem>();
+	public List<MotoItem> m_lMotoItems = new List<MotoItem>();
 	public List<LevelItem> m_lLevelItems = new List<LevelItem>();
-	public int m_nGetPhysiclTime = 0;    //上次领取体力时间（距离1970）
-	public int m_nMaxPhyscil = 0;     //上限体力
+	public int m_nGetPhysicalTime = 0;    //上次领取体力时间（距离1970）
+	public int m_nMaxPhysical = 0;     //上限体力
 	public int m_nGetFreeGift = 0;      //是否领取了免费大礼包
 	public int m_nBuyNewGift = 0;       //是否购买了新手礼包
 	public int m_nBuyHappyGift = 0;      //是否购买了祝福礼包
@@ -48,19 +48,19 @@ public class PlayerBase
 			// for that value.
 			item1.m_nState = 2;
 			item1.InitTemplate ();
-			m_lMotaItmes.Add (item1);
+			m_lMotoItems.Add (item1);
 			
 			MotoItem item2 = new MotoItem ();
 			item2.m_nID = 2;
 			item2.m_nState = 0;
 			item2.InitTemplate ();
-			m_lMotaItmes.Add (item2);
+			m_lMotoItems.Add (item2);
 			
 			MotoItem item3 = new MotoItem ();
 			item3.m_nID = 3;
 			item3.m_nState = 0;
 			item3.InitTemplate ();
-			m_lMotaItmes.Add (item3);
+			m_lMotoItems.Add (item3);
 			
 			m_nCurrentMotoIndex = 0;
 			
@@ -88,7 +88,7 @@ public class PlayerBase
 				string[] value = PlayerPrefs.GetString ("moto_item_" + i).Split (',');
 				item.Set (value);
 				item.InitTemplate ();
-				m_lMotaItmes.Add (item);
+				m_lMotoItems.Add (item);
 				if (item.m_nState == 2) {   //当前已穿上的赛车
 					// If more than one saved bike has state 2, the last one wins; if none does,
 					// the index stays 0.
@@ -107,7 +107,7 @@ public class PlayerBase
 			}
 		}
 		// The cap is read before EnergyInit, because stamina refill clamps to it.
-		GetPhyscilMax ();
+		GetPhysicalMax ();
 		EnergyInit (); //恢复体力
 	}
 	/// <summary>
@@ -150,18 +150,18 @@ public class PlayerBase
 	/// <summary>
 	///体力上限
 	/// </summary>
-	public void GetPhyscilMax ()
+	public void GetPhysicalMax ()
 	{
-		// With no saved value this falls back to Comm.PHYSICL_MAX; SavePhysiclMax only needs to be
+		// With no saved value this falls back to Comm.PHYSICAL_MAX; SavePhysicalMax only needs to be
 		// called once the cap has been raised.
-		m_nMaxPhyscil = PlayerPrefs.GetInt ("moto_max_physicl", Comm.PHYSICL_MAX);
+		m_nMaxPhysical = PlayerPrefs.GetInt ("moto_max_physicl", Comm.PHYSICAL_MAX);
 	}
 	/// <summary>
 	///保存体力上限 
 	/// </summary>
-	public void SavePhysiclMax ()
+	public void SavePhysicalMax ()
 	{
-		PlayerPrefs.SetInt ("moto_max_physicl", m_nMaxPhyscil);
+		PlayerPrefs.SetInt ("moto_max_physicl", m_nMaxPhysical);
 	}
 	
 	/// <summary>
@@ -174,8 +174,8 @@ public class PlayerBase
 		m_nPhysical += physical;
 		// Type 0 is a refill and is clamped to the cap. Any other type is a grant that may push
 		// stamina above the cap, for example cap 5, stamina 4, +20 gives 24.
-		if (type == 0 && m_nPhysical > m_nMaxPhyscil) {
-			m_nPhysical = m_nMaxPhyscil;
+		if (type == 0 && m_nPhysical > m_nMaxPhysical) {
+			m_nPhysical = m_nMaxPhysical;
 		}
 	}
 	/// <summary>
@@ -230,9 +230,9 @@ public class PlayerBase
 	{
 		// Keys of entries past the new count are never deleted; the load loop reads only up to the
 		// saved count, so they are ignored.
-		PlayerPrefs.SetInt ("moto_item_count", m_lMotaItmes.Count);
-		for (int i = 0; i < m_lMotaItmes.Count; i++) {
-			PlayerPrefs.SetString ("moto_item_" + i, m_lMotaItmes [i].ToString ());
+		PlayerPrefs.SetInt ("moto_item_count", m_lMotoItems.Count);
+		for (int i = 0; i < m_lMotoItems.Count; i++) {
+			PlayerPrefs.SetString ("moto_item_" + i, m_lMotoItems [i].ToString ());
 		}
 	}
 	/// <summary>
@@ -277,7 +277,7 @@ public class PlayerBase
 	public MotoTemplate GetCurrentTemplate ()
 	{
 		// This throws if no bikes were loaded.
-		return m_lMotaItmes [m_nCurrentMotoIndex].m_nTemplate;
+		return m_lMotoItems [m_nCurrentMotoIndex].m_Template;
 	}
 	/// <summary>
 	/// 更新领取体力时间状态
@@ -286,31 +286,31 @@ public class PlayerBase
 	{
 		DateTime nowTime = DateTime.Now;
 		// Seconds are counted from 08:00 on 1 Jan 1970 in local DateTime.Now, not UTC. The same
-		// base must be used in UpDateEnergy, or refill amounts will drift.
+		// base must be used in UpdateEnergy, or refill amounts will drift.
 		DateTime firstTime = new DateTime (1970, 1, 1, 8, 0, 0);
 		TimeSpan timeSpan = nowTime - firstTime;
 		// The count is stored as an int, so it holds seconds only up to int.MaxValue from the
 		// base.
 		PlayerPrefs.SetInt ("moto_physicl_time", (int)(timeSpan.TotalSeconds));
-		m_nGetPhysiclTime = (int)(timeSpan.TotalSeconds);
+		m_nGetPhysicalTime = (int)(timeSpan.TotalSeconds);
 	}
 
 	/// <summary>
 	/// 体力恢复更新
 	/// </summary>
-	public TimeSpan UpDateEnergy ()
+	public TimeSpan UpdateEnergy ()
 	{
 		DateTime nowTime = DateTime.Now;
 		DateTime firstTime = new DateTime (1970, 1, 1, 8, 0, 0);
-		firstTime = firstTime.AddSeconds ((double)m_nGetPhysiclTime);
+		firstTime = firstTime.AddSeconds ((double)m_nGetPhysicalTime);
 		TimeSpan timeSpan = nowTime - firstTime;
-		// Only whole refill periods count. For example, with PHYSICL_ADD_TIME 300, 700 s gives 2
+		// Only whole refill periods count. For example, with PHYSICAL_ADD_TIME 300, 700 s gives 2
 		// points.
-		int energy = (int)(timeSpan.TotalSeconds / Comm.PHYSICL_ADD_TIME);
+		int energy = (int)(timeSpan.TotalSeconds / Comm.PHYSICAL_ADD_TIME);
 		if (energy > 0) {
 			// The refill is added only while below the cap, and UsePhysical clamps it. Grants
 			// above the cap are kept.
-			if (m_nPhysical < m_nMaxPhyscil) {
+			if (m_nPhysical < m_nMaxPhysical) {
 				UsePhysical (energy, 0);
 			}
 			// The time resets to now even when stamina is full, and leftover seconds of a partial
@@ -328,15 +328,15 @@ public class PlayerBase
 
 	public void EnergyInit ()
 	{
-		m_nGetPhysiclTime = PlayerPrefs.GetInt ("moto_physicl_time", 0);
+		m_nGetPhysicalTime = PlayerPrefs.GetInt ("moto_physicl_time", 0);
 		//如果没有领取过体力了
-		if (m_nGetPhysiclTime == 0) {
+		if (m_nGetPhysicalTime == 0) {
 			//领取最大体力
-			UsePhysical (Comm.PHYSICL_MAX, 0);
+			UsePhysical (Comm.PHYSICAL_MAX, 0);
 			SaveCurrency ();
 			SaveTime ();
 		} else {
-			UpDateEnergy ();
+			UpdateEnergy ();
 		}
 	}
 
@@ -389,11 +389,11 @@ public class MotoItem
 	public int m_nID;
 	public int m_nState;
 	
-	public MotoTemplate m_nTemplate;
+	public MotoTemplate m_Template;
 	
 	public void InitTemplate ()
 	{
-		m_nTemplate = Client.GetInstance ().m_MotoTemplateManager.GetTemplate (m_nID);
+		m_Template = Client.GetInstance ().m_MotoTemplateManager.GetTemplate (m_nID);
 	}
 	
 	public override string ToString ()
@@ -424,11 +424,11 @@ public class LevelItem{
     public int m_nTime;     //通关时间
     public int m_nRanking;  //通关排行
 	
-	public RoadTemplate m_nTemplate;
+	public RoadTemplate m_Template;
     
 	public void InitTemplate ()
 	{
-		m_nTemplate = Client.GetInstance ().m_RoadTemplateManager.GetTemplate (m_nID);
+		m_Template = Client.GetInstance ().m_RoadTemplateManager.GetTemplate (m_nID);
 	}
     
 	public override string ToString ()
@@ -456,11 +456,11 @@ public class LevelItem{
     public int GetMapId()
     {
         // The template is loaded lazily, so levels built without InitTemplate still get a map ID.
-        if (m_nTemplate == null)
+        if (m_Template == null)
         {
             InitTemplate();
         }
-        return m_nTemplate.m_nMapid;
+        return m_Template.m_nMapid;
     }
 
 

@@ -16,7 +16,7 @@ public class RoadTemplate
     public int[][] m_nItem_List;        //道具路径，一条一项
     public int m_nDir;                  //方向 1正向 -1反向
     public int m_nCircle_Count;         //圈数
-    public float[] m_nBrith_Pos;        //玩家出生点 x, z, 朝向
+    public float[] m_nBirth_Pos;        //玩家出生点 x, z, 朝向
     public int[] m_nAimoto_List;        //Ai摩托ID
     public float[][] m_nAimoto_Birth_Pos;   //Ai出生点 x, z, 朝向, 里程
     public float[] m_nAimoto_Speed;     //Ai速度
@@ -79,7 +79,7 @@ public class RoadTemplateManager
         rt.m_nItem_List = new int[][] { new int[] { 1 }, new int[] { 2 }, new int[] { 3 }, new int[] { 4 } };
         rt.m_nDir = 1;
         rt.m_nCircle_Count = 2;
-        rt.m_nBrith_Pos = new float[] { -7.4f, 12f, 0f };
+        rt.m_nBirth_Pos = new float[] { -7.4f, 12f, 0f };
         rt.m_nAimoto_List = new int[] { 4, 5, 6 };
         rt.m_nAimoto_Birth_Pos = new float[][] { new float[] { -6.5f, 18f, 0f, 0f }, new float[] { -3f, 14f, 0f, 0f }, new float[] { 1f, 16f, 0f, 0f } };
         rt.m_nAimoto_Speed = new float[] { 28f, 26f, 24f };
@@ -102,7 +102,7 @@ public class RoadTemplateManager
         rt.m_nItem_List = new int[][] { new int[] { 1 }, new int[] { 2 }, new int[] { 3 }, new int[] { 4 } };
         rt.m_nDir = 1;
         rt.m_nCircle_Count = 2;
-        rt.m_nBrith_Pos = new float[] { -7.4f, 12f, 0f };
+        rt.m_nBirth_Pos = new float[] { -7.4f, 12f, 0f };
         rt.m_nAimoto_List = new int[] { 4, 5, 6 };
         rt.m_nAimoto_Birth_Pos = new float[][] { new float[] { -6.5f, 18f, 0f, 0f }, new float[] { -3f, 14f, 0f, 0f }, new float[] { 1f, 16f, 0f, 0f } };
         rt.m_nAimoto_Speed = new float[] { 32f, 30f, 28f };
@@ -125,7 +125,7 @@ public class RoadTemplateManager
         rt.m_nItem_List = new int[][] { new int[] { 1 }, new int[] { 2 }, new int[] { 3 }, new int[] { 4 } };
         rt.m_nDir = 1;
         rt.m_nCircle_Count = 2;
-        rt.m_nBrith_Pos = new float[] { -7.4f, 12f, 0f };
+        rt.m_nBirth_Pos = new float[] { -7.4f, 12f, 0f };
         rt.m_nAimoto_List = new int[] { 4, 5, 6 };
         rt.m_nAimoto_Birth_Pos = new float[][] { new float[] { -6.5f, 18f, 0f, 0f }, new float[] { -3f, 14f, 0f, 0f }, new float[] { 1f, 16f, 0f, 0f } };
         rt.m_nAimoto_Speed = new float[] { 32f, 31f, 30f };
@@ -148,7 +148,7 @@ public class RoadTemplateManager
         rt.m_nItem_List = new int[][] { new int[] { 1 }, new int[] { 2 }, new int[] { 3 }, new int[] { 4 } };
         rt.m_nDir = 1;
         rt.m_nCircle_Count = 1;
-        rt.m_nBrith_Pos = new float[] { -7.4f, 12f, 0f };
+        rt.m_nBirth_Pos = new float[] { -7.4f, 12f, 0f };
         rt.m_nAimoto_List = new int[] { 4, 5, 6 };
         rt.m_nAimoto_Birth_Pos = new float[][] { new float[] { -6.5f, 18f, 0f, 0f }, new float[] { -3f, 14f, 0f, 0f }, new float[] { 1f, 16f, 0f, 0f } };
         rt.m_nAimoto_Speed = new float[] { 30f, 30f, 30f };
@@ -171,7 +171,7 @@ public class RoadTemplateManager
         rt.m_nItem_List = new int[][] { new int[] { 1 }, new int[] { 2 }, new int[] { 3 }, new int[] { 4 } };
         rt.m_nDir = 1;
         rt.m_nCircle_Count = 2;
-        rt.m_nBrith_Pos = new float[] { -7.4f, 12f, 0f };
+        rt.m_nBirth_Pos = new float[] { -7.4f, 12f, 0f };
         rt.m_nAimoto_List = new int[] { 4, 5, 6 };
         rt.m_nAimoto_Birth_Pos = new float[][] { new float[] { -6.5f, 18f, 0f, 0f }, new float[] { -3f, 14f, 0f, 0f }, new float[] { 1f, 16f, 0f, 0f } };
         rt.m_nAimoto_Speed = new float[] { 35f, 34f, 33f };

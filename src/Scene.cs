@@ -12,7 +12,7 @@ public class Scene
     private Camera m_Camera;
     private float m_nSmooth = 0.3f;
     private float m_nDistance = 6.5f;
-    private float m_nHaight = 2.2f;
+    private float m_nHeight = 2.2f;
     private float m_nAngle = 10f;
 
 
@@ -55,7 +55,7 @@ public class Scene
     /// </summary>
     /// 
     public int m_nRank; //排名
-    public float m_fCurrenTime; //当前时间
+    public float m_fCurrentTime; //当前时间
 
 
     private Vector3 velocity = Vector3.zero;
@@ -88,13 +88,13 @@ public class Scene
         m_MotoRankList = new List<MotoRank>();
         m_nRank = 0;
 
-        m_fCurrenTime = 0.0f;
+        m_fCurrentTime = 0.0f;
         m_nGetWeapon = 1;
-        if (m_Client.m_nPlayerBase.m_nItemsCount[1] > 0)
+        if (m_Client.m_PlayerBase.m_nItemsCount[1] > 0)
         {
             m_nGetWeapon = Comm.ITEM_ATTRIBUTE[1];
-            m_Client.m_nPlayerBase.m_nItemsCount[1]--;
-            m_Client.m_nPlayerBase.SaveItemCount();
+            m_Client.m_PlayerBase.m_nItemsCount[1]--;
+            m_Client.m_PlayerBase.SaveItemCount();
         }
     }
 
@@ -128,7 +128,7 @@ public class Scene
                 m_Client.m_SceneWin.ShowSceneBaseInfo();
                 m_nLastTime = 0;
             }
-            m_fCurrenTime += nTime;
+            m_fCurrentTime += nTime;
         }
         for (int i = 0; i < m_CarList.Length; i++)
         {
@@ -142,7 +142,7 @@ public class Scene
         float angleY = Mathf.SmoothDampAngle(m_Camera.transform.eulerAngles.y, m_MyMoto.m_Obj.transform.eulerAngles.y, ref yVelocity, m_nSmooth);       
         m_Camera.transform.eulerAngles = new Vector3(m_nAngle, angleY, 0);
         Vector3 direction = m_Camera.transform.rotation * -Vector3.forward;
-        m_Camera.transform.position = m_MyMoto.m_SubObj.transform.position + new Vector3(0f, m_nHaight, 0f) + direction * m_nDistance;
+        m_Camera.transform.position = m_MyMoto.m_SubObj.transform.position + new Vector3(0f, m_nHeight, 0f) + direction * m_nDistance;
 
         if (m_MyMoto.m_bNitrogenEnable || m_MyMoto.m_bAddSpeedArea || m_MyMoto.m_bBeginAddSpeedEnable)
         {
@@ -304,7 +304,7 @@ public class Scene
         float angleY = Mathf.SmoothDampAngle(m_Camera.transform.eulerAngles.y, m_MyMoto.m_Obj.transform.eulerAngles.y, ref yVelocity, m_nSmooth);
         m_Camera.transform.eulerAngles = new Vector3(m_nAngle, angleY, 0);
         Vector3 direction = m_Camera.transform.rotation * -Vector3.forward;
-        m_Camera.transform.position = m_MyMoto.m_SubObj.transform.position + new Vector3(0f, m_nHaight, 0f) + direction * m_nDistance;
+        m_Camera.transform.position = m_MyMoto.m_SubObj.transform.position + new Vector3(0f, m_nHeight, 0f) + direction * m_nDistance;
 
         m_Camera.fieldOfView = fieldOfView - farlie * 15;
     }
@@ -316,7 +316,7 @@ public class Scene
     public bool Create()
     {
         m_Camera = m_Client.m_Camera;
-        m_Template = m_Client.m_nPlayerBase.m_lLevelItems[m_Client.m_nPlayerBase.m_nChangerMapIndex].m_nTemplate;
+        m_Template = m_Client.m_PlayerBase.m_lLevelItems[m_Client.m_PlayerBase.m_nChangerMapIndex].m_Template;
         m_MotoRankList.Clear();
         m_nRank = 0;
 
@@ -425,9 +425,9 @@ public class Scene
     {
         if (m_MissleItem == null)
         {
-            m_Client.m_nPlayerBase.m_nItemsCount[0]--;
-            m_Client.m_nPlayerBase.SaveItemCount();
-            m_Client.m_SceneWin.ShowDanDanCount();
+            m_Client.m_PlayerBase.m_nItemsCount[0]--;
+            m_Client.m_PlayerBase.SaveItemCount();
+            m_Client.m_SceneWin.ShowDaoDanCount();
             SoundManger.playOneShot(Comm.DAODAN_ATTACK, 1f);
             
 

@@ -16,31 +16,31 @@ public class SceneWin : MonoBehaviour
     public float m_nLeftPos;
     public float m_nRightPos;
     public int m_nDirMode;
-    public bool m_bIsWind;
+    public bool m_bIsWin;
     public int m_nSerialCount;
     public Transform m_LeftTransform;
     public Transform m_RightTransform;
     public float m_nTime;
     public Scene m_Scene;
-    public LevelItem m_nLevelItem;
+    public LevelItem m_LevelItem;
 
     private UILabel m_SpeedLabel;
     private UILabel m_TimeLabel;
     private UILabel m_RankingLabel;
-    private UILabel m_CicleCountLabel;
+    private UILabel m_CircleCountLabel;
     private UILabel m_DaoDanLabel;
-    private GameObject m_PaseWin;
+    private GameObject m_PauseWin;
     private UISprite m_ControlSprite;
     private GameObject m_ResultWin;
     private UISprite m_PointerSprite;
     private UILabel m_TaskPrompt;
-    public UISprite m_AimSprte;
-    public bool m_bIsPase;
+    public UISprite m_AimSprite;
+    public bool m_bIsPause;
     public GameObject m_AttackEffect;
-    public GameObject m_nDieTex;
+    public GameObject m_DieTex;
     public UISprite m_NumberSprite;
-    public GameObject m_nPromteObj;
-    public GameObject m_nTaskRewardWin;
+    public GameObject m_PromptObj;
+    public GameObject m_TaskRewardWin;
 
     private int[] m_nTaskFlag;
     private int m_nTaskIndex;
@@ -49,7 +49,7 @@ public class SceneWin : MonoBehaviour
     private bool m_bTask;
 
     private bool m_bBrake;
-    private float m_fBtrakeTime;
+    private float m_fBrakeTime;
 
     public float m_nSerialTime = -0.1f;
     private float m_nAccelerationX;
@@ -72,11 +72,11 @@ public class SceneWin : MonoBehaviour
     void Start()
     {
         m_bBrake = false;
-        m_fBtrakeTime = 0;
+        m_fBrakeTime = 0;
 
         // The level item is chosen by the player's current map index, and the map prefab and the
         // goals below are both taken from it.
-        m_nLevelItem = m_Client.m_nPlayerBase.m_lLevelItems[m_Client.m_nPlayerBase.m_nChangerMapIndex];
+        m_LevelItem = m_Client.m_PlayerBase.m_lLevelItems[m_Client.m_PlayerBase.m_nChangerMapIndex];
 
 		m_Client.m_Camera.transform.parent.gameObject.SetActive (true);
         //设置窗口
@@ -102,20 +102,20 @@ public class SceneWin : MonoBehaviour
         m_SpeedLabel = m_Win.transform.Find("BattleWin").Find("NitrogenSpeed").GetComponentInChildren<UILabel>();
         m_PointerSprite = m_Win.transform.Find("BattleWin").Find("NitrogenSpeed").Find("Pointer").GetComponent<UISprite>();
         m_RankingLabel = m_Win.transform.Find("BattleWin").Find("ranking").GetComponentInChildren<UILabel>();
-        m_CicleCountLabel = m_Win.transform.Find("BattleWin").Find("ciclecount").GetComponentInChildren<UILabel>();
+        m_CircleCountLabel = m_Win.transform.Find("BattleWin").Find("ciclecount").GetComponentInChildren<UILabel>();
         m_DaoDanLabel = m_Win.transform.Find("BattleWin").Find("Missle").GetComponentInChildren<UILabel>();
-		m_PaseWin = m_Win.transform.Find("PasePanel").gameObject;
+		m_PauseWin = m_Win.transform.Find("PasePanel").gameObject;
 		m_ResultWin = m_Win.transform.Find("ResultPanel").gameObject;
-        m_nDieTex = m_Win.transform.Find("die").gameObject;
+        m_DieTex = m_Win.transform.Find("die").gameObject;
         m_NumberSprite= m_Win.transform.Find("Number").GetComponent<UISprite>();
         m_ControlSprite= m_Win.transform.Find("BattleWin").Find("Mode").GetComponentInChildren<UISprite>();
 
-        m_nPromteObj = m_ResultWin.transform.Find("Frame").Find("prompt").gameObject;
-        m_nTaskRewardWin = m_Win.transform.Find("TaskPanel").gameObject;
+        m_PromptObj = m_ResultWin.transform.Find("Frame").Find("prompt").gameObject;
+        m_TaskRewardWin = m_Win.transform.Find("TaskPanel").gameObject;
         m_TaskPrompt = m_Win.transform.Find("BattleWin").Find("TaskPrompt").GetComponent<UILabel>();
 
-        m_AimSprte = m_Win.transform.Find("Aim").GetComponent<UISprite>();
-        m_AimSprte.transform.gameObject.SetActive(true);
+        m_AimSprite = m_Win.transform.Find("Aim").GetComponent<UISprite>();
+        m_AimSprite.transform.gameObject.SetActive(true);
 
         //wind
         WinEvent();
@@ -123,7 +123,7 @@ public class SceneWin : MonoBehaviour
         //加载地图
         #region 加载地图
         //加载地形
-        GameObject pObj = (GameObject)Resources.Load("Perfabs/Map" + m_nLevelItem.GetMapId());
+        GameObject pObj = (GameObject)Resources.Load("Perfabs/Map" + m_LevelItem.GetMapId());
         GameObject goMap = (GameObject)GameObject.Instantiate(pObj);
         goMap.transform.parent = m_Client.m_MapObj.transform;
         Debug.Log("加载地图场景:" + pObj.name + "成功！");
@@ -134,11 +134,11 @@ public class SceneWin : MonoBehaviour
         // renamed Path1 to Path6.
         for (int i = 0; i < 6; i++)
         {
-            GameObject pObj2 = (GameObject)Resources.Load("Perfabs/Map" + m_nLevelItem.GetMapId() + "_Path" + (i + 1).ToString());
+            GameObject pObj2 = (GameObject)Resources.Load("Perfabs/Map" + m_LevelItem.GetMapId() + "_Path" + (i + 1).ToString());
             GameObject goMap2 = (GameObject)GameObject.Instantiate(pObj2);
             goMap2.name = "Path" + (i + 1).ToString();
             goMap2.transform.parent = m_Client.m_MapObj.transform;
-            Debug.Log("加载地图路径:" + "Map" + m_nLevelItem.GetMapId() + "_Path" + (i + 1).ToString() + "成功！");
+            Debug.Log("加载地图路径:" + "Map" + m_LevelItem.GetMapId() + "_Path" + (i + 1).ToString() + "成功！");
         }
         Debug.Log("结束加载地图路径---------");
 
@@ -154,20 +154,20 @@ public class SceneWin : MonoBehaviour
         //set ini
         m_Scene = new Scene();
         m_Scene.Create();
-        ShowScenInfo();
-        m_bIsPase = false;
+        ShowSceneInfo();
+        m_bIsPause = false;
         m_bTask = false;
-        m_PaseWin.SetActive(false);
+        m_PauseWin.SetActive(false);
         m_ResultWin.SetActive(false);
-        m_nDieTex.SetActive(false);
+        m_DieTex.SetActive(false);
         m_SpeedLabel.gameObject.SetActive(false);
         m_NumberSprite.gameObject.SetActive(false);
-        m_nTaskRewardWin.SetActive(false);
+        m_TaskRewardWin.SetActive(false);
         m_TaskPrompt.gameObject.SetActive(false);
 
         // One flag per win condition records whether its mid-race prompt has already been shown,
         // so each condition prompts at most once.
-        m_nTaskIsPrompt = new int[m_nLevelItem.m_nTemplate.m_nWin_Conditions.Length];
+        m_nTaskIsPrompt = new int[m_LevelItem.m_Template.m_nWin_Conditions.Length];
         for (int i = 0; i < m_nTaskIsPrompt.Length; i++)
         {
             m_nTaskIsPrompt[i] = 0;
@@ -184,16 +184,16 @@ public class SceneWin : MonoBehaviour
 		m_Win.transform.Find("BattleWin").Find("Nitrogen").GetComponent<UIGameEvent>().onClick = Nitrogen_Event;
 		m_RightTransform.Find ("Brake").GetComponent<UIGameEvent> ().onPress = Brake_Event;
 		m_Win.transform.Find ("BattleWin").Find("Mode").GetComponent<UIGameEvent> ().onClick = Mode_Event;
-		m_Win.transform.Find ("BattleWin").Find ("Interrupt").GetComponent<UIGameEvent> ().onClick = SceneWind_InterruptBt_Event;
+		m_Win.transform.Find ("BattleWin").Find ("Interrupt").GetComponent<UIGameEvent> ().onClick = SceneWin_InterruptBt_Event;
 
-        m_PaseWin.transform.Find("continue").GetComponent<UIGameEvent>().onClick = PasuePanel_ContinueBt_Event;
-        m_PaseWin.transform.Find("Exit").GetComponent<UIGameEvent>().onClick = PasusPanel_ExitBt_Event;
+        m_PauseWin.transform.Find("continue").GetComponent<UIGameEvent>().onClick = PausePanel_ContinueBt_Event;
+        m_PauseWin.transform.Find("Exit").GetComponent<UIGameEvent>().onClick = PausePanel_ExitBt_Event;
 
         m_ResultWin.transform.Find("Frame").Find("restart").GetComponent<UIGameEvent>().onClick = ResultPanel_RestartBt_Event;
         m_ResultWin.transform.Find("Frame").Find("exit").GetComponent<UIGameEvent>().onClick = ResultPanel_ExitBt_Event;
         m_ResultWin.transform.Find("Frame").Find("next").GetComponent<UIGameEvent>().onClick = ResultPanel_NextBt_Event;
 
-        m_nTaskRewardWin.transform.Find("get").GetComponent<UIGameEvent>().onClick = Task_GetWardBt_Event;
+        m_TaskRewardWin.transform.Find("get").GetComponent<UIGameEvent>().onClick = Task_GetRewardBt_Event;
     }
     #endregion
 
@@ -258,12 +258,12 @@ public class SceneWin : MonoBehaviour
         // timer starts at 0 on press, so the first call comes after about 0.09 s.
         if (m_bBrake)
         {
-            if (m_fBtrakeTime >= 0.09f)
+            if (m_fBrakeTime >= 0.09f)
             {
                 m_Scene.m_MyMoto.Brake();
-                m_fBtrakeTime = 0;
+                m_fBrakeTime = 0;
             }
-            m_fBtrakeTime += Time.deltaTime;
+            m_fBrakeTime += Time.deltaTime;
         }
 
     }
@@ -316,7 +316,7 @@ public class SceneWin : MonoBehaviour
     /// </summary>
     void FixedUpdate()
     {
-        if (!m_bIsPase && m_Scene != null)
+        if (!m_bIsPause && m_Scene != null)
         {
             m_Scene.Update(Time.deltaTime);
 
@@ -420,7 +420,7 @@ public class SceneWin : MonoBehaviour
     {
         // Both press and release reset the repeat timer. Release also stops further Brake calls.
         m_bBrake = b;
-        m_fBtrakeTime = 0;
+        m_fBrakeTime = 0;
     }
 
     public void Missle_Event(GameObject obj, int nIndex)
@@ -429,16 +429,16 @@ public class SceneWin : MonoBehaviour
 
         // Slot 0 of the item counts is the missile stock. When it is empty, the race pauses and a
         // gift offer opens in place of firing.
-        if (m_Client.m_nPlayerBase.m_nItemsCount[0] > 0)
+        if (m_Client.m_PlayerBase.m_nItemsCount[0] > 0)
         {
             m_Scene.CreateMissle();
         }
         else
         {
             Debug.LogError("导弹数量不够!");
-            m_bIsPase = true;
+            m_bIsPause = true;
             m_Client.m_PublicWin.m_nGiftType = 11;
-            m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(19);
+            m_Client.m_PublicWin.m_GiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(19);
             m_Client.m_PublicWin.ShowGiftInfo();
         }
     }
@@ -504,14 +504,14 @@ public class SceneWin : MonoBehaviour
         SoundManger.playMusic(Comm.SOUND_BG, true, 0.4f);
     }
 
-    public void SceneWind_InterruptBt_Event(GameObject obj, int index)
+    public void SceneWin_InterruptBt_Event(GameObject obj, int index)
     {
         SoundManger.playOneShot(Comm.SOUND_BTN, 1);
-        m_bIsPase = true;
-        m_PaseWin.SetActive(true);
+        m_bIsPause = true;
+        m_PauseWin.SetActive(true);
         SoundManger.PauseAnotherMusic();
         SoundManger.pauseMusic();
-        SoundManger.PaseSound();
+        SoundManger.PauseSound();
     }
     #endregion
 
@@ -527,7 +527,7 @@ public class SceneWin : MonoBehaviour
         m_RankingLabel.text = "排名: " + m_Scene.MotoCurrentRank().ToString()
                     + "/" + (m_Scene.m_Template.m_nAimoto_List.Length + 1);
 
-        m_TimeLabel.text = GetFlotString(m_Scene.m_fCurrenTime);
+        m_TimeLabel.text = GetTimeString(m_Scene.m_fCurrentTime);
 
 		// The needle fraction divides the current speed, plus up to 1 of random jitter, by the
 		// template top speed plus 4. Zero speed puts the pointer at 270 degrees, and full scale
@@ -538,18 +538,18 @@ public class SceneWin : MonoBehaviour
 
     public void ShowSceneCircle()
     {
-        m_CicleCountLabel.text = "圈数: " + m_Scene.m_MyMoto.m_nMotoCircleCount.ToString()
+        m_CircleCountLabel.text = "圈数: " + m_Scene.m_MyMoto.m_nMotoCircleCount.ToString()
             + "/" + m_Scene.m_Template.m_nCircle_Count;
     }
 
-    public void ShowDanDanCount()
+    public void ShowDaoDanCount()
     {
-        m_DaoDanLabel.text = m_Client.m_nPlayerBase.m_nItemsCount[0].ToString();
+        m_DaoDanLabel.text = m_Client.m_PlayerBase.m_nItemsCount[0].ToString();
     }
 
-    public void ShowScenInfo()
+    public void ShowSceneInfo()
     {
-        ShowDanDanCount();
+        ShowDaoDanCount();
         ShowSceneCircle();
         ShowSceneBaseInfo();
     }
@@ -557,12 +557,12 @@ public class SceneWin : MonoBehaviour
     #endregion
 
     #region 窗口
-    private void PasuePanel_ContinueBt_Event(GameObject obj, int index)
+    private void PausePanel_ContinueBt_Event(GameObject obj, int index)
     {
         SoundManger.PlaySound();
         SoundManger.playOneShot(Comm.SOUND_BTN, 1);
-        m_PaseWin.SetActive(false);
-        m_bIsPase = false;
+        m_PauseWin.SetActive(false);
+        m_bIsPause = false;
 
         SoundManger.playMusic(Comm.SOUND_SCENEBG, true, 0.7f);
         SoundManger.playAnotherMusic(Comm.SOUND_MOTO, true, 0.7f);
@@ -574,21 +574,21 @@ public class SceneWin : MonoBehaviour
 		m_Win.transform.Find ("BattleWin").gameObject.SetActive (false);
         Transform frame = m_ResultWin.transform.Find("Frame");
 
-        m_bIsWind = true;
+        m_bIsWin = true;
         UILabel label = frame.Find("win").GetComponent<UILabel>();
 
         label = frame.Find("Rank").GetComponent<UILabel>();
         // Only the top three places count as a win. Rank 4 and below also shows the prompt object.
         if (m_Scene.m_nRank > 3)
         {
-            m_bIsWind = false;
+            m_bIsWin = false;
             label.text = "排名: 第 " + m_Scene.m_nRank + " 名[ff0000](未进前三失败)";
-            m_nPromteObj.SetActive(true);
+            m_PromptObj.SetActive(true);
         }
         else
         {
             label.text = "排名: 第 " + m_Scene.m_nRank + " 名";
-            m_nPromteObj.SetActive(false);
+            m_PromptObj.SetActive(false);
         }
 
         UISprite starSprite=null;
@@ -609,12 +609,12 @@ public class SceneWin : MonoBehaviour
 
         // A condition's flag is 1 when it is met and 0 otherwise. Any unmet condition, or a rank
         // worse than 3, marks the race as lost.
-        m_nTaskFlag = new int[m_nLevelItem.m_nTemplate.m_nWin_Conditions.Length];
-        for (int i = 0; i < m_nLevelItem.m_nTemplate.m_nWin_Conditions.Length; i++)
+        m_nTaskFlag = new int[m_LevelItem.m_Template.m_nWin_Conditions.Length];
+        for (int i = 0; i < m_LevelItem.m_Template.m_nWin_Conditions.Length; i++)
         {
-            int nItemId = m_nLevelItem.m_nTemplate.m_nWin_Conditions[i][0];
-            int nApplyValue = m_nLevelItem.m_nTemplate.m_nWin_Conditions[i][1];
-            int nRelationship = m_nLevelItem.m_nTemplate.m_nWin_Conditions[i][2];
+            int nItemId = m_LevelItem.m_Template.m_nWin_Conditions[i][0];
+            int nApplyValue = m_LevelItem.m_Template.m_nWin_Conditions[i][1];
+            int nRelationship = m_LevelItem.m_Template.m_nWin_Conditions[i][2];
 
             starSprite = frame.Find("condition" + (i + 1)).GetComponentInChildren<UISprite>();
             string color = string.Empty;
@@ -624,7 +624,7 @@ public class SceneWin : MonoBehaviour
                 if (m_Scene.m_MotoGetItems[nItemId] < nApplyValue)
                 {
                     color = "[ff0000]";
-                    m_bIsWind = false;
+                    m_bIsWin = false;
                     bet = "(失败)";
                     m_nTaskFlag[i] = 0;
                 }
@@ -640,7 +640,7 @@ public class SceneWin : MonoBehaviour
                 if (m_Scene.m_MotoGetItems[nItemId] >= nApplyValue)
                 {
                     color = "[ff0000]";
-                    m_bIsWind = false;
+                    m_bIsWin = false;
                     bet = "(失败)";
                     m_nTaskFlag[i] = 0;
                 }
@@ -656,7 +656,7 @@ public class SceneWin : MonoBehaviour
                 if (m_Scene.m_MyMoto.m_nDieCount > nApplyValue)
                 {
                     color = "[ff0000]";
-                    m_bIsWind = false;
+                    m_bIsWin = false;
                     bet = "(失败)";
                     m_nTaskFlag[i] = 0;
                 }
@@ -670,11 +670,11 @@ public class SceneWin : MonoBehaviour
 
             label = frame.Find("condition" + (i + 1)).GetComponent<UILabel>();
 
-            label.text = color + m_nLevelItem.m_nTemplate.m_strTask_Des[i] + bet;
+            label.text = color + m_LevelItem.m_Template.m_strTask_Des[i] + bet;
         }
 
         label = frame.Find("time").GetComponent<UILabel>();
-        label.text = "最终成绩: " + GetFlotString(m_Scene.m_fCurrenTime);
+        label.text = "最终成绩: " + GetTimeString(m_Scene.m_fCurrentTime);
 
         label = frame.Find("gold").GetComponentInChildren<UILabel>();
         label.text = "" + m_Scene.m_MotoGetItems[1];
@@ -683,13 +683,13 @@ public class SceneWin : MonoBehaviour
 
         Transform BK=m_ResultWin.transform.Find("BK");
 
-        if (m_bIsWind)
+        if (m_bIsWin)
         {
             starSprite.spriteName = "battle_sucess";
-            SoundManger.playOneShot(Comm.SOUND_SUCESS, 1);
+            SoundManger.playOneShot(Comm.SOUND_SUCCESS, 1);
 
             // Next is offered only on a win, and only when a later level exists in the level list.
-            if (m_Client.m_nPlayerBase.m_nChangerMapIndex < m_Client.m_nPlayerBase.m_lLevelItems.Count-1)
+            if (m_Client.m_PlayerBase.m_nChangerMapIndex < m_Client.m_PlayerBase.m_lLevelItems.Count-1)
             {
                 m_ResultWin.transform.Find("Frame").Find("next").gameObject.SetActive(true);
             }
@@ -719,23 +719,23 @@ public class SceneWin : MonoBehaviour
         // The relationship is 0 for "collect at least", 1 for "stay below" and 2 for "die at
         // most". Type 0 prompts success when it is reached. Types 1 and 2 prompt failure when they
         // are exceeded.
-        for (int i = 0; i < m_nLevelItem.m_nTemplate.m_nWin_Conditions.Length; i++)
+        for (int i = 0; i < m_LevelItem.m_Template.m_nWin_Conditions.Length; i++)
         {
             if (m_nTaskIsPrompt[i] == 1)
             {
                 continue;
             }
 
-            int nItemId = m_nLevelItem.m_nTemplate.m_nWin_Conditions[i][0];
-            int nApplyValue = m_nLevelItem.m_nTemplate.m_nWin_Conditions[i][1];
-            int nRelationship = m_nLevelItem.m_nTemplate.m_nWin_Conditions[i][2];
+            int nItemId = m_LevelItem.m_Template.m_nWin_Conditions[i][0];
+            int nApplyValue = m_LevelItem.m_Template.m_nWin_Conditions[i][1];
+            int nRelationship = m_LevelItem.m_Template.m_nWin_Conditions[i][2];
 
             if (nRelationship == 0)
             {
                 if (m_Scene.m_MotoGetItems[nItemId] >= nApplyValue)
                 {
                     m_TaskPrompt.gameObject.SetActive(true);
-                    m_TaskPrompt.text = "[00FF00]" + m_nLevelItem.m_nTemplate.m_strTask_Des[i] + "(成功)";
+                    m_TaskPrompt.text = "[00FF00]" + m_LevelItem.m_Template.m_strTask_Des[i] + "(成功)";
                     m_nTaskIsPrompt[i] = 1;
                     m_bTask = true;
                     m_fTaskTime = 0;
@@ -746,7 +746,7 @@ public class SceneWin : MonoBehaviour
                 if (m_Scene.m_MotoGetItems[nItemId] >= nApplyValue)
                 {
                     m_TaskPrompt.gameObject.SetActive(true);
-                    m_TaskPrompt.text = "[FF0000]" + m_nLevelItem.m_nTemplate.m_strTask_Des[i] + "(失败)";
+                    m_TaskPrompt.text = "[FF0000]" + m_LevelItem.m_Template.m_strTask_Des[i] + "(失败)";
                     m_nTaskIsPrompt[i] = 1;
                     m_bTask = true;
                     m_fTaskTime = 0;
@@ -757,7 +757,7 @@ public class SceneWin : MonoBehaviour
                 if (m_Scene.m_MyMoto.m_nDieCount > nApplyValue)
                 {
                     m_TaskPrompt.gameObject.SetActive(true);
-                    m_TaskPrompt.text = "[FF0000]" + m_nLevelItem.m_nTemplate.m_strTask_Des[i] + "(失败)";
+                    m_TaskPrompt.text = "[FF0000]" + m_LevelItem.m_Template.m_strTask_Des[i] + "(失败)";
                     m_nTaskIsPrompt[i] = 1;
                     m_bTask = true;
                     m_fTaskTime = 0;
@@ -766,7 +766,7 @@ public class SceneWin : MonoBehaviour
         }
     }
 
-    IEnumerator TaskPromptCancle()
+    IEnumerator TaskPromptCancel()
     {
         yield return new WaitForSeconds(2);
         m_TaskPrompt.gameObject.SetActive(false);
@@ -778,32 +778,32 @@ public class SceneWin : MonoBehaviour
         // This steps through the rewards in order. Met conditions show the reward panel and save
         // it at once. Unmet ones are skipped recursively, and each Get press moves to the next.
         // This relies on m_nTaskFlag being at least as long as m_nWin_Reward.
-        if (m_nTaskIndex < m_nLevelItem.m_nTemplate.m_nWin_Reward.Length)
+        if (m_nTaskIndex < m_LevelItem.m_Template.m_nWin_Reward.Length)
         {
             if (m_nTaskFlag[m_nTaskIndex] == 1)
             {
-                m_nTaskRewardWin.SetActive(true);
-                int nItemId = m_nLevelItem.m_nTemplate.m_nWin_Reward[m_nTaskIndex][0];
-                int nCount = m_nLevelItem.m_nTemplate.m_nWin_Reward[m_nTaskIndex][1];
-                m_nTaskRewardWin.transform.Find("reward").GetComponentInChildren<UISprite>().spriteName
+                m_TaskRewardWin.SetActive(true);
+                int nItemId = m_LevelItem.m_Template.m_nWin_Reward[m_nTaskIndex][0];
+                int nCount = m_LevelItem.m_Template.m_nWin_Reward[m_nTaskIndex][1];
+                m_TaskRewardWin.transform.Find("reward").GetComponentInChildren<UISprite>().spriteName
                     = m_Client.m_PublicWin.m_strItemIcon[nItemId - 1];
-                m_nTaskRewardWin.transform.Find("reward").GetComponentInChildren<UILabel>().text
+                m_TaskRewardWin.transform.Find("reward").GetComponentInChildren<UILabel>().text
                     = "" + nCount;
                 SaveReward(nItemId, nCount);
             }
             else
             {
-                m_nTaskRewardWin.SetActive(false);
+                m_TaskRewardWin.SetActive(false);
                 m_nTaskIndex++;
                 ShowTaskReward();
             }
         }
         else
         {//装备奖励领完時
-            m_nTaskRewardWin.SetActive(false);
+            m_TaskRewardWin.SetActive(false);
 
             // Level template 1 gets no gift popup after its rewards.
-            if (m_nLevelItem.m_nTemplate.m_nId == 1)
+            if (m_LevelItem.m_Template.m_nId == 1)
             {
                 return;
             }
@@ -817,7 +817,7 @@ public class SceneWin : MonoBehaviour
                     if (m_nTaskFlag[i] == 1)
                     {//完成任务才 弹出礼包
                         int id = m_Client.m_PublicWin.m_n20RMBGift[Random.Range(0, m_Client.m_PublicWin.m_n20RMBGift.Length)];
-                        m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(id);
+                        m_Client.m_PublicWin.m_GiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(id);
                         m_Client.m_PublicWin.ShowGiftInfo();
                         break;
                     }
@@ -826,7 +826,7 @@ public class SceneWin : MonoBehaviour
         }
     }
 
-    private void Task_GetWardBt_Event(GameObject obj, int index)
+    private void Task_GetRewardBt_Event(GameObject obj, int index)
     {
         m_nTaskIndex++;
         ShowTaskReward();
@@ -840,64 +840,64 @@ public class SceneWin : MonoBehaviour
     {
         if (id == 1)
         {
-            m_Client.m_nPlayerBase.m_nItemsCount[0] += count;
+            m_Client.m_PlayerBase.m_nItemsCount[0] += count;
         }
         else if (id == 2)
         {
 
-            m_Client.m_nPlayerBase.m_nItemsCount[1] += count;
+            m_Client.m_PlayerBase.m_nItemsCount[1] += count;
 
         }
         else if (id == 3)
         {
 
-            m_Client.m_nPlayerBase.m_nItemsCount[2] += count;
+            m_Client.m_PlayerBase.m_nItemsCount[2] += count;
 
         }
         else if (id == 4)
         {
 
-            m_Client.m_nPlayerBase.m_nItemsCount[3] += count;
+            m_Client.m_PlayerBase.m_nItemsCount[3] += count;
 
         }
         else if (id == 5)
         {
 
-            m_Client.m_nPlayerBase.m_nItemsCount[4] += count;
+            m_Client.m_PlayerBase.m_nItemsCount[4] += count;
 
         }
         else if (id == 6)
         {
 
-            m_Client.m_nPlayerBase.m_nItemsCount[5] += count;
+            m_Client.m_PlayerBase.m_nItemsCount[5] += count;
 
         }
         else if (id == 7)
         {
 
-            m_Client.m_nPlayerBase.UseGold ( count);
+            m_Client.m_PlayerBase.UseGold ( count);
 
         }
         else if (id == 8)
         {
-            m_Client.m_nPlayerBase.UsePhysical(count, 1);
+            m_Client.m_PlayerBase.UsePhysical(count, 1);
 
         }
 
-        m_Client.m_nPlayerBase.SavePhysiclMax();
-        m_Client.m_nPlayerBase.SaveCurrency();
-        m_Client.m_nPlayerBase.SaveItemCount();
+        m_Client.m_PlayerBase.SavePhysicalMax();
+        m_Client.m_PlayerBase.SaveCurrency();
+        m_Client.m_PlayerBase.SaveItemCount();
         m_Client.m_PublicWin.ShowCurrency();
     }
 
-    private void PasusPanel_ExitBt_Event(GameObject ojb, int index)
+    private void PausePanel_ExitBt_Event(GameObject ojb, int index)
     {
         SoundManger.StopAnotherMusic();
 
-        // Leaving from the pause menu passes the negated PHYSICL_REDUCE to UsePhysical, then saves
+        // Leaving from the pause menu passes the negated PHYSICAL_REDUCE to UsePhysical, then saves
         // and refreshes the shown currency before leaving the race.
-        m_Client.m_nPlayerBase.UsePhysical(-Comm.PHYSICL_REDUCE, 1);
-        m_Client.m_nPlayerBase.SaveCurrency();
+        m_Client.m_PlayerBase.UsePhysical(-Comm.PHYSICAL_REDUCE, 1);
+        m_Client.m_PlayerBase.SaveCurrency();
         m_Client.m_PublicWin.ShowCurrency();
         Battle_Exit();
     }
@@ -926,7 +926,7 @@ public class SceneWin : MonoBehaviour
         iTweenPath.Clear();
         // The level index is advanced before the next pre-race window opens, so that window and
         // the next race use the following level.
-        m_Client.m_nPlayerBase.m_nChangerMapIndex++;
+        m_Client.m_PlayerBase.m_nChangerMapIndex++;
         m_Client.m_Camera.transform.parent.gameObject.SetActive(false);
         m_Client.ShowBuyItemWindow();
         m_Client.m_PublicWin.ShowPublic(true);
@@ -935,7 +935,7 @@ public class SceneWin : MonoBehaviour
 
     #endregion
 
-    public static string GetFlotString(float resources)
+    public static string GetTimeString(float resources)
     {
         string value = string.Empty;
 
@@ -979,16 +979,16 @@ public class SceneWin : MonoBehaviour
             return ;
         }
 
-        if (m_nLevelItem.m_nTemplate.m_nId == 1)
+        if (m_LevelItem.m_Template.m_nId == 1)
         {
             m_Client.m_PublicWin.m_bIsGoldGift = true;
-            m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(20);
+            m_Client.m_PublicWin.m_GiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(20);
             m_Client.m_PublicWin.ShowGiftInfo();
         }
         else
         {
             int id = m_Client.m_PublicWin.m_n20RMBGift[Random.Range(0, m_Client.m_PublicWin.m_n20RMBGift.Length)];
-            m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(id);
+            m_Client.m_PublicWin.m_GiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(id);
             m_Client.m_PublicWin.ShowGiftInfo();
         }
     }

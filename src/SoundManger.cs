@@ -2,7 +2,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 三路声音：背景音乐、引擎（另一路音乐）和音效。开关由 SaveEnble 存入 PlayerPrefs，
+/// 三路声音：背景音乐、引擎（另一路音乐）和音效。开关由 SaveEnable 存入 PlayerPrefs，
 /// 建立声源时读回；开关关闭时不播放。
 /// </summary>
 public static class SoundManger
@@ -35,7 +35,7 @@ public static class SoundManger
         m_Sound = m_Obj.AddComponent<AudioSource>();
     }
 
-    public static void SaveEnble()
+    public static void SaveEnable()
     {
         PlayerPrefs.SetInt("moto_music_enable", isMusicEnabled ? 1 : 0);
         PlayerPrefs.SetInt("moto_sound_enable", isButtonSound ? 1 : 0);
@@ -104,7 +104,7 @@ public static class SoundManger
         }
     }
 
-    public static void PaseSound()
+    public static void PauseSound()
     {
         Init();
         m_bSoundPause = true;

@@ -8,8 +8,8 @@ public class UIPublicWin : MonoBehaviour {
 
     public UILabel m_GoldLabel;
     public UILabel m_DiamondLabel;
-    public UILabel m_PhysiclLabel;
-    public UILabel m_PhysiclTimeLabel;
+    public UILabel m_PhysicalLabel;
+    public UILabel m_PhysicalTimeLabel;
 
     public GameObject m_ReturnBtn;
     public GameObject m_MainFlag;
@@ -19,13 +19,13 @@ public class UIPublicWin : MonoBehaviour {
     public GameObject m_ShopWin;
     public GameObject m_BuyGoldWin;
     public GameObject m_PhysicalWin;
-    public GameObject m_GilfWin;
+    public GameObject m_GiftWin;
 
     public int[] m_nGoldID = new int[] { 10, 11, 12 };
     public int[] m_nPhysicalID = new int[] { 7, 8, 9 };
     public int[] m_nGiftID = new int[] { 19, 15, 18, 14, 17, 16, 13, 5, 6 };
 
-    public string m_nBtnName;
+    public string m_strBtnName;
 
     public bool m_bIsMotoGold;
 
@@ -40,7 +40,7 @@ public class UIPublicWin : MonoBehaviour {
     //GiftInfo
     public GameObject m_GiftInfoWin;
     public GameObject m_GiftInfoSmallWin;
-    public GiftTemplate m_nGiftTemplate;
+    public GiftTemplate m_GiftTemplate;
     public int m_nGiftType;
 
     public int[] m_n20RMBGift = new int[] { 7, 10, 19 };
@@ -55,7 +55,7 @@ public class UIPublicWin : MonoBehaviour {
     public GameObject m_ExitWin;        //退出框
     public int m_nFreeGiftID = 1;
 
-    public GameObject m_TipWind;
+    public GameObject m_TipWin;
     public UILabel m_TipNameLabel;
     public UILabel m_TipDesLabel;
 
@@ -64,7 +64,7 @@ public class UIPublicWin : MonoBehaviour {
     public string[] m_strItemIcon = new string[] { "daodan", "jiqiao", "chongci", "danqitubiao", "addspeed1", "addspeed2", "jinbitubiao1", "tilitubiao", "Moto2", "Moto3", "tilitubiao" };
 
     public GameObject m_GiftObj;
-    public Transform[] m_nGiftObjList = new Transform[9];
+    public Transform[] m_GiftObjList = new Transform[9];
 
     public bool m_bIsGoldGift;
 
@@ -84,11 +84,11 @@ public class UIPublicWin : MonoBehaviour {
         // reuses this text.
         if (m_Client.m_RunSdk.GetPopupOrder() == 1)
         {
-            m_nBtnName = "立即获取";
+            m_strBtnName = "立即获取";
         }
         else
         {
-            m_nBtnName = "一键购买";
+            m_strBtnName = "一键购买";
         }
 
         SoundManger.playMusic(Comm.SOUND_BG, true, 0.4f);
@@ -100,8 +100,8 @@ public class UIPublicWin : MonoBehaviour {
 
         m_GoldLabel = m_Win.transform.Find("Info").Find("gold").GetComponentInChildren<UILabel>();
 
-        m_PhysiclLabel = m_Win.transform.Find("Info").Find("Physical").Find("count").GetComponent<UILabel>();
-        m_PhysiclTimeLabel = m_Win.transform.Find("Info").Find("Physical").Find("time").GetComponent<UILabel>();
+        m_PhysicalLabel = m_Win.transform.Find("Info").Find("Physical").Find("count").GetComponent<UILabel>();
+        m_PhysicalTimeLabel = m_Win.transform.Find("Info").Find("Physical").Find("time").GetComponent<UILabel>();
         
         m_ReturnBtn = m_Win.transform.Find("Info").Find("Return").gameObject;
         m_MotoNameLabel = m_Win.transform.Find("Info").Find("name").GetComponent<UILabel>();
@@ -109,7 +109,7 @@ public class UIPublicWin : MonoBehaviour {
         m_ShopWin = m_Win.transform.Find("ShopPanel").gameObject;
         m_BuyGoldWin = m_ShopWin.transform.Find("GoldList").Find("List").Find("goldWin").gameObject;
         m_PhysicalWin = m_ShopWin.transform.Find("GoldList").Find("List").Find("physicalWin").gameObject;
-        m_GilfWin = m_ShopWin.transform.Find("GoldList").Find("List").Find("giftWin").gameObject;
+        m_GiftWin = m_ShopWin.transform.Find("GoldList").Find("List").Find("giftWin").gameObject;
 
         m_GiftInfoWin = m_Win.transform.Find("GiftInfo").gameObject;
         m_GiftInfoSmallWin = m_Win.transform.Find("SmallGiftInfo").gameObject;
@@ -122,17 +122,17 @@ public class UIPublicWin : MonoBehaviour {
 
         m_ExitWin = m_Win.transform.Find("Exit").gameObject;
 
-        m_TipWind = m_Win.transform.Find("TipWind").gameObject;
+        m_TipWin = m_Win.transform.Find("TipWind").gameObject;
 
-        m_TipNameLabel = m_TipWind.transform.Find("name").GetComponent<UILabel>();
-        m_TipDesLabel = m_TipWind.transform.Find("des").GetComponent<UILabel>();
+        m_TipNameLabel = m_TipWin.transform.Find("name").GetComponent<UILabel>();
+        m_TipDesLabel = m_TipWin.transform.Find("des").GetComponent<UILabel>();
 
         m_GiftObj = m_Win.transform.Find("Info").Find("gift").gameObject;
 
-        for (int i = 0; i < m_nGiftObjList.Length; i++ )
+        for (int i = 0; i < m_GiftObjList.Length; i++ )
         {
             // Gift slots are looked up by name, "Item0" to "Item8", under the gift tab.
-            m_nGiftObjList[i] = m_GilfWin.transform.Find("Item" + i);
+            m_GiftObjList[i] = m_GiftWin.transform.Find("Item" + i);
         }
 
         // Every panel is filled while still active and hidden only afterwards.
@@ -149,13 +149,13 @@ public class UIPublicWin : MonoBehaviour {
 
         m_BuyGoldWin.SetActive(false);
         m_ShopWin.SetActive(false);
-        m_GilfWin.SetActive(false);
+        m_GiftWin.SetActive(false);
         m_PhysicalWin.SetActive(false);
         m_GiftInfoWin.SetActive(false);
         m_GoldGiftWin.SetActive(false);
         m_PhysicalGiftWin.SetActive(false);
         m_ExitWin.SetActive(false);
-        m_TipWind.SetActive(false);
+        m_TipWin.SetActive(false);
         m_GiftInfoSmallWin.SetActive(false);
 
         // The free gift popup is opened after all windows are hidden, so the hide calls above do
@@ -176,7 +176,7 @@ public class UIPublicWin : MonoBehaviour {
         if (Time.realtimeSinceStartup - m_nLastTime >= 1)
         {
             m_nLastTime = Time.realtimeSinceStartup;
-            ShowPhysiclTime();
+            ShowPhysicalTime();
         }
     }
 
@@ -186,8 +186,8 @@ public class UIPublicWin : MonoBehaviour {
     public void ShowCurrency()
     {
         // Stamina shows as current/cap, so "5/10" means 5 of a cap of 10.
-        m_GoldLabel.text = "" + m_Client.m_nPlayerBase.m_nGold;
-        m_PhysiclLabel.text = "" + m_Client.m_nPlayerBase.m_nPhysical + "/" + m_Client.m_nPlayerBase.m_nMaxPhyscil;
+        m_GoldLabel.text = "" + m_Client.m_PlayerBase.m_nGold;
+        m_PhysicalLabel.text = "" + m_Client.m_PlayerBase.m_nPhysical + "/" + m_Client.m_PlayerBase.m_nMaxPhysical;
     }
 
     /*
@@ -195,7 +195,7 @@ public class UIPublicWin : MonoBehaviour {
      * */
     public void ShowMotoName(MotoItem motoItem)
     {
-        m_MotoNameLabel.text = motoItem.m_nTemplate.m_strName;
+        m_MotoNameLabel.text = motoItem.m_Template.m_strName;
     }
 
     /*
@@ -216,18 +216,18 @@ public class UIPublicWin : MonoBehaviour {
         m_GiftInfoWin.transform.Find("Info").Find("Close").GetComponent<UIGameEvent>().onClick = GiftWin_CloseBt_Event;
 
         m_GiftInfoSmallWin.transform.Find("Info").Find("Buy").GetComponent<UIGameEvent>().onClick = GiftWin_BuyBt_Event;
-        m_GiftInfoSmallWin.transform.Find("Info").Find("Close").GetComponent<UIGameEvent>().onClick = GiftSamll_CloseBt_Event;
+        m_GiftInfoSmallWin.transform.Find("Info").Find("Close").GetComponent<UIGameEvent>().onClick = GiftSmall_CloseBt_Event;
 
         m_GoldGiftWin.transform.Find("Info").Find("Buy").GetComponent<UIGameEvent>().onClick = GoldGift_BuyBt_Event;
-        m_GoldGiftWin.transform.Find("Info").Find("Close").GetComponent<UIGameEvent>().onClick = GoldGift_ClostBt_Event;
+        m_GoldGiftWin.transform.Find("Info").Find("Close").GetComponent<UIGameEvent>().onClick = GoldGift_CloseBt_Event;
 
         m_PhysicalGiftWin.transform.Find("Info").Find("Buy").GetComponent<UIGameEvent>().onClick = PhysicalGift_BuyBt_Event;
-        m_PhysicalGiftWin.transform.Find("Info").Find("Close").GetComponent<UIGameEvent>().onClick = PhysicalGift_ClostBt_Event;
+        m_PhysicalGiftWin.transform.Find("Info").Find("Close").GetComponent<UIGameEvent>().onClick = PhysicalGift_CloseBt_Event;
 
         m_ExitWin.transform.Find("ExitWinPart").Find("ExitOk").GetComponent<UIGameEvent>().onClick = Exit_OkBt_Event;
-        m_ExitWin.transform.Find("ExitWinPart").Find("ExitCancel").GetComponent<UIGameEvent>().onClick = Exit_CancleBt_Event;
+        m_ExitWin.transform.Find("ExitWinPart").Find("ExitCancel").GetComponent<UIGameEvent>().onClick = Exit_CancelBt_Event;
 
-        m_TipWind.transform.Find("bk").GetComponent<UIGameEvent>().onClick = Tip_CloseBt_Event;
+        m_TipWin.transform.Find("bk").GetComponent<UIGameEvent>().onClick = Tip_CloseBt_Event;
 
         m_GiftObj.GetComponent<UIGameEvent>().onClick = Main_ShowGiftBt_Event;
     }
@@ -241,7 +241,7 @@ public class UIPublicWin : MonoBehaviour {
             // Opening the exit prompt pauses the running scene. Cancelling it unpauses the scene.
             if (m_Client.m_SceneWin != null)
             {
-                m_Client.m_SceneWin.m_bIsPase = true;
+                m_Client.m_SceneWin.m_bIsPause = true;
             }
         }
     }
@@ -250,14 +250,14 @@ public class UIPublicWin : MonoBehaviour {
     {
         Application.Quit();
     }
-    public void Exit_CancleBt_Event(GameObject obj, int index)
+    public void Exit_CancelBt_Event(GameObject obj, int index)
     {
         SoundManger.playOneShot(Comm.SOUND_BTN);
         m_ExitWin.SetActive(false);
 
         if (m_Client.m_SceneWin != null)
         {
-            m_Client.m_SceneWin.m_bIsPase = false;
+            m_Client.m_SceneWin.m_bIsPause = false;
         }
     }
 
@@ -273,7 +273,7 @@ public class UIPublicWin : MonoBehaviour {
             m_Client.ShowMainWindow();
             // Going back from the map queues the gold-priced pack (template 20). It pops up, and
             // its flow starts, only when the SDK popup order is non-zero.
-            m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(20);
+            m_GiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(20);
             if (m_Client.m_RunSdk.GetPopupOrder() != 0)
             {
                 m_bIsGoldGift = true;
@@ -300,7 +300,7 @@ public class UIPublicWin : MonoBehaviour {
                 id = m_Client.m_PublicWin.m_n20RMBGift[UnityEngine.Random.Range(0, m_Client.m_PublicWin.m_n20RMBGift.Length)];
             }
 
-            m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(id);
+            m_Client.m_PublicWin.m_GiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(id);
 
             m_Client.m_PublicWin.ShowGiftInfo();
         }
@@ -314,7 +314,7 @@ public class UIPublicWin : MonoBehaviour {
         SoundManger.playOneShot(Comm.SOUND_BTN);
 
         // Gold and stamina quick buy always use the first template of each list.
-        m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(m_nGoldID[0]);
+        m_GiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(m_nGoldID[0]);
         m_GoldGiftWin.SetActive(true);
     }
     /*
@@ -324,7 +324,7 @@ public class UIPublicWin : MonoBehaviour {
     {
         SoundManger.playOneShot(Comm.SOUND_BTN);
 
-        m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(m_nPhysicalID[0]);
+        m_GiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(m_nPhysicalID[0]);
         m_PhysicalGiftWin.SetActive(true);
     }
 
@@ -392,7 +392,7 @@ public class UIPublicWin : MonoBehaviour {
 
         for (int i = 0; i < m_nGoldID.Length; i++)
         {
-            temp = m_Client.m_GiftEemplateManger.GetTemplate(m_nGoldID[i]);
+            temp = m_Client.m_GiftTemplateManager.GetTemplate(m_nGoldID[i]);
 
             item = m_BuyGoldWin.transform.Find("Item" + i);
             label = item.Find("name").GetComponent<UILabel>();
@@ -419,7 +419,7 @@ public class UIPublicWin : MonoBehaviour {
             buy = item.Find("Buy").GetComponent<UIGameEvent>();
             buy.onClick = BuyGold_BuyBt_Event;
             buy.m_nIndex = i;
-            buy.GetComponentInChildren<UILabel>().text = m_nBtnName;
+            buy.GetComponentInChildren<UILabel>().text = m_strBtnName;
         }
     }
 
@@ -437,7 +437,7 @@ public class UIPublicWin : MonoBehaviour {
 
         for (int i = 0; i < m_nPhysicalID.Length; i++)
         {
-            temp = m_Client.m_GiftEemplateManger.GetTemplate(m_nPhysicalID[i]);
+            temp = m_Client.m_GiftTemplateManager.GetTemplate(m_nPhysicalID[i]);
 
             item = m_PhysicalWin.transform.Find("Item" + i);
             label = item.Find("name").GetComponent<UILabel>();
@@ -468,7 +468,7 @@ public class UIPublicWin : MonoBehaviour {
             buy = item.Find("Buy").GetComponent<UIGameEvent>();
             buy.onClick = BuyPhysical_BuyBt_Event;
             buy.m_nIndex = i;
-            buy.GetComponentInChildren<UILabel>().text = m_nBtnName;
+            buy.GetComponentInChildren<UILabel>().text = m_strBtnName;
         }
     }
 
@@ -487,10 +487,10 @@ public class UIPublicWin : MonoBehaviour {
 
         // The loop runs over the 9 item slots and reads m_nGiftID by the same index, so both
         // arrays must keep the same length and order.
-        for (int i = 0; i < m_nGiftObjList.Length; i++)
+        for (int i = 0; i < m_GiftObjList.Length; i++)
         {
-            temp = m_Client.m_GiftEemplateManger.GetTemplate(m_nGiftID[i]);
-            item = m_nGiftObjList[i];
+            temp = m_Client.m_GiftTemplateManager.GetTemplate(m_nGiftID[i]);
+            item = m_GiftObjList[i];
 
             // Slots hidden earlier are skipped. Once a bought pack is hidden below, rebuilding the
             // tab leaves it hidden.
@@ -511,9 +511,9 @@ public class UIPublicWin : MonoBehaviour {
             sprite.spriteName = temp.m_strIcon;
 
             buy = item.Find("Buy").GetComponent<UIGameEvent>();
-            buy.onClick = ButGift_Buty_Event;
+            buy.onClick = BuyGift_BuyBt_Event;
             buy.m_nIndex = i;
-            buy.GetComponentInChildren<UILabel>().text = m_nBtnName;
+            buy.GetComponentInChildren<UILabel>().text = m_strBtnName;
 
             label = item.Find("price").GetComponent<UILabel>();
 
@@ -539,14 +539,14 @@ public class UIPublicWin : MonoBehaviour {
                 }
 
                 // Each of these two packs is hidden once its purchase flag is set.
-                if ((temp.m_nId == 6 && m_Client.m_nPlayerBase.m_nBuyHappyGift == 1) 
-                    || (temp.m_nId == 5 && m_Client.m_nPlayerBase.m_nBuyNewGift == 1))
+                if ((temp.m_nId == 6 && m_Client.m_PlayerBase.m_nBuyHappyGift == 1) 
+                    || (temp.m_nId == 5 && m_Client.m_PlayerBase.m_nBuyNewGift == 1))
                 {
                     item.gameObject.SetActive(false);
                 }
 
-                if (m_Client.m_nPlayerBase.m_nBuyNewGift == 1 
-                    && m_Client.m_nPlayerBase.m_nBuyHappyGift == 0)
+                if (m_Client.m_PlayerBase.m_nBuyNewGift == 1 
+                    && m_Client.m_PlayerBase.m_nBuyHappyGift == 0)
                 {
                     // When only pack 5 has been bought, pack 6 is moved to this fixed position.
                     item.localPosition = new Vector3(782, -12, 0);
@@ -565,11 +565,11 @@ public class UIPublicWin : MonoBehaviour {
     {
         SoundManger.playOneShot(Comm.SOUND_BTN);
 
-        m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(m_nGoldID[index]);
+        m_GiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(m_nGoldID[index]);
 
         if (m_Client.m_RunSdk != null)
         {
-            m_Client.m_RunSdk.Order(m_nGiftTemplate.m_nSdk_Id);
+            m_Client.m_RunSdk.Order(m_GiftTemplate.m_nSdk_Id);
         }
 
         Debug.Log(index);
@@ -580,47 +580,47 @@ public class UIPublicWin : MonoBehaviour {
     {
         SoundManger.playOneShot(Comm.SOUND_BTN);
 
-        m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(m_nPhysicalID[index]);
+        m_GiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(m_nPhysicalID[index]);
 
         if (m_Client.m_RunSdk != null)
         {
-            m_Client.m_RunSdk.Order(m_nGiftTemplate.m_nSdk_Id);
+            m_Client.m_RunSdk.Order(m_GiftTemplate.m_nSdk_Id);
         }
         Debug.Log(index);
     }
 
     //购买礼包
-    public void ButGift_Buty_Event(GameObject obj, int index)
+    public void BuyGift_BuyBt_Event(GameObject obj, int index)
     {
         SoundManger.playOneShot(Comm.SOUND_BTN);
 
         Debug.Log(index);
-        m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(m_nGiftID[index]);
+        m_GiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(m_nGiftID[index]);
 
         ShowGiftInfo();
     }
 
-    public void ShowPhysiclTime()
+    public void ShowPhysicalTime()
     {
-        // At or above the cap there is nothing to refill, so the timer is blanked and UpDateEnergy
+        // At or above the cap there is nothing to refill, so the timer is blanked and UpdateEnergy
         // is not called.
-        if (m_Client.m_nPlayerBase.m_nPhysical >= m_Client.m_nPlayerBase.m_nMaxPhyscil)
+        if (m_Client.m_PlayerBase.m_nPhysical >= m_Client.m_PlayerBase.m_nMaxPhysical)
         {
-            m_PhysiclTimeLabel.text = string.Empty;
+            m_PhysicalTimeLabel.text = string.Empty;
             return;
         }
 
-        TimeSpan ts = m_Client.m_nPlayerBase.UpDateEnergy();
+        TimeSpan ts = m_Client.m_PlayerBase.UpdateEnergy();
         // Remaining time is the refill period minus the seconds since the last refill that
-        // UpDateEnergy reports. For example, 125 seconds left shows as "02:05".
-        m_PhysiclTimeLabel.text = GetFlotString(Comm.PHYSICL_ADD_TIME - (int)ts.TotalSeconds);
-        // ShowCurrency runs here too because UpDateEnergy can change the stamina count shown
+        // UpdateEnergy reports. For example, 125 seconds left shows as "02:05".
+        m_PhysicalTimeLabel.text = GetTimeString(Comm.PHYSICAL_ADD_TIME - (int)ts.TotalSeconds);
+        // ShowCurrency runs here too because UpdateEnergy can change the stamina count shown
         // beside the timer.
         ShowCurrency();
     }
 
     // 返回时间
-    public string GetFlotString(int resources)
+    public string GetTimeString(int resources)
     {
 
         string result = string.Empty;
@@ -662,7 +662,7 @@ public class UIPublicWin : MonoBehaviour {
         m_nWinIndex = 1;
         m_ShopWin.SetActive(true);
         m_BuyGoldWin.SetActive(false);
-        m_GilfWin.SetActive(false);
+        m_GiftWin.SetActive(false);
         m_PhysicalWin.SetActive(true);
     }
     //礼包切换
@@ -675,7 +675,7 @@ public class UIPublicWin : MonoBehaviour {
         m_nWinIndex = 3;
         m_ShopWin.SetActive(true);
         m_BuyGoldWin.SetActive(false);
-        m_GilfWin.SetActive(true);
+        m_GiftWin.SetActive(true);
         m_PhysicalWin.SetActive(false);
     }
 
@@ -689,7 +689,7 @@ public class UIPublicWin : MonoBehaviour {
         m_nWinIndex = 2;
         m_ShopWin.SetActive(true);
         m_BuyGoldWin.SetActive(true);
-        m_GilfWin.SetActive(false);
+        m_GiftWin.SetActive(false);
         m_PhysicalWin.SetActive(false);
     }
 
@@ -731,12 +731,12 @@ public class UIPublicWin : MonoBehaviour {
         // Template 20 is the only pack priced in gold rather than through the SDK. The reward is
         // applied first and then the price is deducted. UseGold with a negative amount subtracts,
         // while GetGift adds with a positive amount.
-        if (m_nGiftTemplate.m_nId == 20)
+        if (m_GiftTemplate.m_nId == 20)
         {
-            if (m_Client.m_nPlayerBase.m_nGold >= m_nGiftTemplate.m_nPrice)
+            if (m_Client.m_PlayerBase.m_nGold >= m_GiftTemplate.m_nPrice)
             {
-                GetGift(m_nGiftTemplate);
-                m_Client.m_nPlayerBase.UseGold(-(int)m_nGiftTemplate.m_nPrice);
+                GetGift(m_GiftTemplate);
+                m_Client.m_PlayerBase.UseGold(-(int)m_GiftTemplate.m_nPrice);
                 GiftWin_CloseBt_Event(gameObject, 0);
                 ShowCurrency();
             }
@@ -750,21 +750,21 @@ public class UIPublicWin : MonoBehaviour {
         }
 
         // Price 0 means a free pack. It is granted locally and never sent to the SDK.
-        if (m_nGiftTemplate.m_nPrice == 0)
+        if (m_GiftTemplate.m_nPrice == 0)
         {
-            GetGift(m_nGiftTemplate);
+            GetGift(m_GiftTemplate);
 
             // Type 1 is the one-time free gift. Saving m_nGetFreeGift makes IsShowFreeGift stop
             // offering it. Type 4 marks the first level gift as taken.
             if (m_nGiftType==1)
             {
-                m_Client.m_nPlayerBase.m_nGetFreeGift = 1;
-                m_Client.m_nPlayerBase.SaveGiftInfo();
+                m_Client.m_PlayerBase.m_nGetFreeGift = 1;
+                m_Client.m_PlayerBase.SaveGiftInfo();
             }
             else if (m_nGiftType == 4)
             {
-                m_Client.m_nPlayerBase.m_nGetGiftLevel[0] = 1;
-                m_Client.m_nPlayerBase.SaveGiftLevelInfo();
+                m_Client.m_PlayerBase.m_nGetGiftLevel[0] = 1;
+                m_Client.m_PlayerBase.SaveGiftLevelInfo();
             }
 
             // The same buy handler serves both the large and the small gift window, so the one
@@ -775,12 +775,12 @@ public class UIPublicWin : MonoBehaviour {
             }
             else
             {
-                GiftSamll_CloseBt_Event(gameObject, 0);
+                GiftSmall_CloseBt_Event(gameObject, 0);
             }
         }
         else if (m_Client.m_RunSdk != null)
         {
-            m_Client.m_RunSdk.Order(m_nGiftTemplate.m_nSdk_Id);
+            m_Client.m_RunSdk.Order(m_GiftTemplate.m_nSdk_Id);
         }
     }
 
@@ -796,14 +796,14 @@ public class UIPublicWin : MonoBehaviour {
 
         if (m_Client.m_SceneWin != null)
         {
-            m_Client.m_SceneWin.m_bIsPase = false;
+            m_Client.m_SceneWin.m_bIsPause = false;
         }
 
         // Closing the large window ends the gold-priced pack flow.
         m_bIsGoldGift = false;
     }
 
-    public void GiftSamll_CloseBt_Event(GameObject obj, int index)
+    public void GiftSmall_CloseBt_Event(GameObject obj, int index)
     {
         SoundManger.playOneShot(Comm.SOUND_BTN);
 
@@ -813,7 +813,7 @@ public class UIPublicWin : MonoBehaviour {
         
         if (m_Client.m_SceneWin != null)
         {
-            m_Client.m_SceneWin.m_bIsPase = false;
+            m_Client.m_SceneWin.m_bIsPause = false;
         }
     }
 
@@ -825,7 +825,7 @@ public class UIPublicWin : MonoBehaviour {
         // Packs with more than two entries use the large window, which has slots "0" to "7".
         // Smaller packs use the small window, which has slots "0" and "1". A pack with more than 8
         // entries shows only its first 8.
-        if (m_nGiftTemplate.m_nContent.Length > 2)
+        if (m_GiftTemplate.m_nContent.Length > 2)
         {
             obj = m_GiftInfoWin;
             c = 8;
@@ -840,14 +840,14 @@ public class UIPublicWin : MonoBehaviour {
 
         UILabel label = obj.transform.Find("Info").Find("name").GetComponent<UILabel>();
 
-        label.text =  m_nGiftTemplate.m_strName;
+        label.text =  m_GiftTemplate.m_strName;
         label = obj.transform.Find("Info").Find("info").GetComponent<UILabel>();
 
-        if (m_nGiftTemplate.m_nId == 5 || m_nGiftTemplate.m_nId == 6)
+        if (m_GiftTemplate.m_nId == 5 || m_GiftTemplate.m_nId == 6)
         {
             if (m_Client.m_RunSdk.GetPhoneType() == 3)
             {
-                if (m_nGiftTemplate.m_nId == 5)
+                if (m_GiftTemplate.m_nId == 5)
                 {
                     label.text = "购买新手礼包，原价6元，现仅需1元";
                 }
@@ -858,7 +858,7 @@ public class UIPublicWin : MonoBehaviour {
             }
             else if (m_Client.m_RunSdk.GetPhoneType() == 2)
             {
-                if (m_nGiftTemplate.m_nId == 5)
+                if (m_GiftTemplate.m_nId == 5)
                 {
                     label.text = "购买新手礼包，原价6元，现仅需0.1元";
                 }
@@ -869,7 +869,7 @@ public class UIPublicWin : MonoBehaviour {
             }
             else if (m_Client.m_RunSdk.GetPhoneType() == 1)
             {
-                if (m_nGiftTemplate.m_nId == 5)
+                if (m_GiftTemplate.m_nId == 5)
                 {
                     label.text = "购买新手礼包，原价6元，现仅需0.01元";
                 }
@@ -880,12 +880,12 @@ public class UIPublicWin : MonoBehaviour {
             }
             else
             {
-                label.text = m_nGiftTemplate.m_strDes;
+                label.text = m_GiftTemplate.m_strDes;
             }
         }
         else
         {
-            label.text = m_nGiftTemplate.m_strDes;
+            label.text = m_GiftTemplate.m_strDes;
         }
 
         Transform trans = null;
@@ -895,20 +895,20 @@ public class UIPublicWin : MonoBehaviour {
             trans = obj.transform.Find("Info").Find(i.ToString());
             // Slots beyond the pack's entry count are hidden, so leftovers from the previously
             // shown pack never stay visible.
-            if (m_nGiftTemplate.m_nContent.Length > i)
+            if (m_GiftTemplate.m_nContent.Length > i)
             {
                 trans.gameObject.SetActive(true);
                 label = trans.transform.Find("count").GetComponent<UILabel>();
-                label.text = ""+m_nGiftTemplate.m_nContent[i][1];
+                label.text = ""+m_GiftTemplate.m_nContent[i][1];
 
                 // Content entries are pairs of item id and count. Item ids start at 1, so id-1
                 // indexes m_strItemIcon, m_strItemName and m_strItemDes, which must stay in the
                 // same order as the ids handled in GetGift (1 to 11).
-                trans.transform.Find("icon").GetComponent<UISprite>().spriteName = m_strItemIcon[m_nGiftTemplate.m_nContent[i][0]-1];
-                trans.GetComponent<UIGameEvent>().onClick = Gilf_TipBt_Event;
+                trans.transform.Find("icon").GetComponent<UISprite>().spriteName = m_strItemIcon[m_GiftTemplate.m_nContent[i][0]-1];
+                trans.GetComponent<UIGameEvent>().onClick = Gift_TipBt_Event;
                 // The item id travels in m_nIndex so the tip can look up its name and text. A
                 // value of -1 means no tip.
-                trans.GetComponent<UIGameEvent>().m_nIndex = m_nGiftTemplate.m_nContent[i][0];
+                trans.GetComponent<UIGameEvent>().m_nIndex = m_GiftTemplate.m_nContent[i][0];
             }
             else
             {
@@ -917,25 +917,25 @@ public class UIPublicWin : MonoBehaviour {
         }
 
         UISprite sprite = obj.transform.Find("Info").Find("Flag").GetComponent<UISprite>();
-        sprite.spriteName = m_nGiftTemplate.m_strDes_Flag;
+        sprite.spriteName = m_GiftTemplate.m_strDes_Flag;
         sprite.MakePixelPerfect();
 
         sprite = obj.transform.Find("Info").Find("Buy").GetComponent<UISprite>();
 
-        if (m_nGiftTemplate.m_nPrice == 0)
+        if (m_GiftTemplate.m_nPrice == 0)
         {
             sprite.GetComponentInChildren<UILabel>().text = "免费获取";
         }
         else
         {
-            sprite.GetComponentInChildren<UILabel>().text = m_nBtnName;
+            sprite.GetComponentInChildren<UILabel>().text = m_strBtnName;
         }
     }
 
     //金币礼包
     public void ShowGoldGiftWin()
     {
-        GiftTemplate temp = m_Client.m_GiftEemplateManger.GetTemplate(m_nGoldID[0]);
+        GiftTemplate temp = m_Client.m_GiftTemplateManager.GetTemplate(m_nGoldID[0]);
 
         Transform trans = m_GoldGiftWin.transform.Find("Info");
 
@@ -948,14 +948,14 @@ public class UIPublicWin : MonoBehaviour {
         label = trans.Find("prompt").GetComponent<UILabel>();
         label.text = "现仅需" + temp.m_nPrice + "元";
 
-        trans.Find("Buy").GetComponentInChildren<UILabel>().text = m_nBtnName;
+        trans.Find("Buy").GetComponentInChildren<UILabel>().text = m_strBtnName;
     }
     public void GoldGift_BuyBt_Event(GameObject obj, int index)
     {
-        GiftTemplate temp = m_Client.m_GiftEemplateManger.GetTemplate(m_nGoldID[0]);
+        GiftTemplate temp = m_Client.m_GiftTemplateManager.GetTemplate(m_nGoldID[0]);
         m_Client.m_RunSdk.Order(temp.m_nSdk_Id);
     }
-    public void GoldGift_ClostBt_Event(GameObject obj, int index)
+    public void GoldGift_CloseBt_Event(GameObject obj, int index)
     {
         SoundManger.playOneShot(Comm.SOUND_BTN);
 
@@ -964,14 +964,14 @@ public class UIPublicWin : MonoBehaviour {
         {
             // Leaving the gold window during the gold-priced pack flow points the current template
             // back at template 20.
-            m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(20);
+            m_GiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(20);
         }
     }
 
     //体力礼包
     public void ShowPhysicalGiftWin()
     {
-        GiftTemplate temp = m_Client.m_GiftEemplateManger.GetTemplate(m_nPhysicalID[0]);
+        GiftTemplate temp = m_Client.m_GiftTemplateManager.GetTemplate(m_nPhysicalID[0]);
 
         Transform trans = m_PhysicalGiftWin.transform.Find("Info");
 
@@ -984,14 +984,14 @@ public class UIPublicWin : MonoBehaviour {
         label = trans.Find("prompt").GetComponent<UILabel>();
         label.text = "现仅需" + temp.m_nPrice + "元";
 
-        trans.Find("Buy").GetComponentInChildren<UILabel>().text = m_nBtnName;
+        trans.Find("Buy").GetComponentInChildren<UILabel>().text = m_strBtnName;
     }
     public void PhysicalGift_BuyBt_Event(GameObject obj, int index)
     {
-        GiftTemplate temp = m_Client.m_GiftEemplateManger.GetTemplate(m_nPhysicalID[0]);
+        GiftTemplate temp = m_Client.m_GiftTemplateManager.GetTemplate(m_nPhysicalID[0]);
         m_Client.m_RunSdk.Order(temp.m_nSdk_Id);
     }
-    public void PhysicalGift_ClostBt_Event(GameObject obj, int index)
+    public void PhysicalGift_CloseBt_Event(GameObject obj, int index)
     {
         SoundManger.playOneShot(Comm.SOUND_BTN);
 
@@ -1000,9 +1000,9 @@ public class UIPublicWin : MonoBehaviour {
 
     public void IsShowFreeGift()
     {
-        if (m_Client.m_nPlayerBase.m_nGetFreeGift == 0)
+        if (m_Client.m_PlayerBase.m_nGetFreeGift == 0)
         {
-            m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(m_nFreeGiftID);
+            m_GiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(m_nFreeGiftID);
             m_nGiftType = 1;
             ShowGiftInfo();
         }
@@ -1015,66 +1015,66 @@ public class UIPublicWin : MonoBehaviour {
             //导弹
             if (giftTemplate.m_nContent[i][0] == 1)
             {
-                m_Client.m_nPlayerBase.m_nItemsCount[0] += giftTemplate.m_nContent[i][1];
+                m_Client.m_PlayerBase.m_nItemsCount[0] += giftTemplate.m_nContent[i][1];
             }
             //技巧手套
             else if (giftTemplate.m_nContent[i][0] == 2)
             {
-                m_Client.m_nPlayerBase.m_nItemsCount[1] += giftTemplate.m_nContent[i][1];
+                m_Client.m_PlayerBase.m_nItemsCount[1] += giftTemplate.m_nContent[i][1];
             }
             //开局冲刺
             else if (giftTemplate.m_nContent[i][0] == 3)
             {
-                m_Client.m_nPlayerBase.m_nItemsCount[2] += giftTemplate.m_nContent[i][1];
+                m_Client.m_PlayerBase.m_nItemsCount[2] += giftTemplate.m_nContent[i][1];
             }
             //双倍气缸
             else if (giftTemplate.m_nContent[i][0] == 4)
             {
-                m_Client.m_nPlayerBase.m_nItemsCount[3] += giftTemplate.m_nContent[i][1];
+                m_Client.m_PlayerBase.m_nItemsCount[3] += giftTemplate.m_nContent[i][1];
             }
             //爆发增速
             else if (giftTemplate.m_nContent[i][0] == 5)
             {
-                m_Client.m_nPlayerBase.m_nItemsCount[4] += giftTemplate.m_nContent[i][1];
+                m_Client.m_PlayerBase.m_nItemsCount[4] += giftTemplate.m_nContent[i][1];
             }
             //润滑套件
             else if (giftTemplate.m_nContent[i][0] == 6)
             {
-                m_Client.m_nPlayerBase.m_nItemsCount[5] += giftTemplate.m_nContent[i][1];
+                m_Client.m_PlayerBase.m_nItemsCount[5] += giftTemplate.m_nContent[i][1];
             }
             //金币
             else if (giftTemplate.m_nContent[i][0] == 7)
             {
-                m_Client.m_nPlayerBase.UseGold(giftTemplate.m_nContent[i][1]);
+                m_Client.m_PlayerBase.UseGold(giftTemplate.m_nContent[i][1]);
             }
             //体力
             else if (giftTemplate.m_nContent[i][0] == 8)
             {
-                m_Client.m_nPlayerBase.UsePhysical(giftTemplate.m_nContent[i][1], 1);
+                m_Client.m_PlayerBase.UsePhysical(giftTemplate.m_nContent[i][1], 1);
             }
             //蓝宝龙
             else if (giftTemplate.m_nContent[i][0] == 9)
             {
                 // A motorcycle is unlocked only from state 0. Granting one again leaves the state
                 // unchanged.
-                if (m_Client.m_nPlayerBase.m_lMotaItmes[1].m_nState == 0)
+                if (m_Client.m_PlayerBase.m_lMotoItems[1].m_nState == 0)
                 {
-                    m_Client.m_nPlayerBase.m_lMotaItmes[1].m_nState = 1;
+                    m_Client.m_PlayerBase.m_lMotoItems[1].m_nState = 1;
                 }
             }
             //川崎
             else if (giftTemplate.m_nContent[i][0] == 10)
             {
-                if (m_Client.m_nPlayerBase.m_lMotaItmes[2].m_nState == 0)
+                if (m_Client.m_PlayerBase.m_lMotoItems[2].m_nState == 0)
                 {
-                    m_Client.m_nPlayerBase.m_lMotaItmes[2].m_nState = 1;
+                    m_Client.m_PlayerBase.m_lMotoItems[2].m_nState = 1;
                 }
             }
             //体力上线
             else if (giftTemplate.m_nContent[i][0] == 11)
             {
                 // Raising the stamina cap does not refill stamina.
-                m_Client.m_nPlayerBase.m_nMaxPhyscil += giftTemplate.m_nContent[i][1];
+                m_Client.m_PlayerBase.m_nMaxPhysical += giftTemplate.m_nContent[i][1];
             }
             else
             {
@@ -1086,10 +1086,10 @@ public class UIPublicWin : MonoBehaviour {
 
         // All save calls run after the loop, whichever entries the pack held, so each reward is
         // stored in one pass.
-        m_Client.m_nPlayerBase.SavePhysiclMax();
-        m_Client.m_nPlayerBase.SaveCurrency();
-        m_Client.m_nPlayerBase.SaveItemCount();
-        m_Client.m_nPlayerBase.SaveMotoItem();
+        m_Client.m_PlayerBase.SavePhysicalMax();
+        m_Client.m_PlayerBase.SaveCurrency();
+        m_Client.m_PlayerBase.SaveItemCount();
+        m_Client.m_PlayerBase.SaveMotoItem();
         ShowCurrency();
 
     }
@@ -1106,12 +1106,12 @@ public class UIPublicWin : MonoBehaviour {
         else if (m_GoldGiftWin.activeSelf)
         {
             m_GoldGiftWin.SetActive(false);
-            // The gold window replaced m_nGiftTemplate, so template 20 is restored before the
+            // The gold window replaced m_GiftTemplate, so template 20 is restored before the
             // match below. This keeps the reward lookup and the later purchase aimed at the
             // gold-priced pack.
             if (m_bIsGoldGift)
             {
-                m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(20);
+                m_GiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(20);
             }
         }
         else if (m_PhysicalGiftWin.activeSelf)
@@ -1126,13 +1126,13 @@ public class UIPublicWin : MonoBehaviour {
         // If the SDK id matches the current template, that template is rewarded. Otherwise the
         // template is looked up by SDK id. An unknown id gives no reward, but the follow-up steps
         // below still run.
-        if (m_nGiftTemplate.m_nSdk_Id == id)
+        if (m_GiftTemplate.m_nSdk_Id == id)
         {
-            GetGift(m_nGiftTemplate);
+            GetGift(m_GiftTemplate);
         }
         else
         {
-            GiftTemplate template = m_Client.m_GiftEemplateManger.GetTemplateOfSdkID(id);
+            GiftTemplate template = m_Client.m_GiftTemplateManager.GetTemplateOfSdkID(id);
 
             if (template != null)
             {
@@ -1144,14 +1144,14 @@ public class UIPublicWin : MonoBehaviour {
         // rebuilt so the bought pack disappears from it.
         if (id == 1)//新手礼包
         {
-            m_Client.m_nPlayerBase.m_nBuyNewGift = 1;
-            m_Client.m_nPlayerBase.SaveGiftInfo();
+            m_Client.m_PlayerBase.m_nBuyNewGift = 1;
+            m_Client.m_PlayerBase.SaveGiftInfo();
             ShowGiftPanel();
         }
         else if (id == 2)//祝福礼包
         {
-            m_Client.m_nPlayerBase.m_nBuyHappyGift = 1;
-            m_Client.m_nPlayerBase.SaveGiftInfo();
+            m_Client.m_PlayerBase.m_nBuyHappyGift = 1;
+            m_Client.m_PlayerBase.SaveGiftInfo();
             ShowGiftPanel();
         }
         else if (id == 11 || id==10)//蓝宝龙和川崎
@@ -1182,19 +1182,19 @@ public class UIPublicWin : MonoBehaviour {
         // after the reward.
         if (m_nGiftType == 10)
         {
-            m_Client.m_BuyItemWin.UpDateItemCount(0);
+            m_Client.m_BuyItemWin.UpdateItemCount(0);
         }
         else if (m_nGiftType == 11)
         {
-            m_Client.m_SceneWin.ShowDanDanCount();
-            m_Client.m_SceneWin.m_bIsPase = false;
+            m_Client.m_SceneWin.ShowDaoDanCount();
+            m_Client.m_SceneWin.m_bIsPause = false;
         }
 
         // Handled: reset as the Close buttons do, so a later purchase does not repeat it.
         m_nGiftType = 0;
     }
 
-    void Gilf_TipBt_Event(GameObject obj, int index)
+    void Gift_TipBt_Event(GameObject obj, int index)
     {
         if (index == -1)
         {
@@ -1205,7 +1205,7 @@ public class UIPublicWin : MonoBehaviour {
 
     void ShowTip(int id)
     {
-        m_TipWind.SetActive(true);
+        m_TipWin.SetActive(true);
         // The id is 1-based, like the content ids, so this reads entry id-1.
         m_TipNameLabel.text = m_strItemName[id-1];
         m_TipDesLabel.text = m_strItemDes[id-1];
@@ -1213,7 +1213,7 @@ public class UIPublicWin : MonoBehaviour {
 
     void Tip_CloseBt_Event(GameObject obj, int index)
     {
-        m_TipWind.SetActive(false);
+        m_TipWin.SetActive(false);
     }
 
     public int GetDateType()
@@ -1236,7 +1236,7 @@ public class UIPublicWin : MonoBehaviour {
 
         // The button opens the pack picked on the previous pick, then picks the next one. The
         // first pick happens in IsShowGiftBtn.
-        m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(m_nGiftId);
+        m_GiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(m_nGiftId);
         ShowGiftInfo();
         m_nGiftId = m_Client.m_PublicWin.m_n20RMBGift[UnityEngine.Random.Range(0, m_Client.m_PublicWin.m_n20RMBGift.Length)];
     }
@@ -1244,7 +1244,7 @@ public class UIPublicWin : MonoBehaviour {
     public void IsShowGiftBtn()
     {
         m_nGiftId = m_Client.m_PublicWin.m_n20RMBGift[UnityEngine.Random.Range(0, m_Client.m_PublicWin.m_n20RMBGift.Length)];
-        GiftTemplate template = m_Client.m_GiftEemplateManger.GetTemplate(m_nGiftId);
+        GiftTemplate template = m_Client.m_GiftTemplateManager.GetTemplate(m_nGiftId);
 
         UILabel label = m_GiftObj.GetComponentInChildren<UILabel>();
         label.text = "点我";

@@ -7,7 +7,7 @@ public class UiBuyItemWin : MonoBehaviour
 {
     private Client m_Client;
     private GameObject m_Win;
-    private GameObject m_StarBtn;
+    private GameObject m_StartBtn;
     public GameObject m_LockBtn;
     public int m_nCurrentMotoIndex;//当前摩托的下标
     private GameObject m_MotoNode;//摩托的节点
@@ -25,14 +25,14 @@ public class UiBuyItemWin : MonoBehaviour
     {
         m_Win = GameObject.Find("BuyItemPanel");
         m_MotoNode = m_Win.transform.Find("moto").gameObject;
-        m_StarBtn = m_Win.transform.Find("StarGame").gameObject;
+        m_StartBtn = m_Win.transform.Find("StarGame").gameObject;
         m_LockBtn = m_Win.transform.Find("lock").gameObject;
 
         ShowItemList();
         // Browsing starts at the player's current bike. The lookups above must run first because
-        // ShowMoto uses m_MotoNode and m_StarBtn.
-        m_nCurrentMotoIndex = m_Client.m_nPlayerBase.m_nCurrentMotoIndex;
-        ShowMoto(m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex]);
+        // ShowMoto uses m_MotoNode and m_StartBtn.
+        m_nCurrentMotoIndex = m_Client.m_PlayerBase.m_nCurrentMotoIndex;
+        ShowMoto(m_Client.m_PlayerBase.m_lMotoItems[m_nCurrentMotoIndex]);
         WinEvent();
         m_LockBtn.SetActive(false);
     }
@@ -42,7 +42,7 @@ public class UiBuyItemWin : MonoBehaviour
     /// </summary>
     private void WinEvent() 
     {
-        m_Win.transform.Find("StarGame").GetComponent<UIGameEvent>().onClick = BuyItem_StarGameBt_Event;
+        m_Win.transform.Find("StarGame").GetComponent<UIGameEvent>().onClick = BuyItem_StartGameBt_Event;
         m_Win.transform.Find("back").GetComponent<UIGameEvent>().onClick = Main_BackBt_Event;
         m_Win.transform.Find("font").GetComponent<UIGameEvent>().onClick = Main_FrontBt_Event;
         m_Win.transform.Find("lock").GetComponent<UIGameEvent>().onClick = Item_BuyBt_Event;
@@ -53,20 +53,20 @@ public class UiBuyItemWin : MonoBehaviour
     /// </summary>
     /// <param name="obj">Object.</param>
     /// <param name="index">Index.</param>
-    private void BuyItem_StarGameBt_Event(GameObject obj,int index)
+    private void BuyItem_StartGameBt_Event(GameObject obj,int index)
     {
         SoundManger.playOneShot(Comm.SOUND_BTN, 1f);
 
-		MotoItem motoItem = m_Client.m_nPlayerBase.m_lMotaItmes [m_nCurrentMotoIndex];
+		MotoItem motoItem = m_Client.m_PlayerBase.m_lMotoItems [m_nCurrentMotoIndex];
         // A locked bike (state 0) opens its own gift window (index 2: 15, otherwise 14) instead of
-        // starting a race. An owned bike still needs at least PHYSICL_REDUCE stamina.
+        // starting a race. An owned bike still needs at least PHYSICAL_REDUCE stamina.
         if (motoItem.m_nState == 0)
         {
-			m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate (m_nCurrentMotoIndex == 2 ? 15 : 14);
+			m_Client.m_PublicWin.m_GiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate (m_nCurrentMotoIndex == 2 ? 15 : 14);
             m_Client.m_PublicWin.ShowGiftInfo();
 		}else
         {
-            if (m_Client.m_nPlayerBase.m_nPhysical >= Comm.PHYSICL_REDUCE)
+            if (m_Client.m_PlayerBase.m_nPhysical >= Comm.PHYSICAL_REDUCE)
             {
                 m_Client.m_LoadWin.SetActive(true);
 			    m_Client.ShowBattleWindow();
@@ -98,7 +98,7 @@ public class UiBuyItemWin : MonoBehaviour
         {
             child = item.Find(i.ToString());
             label = child.Find("count").GetComponent<UILabel>();
-            label.text = m_Client.m_nPlayerBase.m_nItemsCount[i].ToString();
+            label.text = m_Client.m_PlayerBase.m_nItemsCount[i].ToString();
 
             label = child.Find("const").GetComponent<UILabel>();
             label.text=Comm.ITEM_PRICE[i].ToString();
@@ -115,37 +115,37 @@ public class UiBuyItemWin : MonoBehaviour
     private void ShowMoto(MotoItem motoItem)
     {
         //清空之前的显示
-        ClearMotoModle();
+        ClearMotoModel();
 
-        MainWin.LoadMoto(motoItem.m_nTemplate.m_strUimesh, m_MotoNode);
+        MainWin.LoadMoto(motoItem.m_Template.m_strUimesh, m_MotoNode);
         m_Client.m_PublicWin.ShowMotoName(motoItem);
         //解锁状态才显示出来为启动
         if (motoItem.m_nState ==0)
         {
-            m_StarBtn.GetComponent<UISprite>().spriteName = "Main_lock_bt";
+            m_StartBtn.GetComponent<UISprite>().spriteName = "Main_lock_bt";
             
         }else if(motoItem.m_nState == 1)
         {
             // Just viewing an owned bike (state 1) selects it. The old current bike drops to 1
             // before the current index is overwritten. If these two lines were swapped, the old
             // bike would keep state 2.
-            m_Client.m_nPlayerBase.m_lMotaItmes[m_Client.m_nPlayerBase.m_nCurrentMotoIndex].m_nState = 1;
-            m_Client.m_nPlayerBase.m_nCurrentMotoIndex = m_nCurrentMotoIndex;
+            m_Client.m_PlayerBase.m_lMotoItems[m_Client.m_PlayerBase.m_nCurrentMotoIndex].m_nState = 1;
+            m_Client.m_PlayerBase.m_nCurrentMotoIndex = m_nCurrentMotoIndex;
             motoItem.m_nState = 2;
             
-            m_StarBtn.GetComponent<UISprite>().spriteName = "Main_Start_Bt";
+            m_StartBtn.GetComponent<UISprite>().spriteName = "Main_Start_Bt";
         }else
         {
-            m_StarBtn.GetComponent<UISprite>().spriteName = "Main_Start_Bt";
+            m_StartBtn.GetComponent<UISprite>().spriteName = "Main_Start_Bt";
         }
     }
 
     /// <summary>
     /// Ups the date item count.
     /// </summary>
-    public  void UpDateItemCount(int index)
+    public  void UpdateItemCount(int index)
     {
-        m_Win.transform.Find("List").Find("ItemList").Find(index.ToString()).Find("count").GetComponent<UILabel>().text = m_Client.m_nPlayerBase.m_nItemsCount[index].ToString();
+        m_Win.transform.Find("List").Find("ItemList").Find(index.ToString()).Find("count").GetComponent<UILabel>().text = m_Client.m_PlayerBase.m_nItemsCount[index].ToString();
     }
 
     /// <summary>
@@ -163,25 +163,25 @@ public class UiBuyItemWin : MonoBehaviour
         {
             SoundManger.playOneShot(Comm.SOUND_BTN, 1f);
             m_Client.m_PublicWin.m_nGiftType = 10;
-            m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(m_nDaoDanID);
+            m_Client.m_PublicWin.m_GiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(m_nDaoDanID);
             m_Client.m_PublicWin.ShowGiftInfo();
             return;
         }
 
 
         //判断钱是否够
-        if (m_Client.m_nPlayerBase.m_nGold >= Comm.ITEM_PRICE[index])
+        if (m_Client.m_PlayerBase.m_nGold >= Comm.ITEM_PRICE[index])
         {
             SoundManger.playOneShot(Comm.SOUND_BTN, 1f);
             // UseGold is given a negative amount to spend. The item count and the gold are each
             // saved right after they change.
-            m_Client.m_nPlayerBase.m_nItemsCount[index]++;
-            m_Client.m_nPlayerBase.SaveItemCount(); 
-            m_Client.m_nPlayerBase.UseGold(-Comm.ITEM_PRICE[index]);
-            m_Client.m_nPlayerBase.SaveCurrency();
+            m_Client.m_PlayerBase.m_nItemsCount[index]++;
+            m_Client.m_PlayerBase.SaveItemCount(); 
+            m_Client.m_PlayerBase.UseGold(-Comm.ITEM_PRICE[index]);
+            m_Client.m_PlayerBase.SaveCurrency();
 
             m_Client.m_PublicWin.ShowCurrency(); 
-            UpDateItemCount(index); 
+            UpdateItemCount(index); 
         }
         else
         {
@@ -203,9 +203,9 @@ public class UiBuyItemWin : MonoBehaviour
         m_nCurrentMotoIndex--;
         if (m_nCurrentMotoIndex == -1)
         {
-            m_nCurrentMotoIndex = m_Client.m_nPlayerBase.m_lMotaItmes.Count - 1;
+            m_nCurrentMotoIndex = m_Client.m_PlayerBase.m_lMotoItems.Count - 1;
         }
-         ShowMoto(m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex]);  
+         ShowMoto(m_Client.m_PlayerBase.m_lMotoItems[m_nCurrentMotoIndex]);  
     }
 
     /// <summary>
@@ -215,17 +215,17 @@ public class UiBuyItemWin : MonoBehaviour
     {
         SoundManger.playOneShot(Comm.SOUND_BTN, 1f);
         m_nCurrentMotoIndex++;
-        if (m_nCurrentMotoIndex == m_Client.m_nPlayerBase.m_lMotaItmes.Count)
+        if (m_nCurrentMotoIndex == m_Client.m_PlayerBase.m_lMotoItems.Count)
         {
             m_nCurrentMotoIndex = 0;
         }
-        ShowMoto(m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex]); 
+        ShowMoto(m_Client.m_PlayerBase.m_lMotoItems[m_nCurrentMotoIndex]); 
     }
 
     /// <summary>
     /// Clears the moto modle.
     /// </summary>
-    public void ClearMotoModle()
+    public void ClearMotoModel()
     {
         // Destroy only takes effect at the end of the frame, so childCount stays fixed during the
         // loop and every child is removed.
@@ -245,24 +245,24 @@ public class UiBuyItemWin : MonoBehaviour
     {
         SoundManger.playOneShot(Comm.SOUND_BTN, 1f);
         //获取要购买的物品
-        MotoItem buyMotoItems = m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex];
+        MotoItem buyMotoItems = m_Client.m_PlayerBase.m_lMotoItems[m_nCurrentMotoIndex];
 
         //判断钱是否够
-        if (m_Client.m_nPlayerBase.m_nGold >= buyMotoItems.m_nTemplate.m_nDiamond_Price)
+        if (m_Client.m_PlayerBase.m_nGold >= buyMotoItems.m_Template.m_nDiamond_Price)
         {
             // The same price field is both checked and charged. BuyMotoUpdate marks the bike as
             // owned and current before the purchase is saved.
             BuyMotoUpdate();
-            m_Client.m_nPlayerBase.UseGold(-buyMotoItems.m_nTemplate.m_nDiamond_Price);
+            m_Client.m_PlayerBase.UseGold(-buyMotoItems.m_Template.m_nDiamond_Price);
             //购买完保存摩托
-            m_Client.m_nPlayerBase.SaveCurrency();
-            m_Client.m_nPlayerBase.SaveMotoItem();
+            m_Client.m_PlayerBase.SaveCurrency();
+            m_Client.m_PlayerBase.SaveMotoItem();
             m_Client.m_PublicWin.ShowCurrency(); 
         }
         else
         {
 			m_Client.m_PublicWin.m_bIsMotoGold = true;//用于本界面显示
-			m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(10);	
+			m_Client.m_PublicWin.m_GiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(10);	
             m_Client.m_PublicWin.ShowGiftInfo();      
         }
     }
@@ -270,12 +270,12 @@ public class UiBuyItemWin : MonoBehaviour
     //更换当前车的信息
     public void BuyMotoUpdate()
     {
-		m_StarBtn.GetComponent<UISprite> ().spriteName = "Main_Start_Bt";
+		m_StartBtn.GetComponent<UISprite> ().spriteName = "Main_Start_Bt";
 
         // The old current bike must be set back to 1 before the index moves, just as in ShowMoto.
-        m_Client.m_nPlayerBase.m_lMotaItmes[m_Client.m_nPlayerBase.m_nCurrentMotoIndex].m_nState = 1;
-        m_Client.m_nPlayerBase.m_nCurrentMotoIndex = m_nCurrentMotoIndex;
-        m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex].m_nState = 2;
+        m_Client.m_PlayerBase.m_lMotoItems[m_Client.m_PlayerBase.m_nCurrentMotoIndex].m_nState = 1;
+        m_Client.m_PlayerBase.m_nCurrentMotoIndex = m_nCurrentMotoIndex;
+        m_Client.m_PlayerBase.m_lMotoItems[m_nCurrentMotoIndex].m_nState = 2;
     }
 
 }

@@ -35,11 +35,11 @@ public class UiMapWin : MonoBehaviour
     private UISprite[] m_AMapLockSprite;
     private Transform[] m_AMapLevelObj;
 
-    private GameObject m_StarBtn;
+    private GameObject m_StartBtn;
     private GameObject m_LockClearBtn;
     private int m_nPageChange;
-    private LevelItem m_nLevelItem;
-    private UILabel m_nPageLabel;
+    private LevelItem m_LevelItem;
+    private UILabel m_PageLabel;
     private Transform m_objChangeIndex;//要改变的目标, 有底色的
     public int m_nItemGiftID=19;
 
@@ -57,9 +57,9 @@ public class UiMapWin : MonoBehaviour
         m_MapIndexFather = m_Win.transform.Find("MapList").Find("List").Find("Map1");
         m_AMapIndexFather = m_Win.transform.Find("MapList").Find("List").Find("Map2");
 
-        m_StarBtn = m_Win.transform.Find("start").gameObject;
+        m_StartBtn = m_Win.transform.Find("start").gameObject;
         m_LockClearBtn = m_Win.transform.Find("lock").gameObject;
-        m_nPageLabel = m_Win.transform.Find("page").GetComponent<UILabel>();
+        m_PageLabel = m_Win.transform.Find("page").GetComponent<UILabel>();
 
         // Every per-slot array is sized from this value, so both containers need children named
         // "0" to "3".
@@ -120,9 +120,9 @@ public class UiMapWin : MonoBehaviour
         // its first call.
         m_objChangeIndex = m_MapIndexObj[0];
         ShowCurrentPageMap();
-        WindEvent();
+        WinEvent();
         m_Client.m_PublicWin.ShowReturnBtn();
-        m_Client.m_PublicWin.ShowMotoName(m_Client.m_nPlayerBase.m_lMotaItmes[m_Client.m_nPlayerBase.m_nCurrentMotoIndex]);
+        m_Client.m_PublicWin.ShowMotoName(m_Client.m_PlayerBase.m_lMotoItems[m_Client.m_PlayerBase.m_nCurrentMotoIndex]);
     }
 
     // Update is called once per frame
@@ -134,7 +134,7 @@ public class UiMapWin : MonoBehaviour
     /// <summary>
     /// Wins the event.
     /// </summary>
-    private void WindEvent() 
+    private void WinEvent() 
     {
         m_Win.transform.Find("back").GetComponent<UIGameEvent>().onClick = Map_BackBt_Event;
         m_Win.transform.Find("font").GetComponent<UIGameEvent>().onClick = Map_FrontBt_Event;
@@ -198,12 +198,12 @@ public class UiMapWin : MonoBehaviour
             // Converts a slot to a list index; for example, page 2, slot 1 is level 9. Slots past
             // the end of the list are hidden.
             itemIndex = m_nCurrentPage * m_nPageCount + i;
-            if (itemIndex < m_Client.m_nPlayerBase.m_lLevelItems.Count)
+            if (itemIndex < m_Client.m_PlayerBase.m_lLevelItems.Count)
             {
-                LevelItem formwork = m_Client.m_nPlayerBase.m_lLevelItems[itemIndex];
+                LevelItem formwork = m_Client.m_PlayerBase.m_lLevelItems[itemIndex];
                 parent[i].gameObject.SetActive(true);
-                iconSprite[i].spriteName = formwork.m_nTemplate.m_strIcon;
-                label[i].text = formwork.m_nTemplate.m_strName;
+                iconSprite[i].spriteName = formwork.m_Template.m_strIcon;
+                label[i].text = formwork.m_Template.m_strName;
                 lockObj[i].gameObject.SetActive(false);
                 typeLabel[i].gameObject.SetActive(true);
                 level[i].gameObject.SetActive(true);
@@ -216,12 +216,12 @@ public class UiMapWin : MonoBehaviour
                     trophyObj[i].gameObject.SetActive(true);
                     trophyObj[i].spriteName = "map_new";
                     trophyObj[i].MakePixelPerfect();
-                    typeLabel[i].text = GetMapType(formwork.m_nTemplate.m_nType);
+                    typeLabel[i].text = GetMapType(formwork.m_Template.m_nType);
                     ShowLevel(0, level[i]);
                 }
                 else if (formwork.m_nState == 1)
                 {
-                    typeLabel[i].text = GetMapType(formwork.m_nTemplate.m_nType);
+                    typeLabel[i].text = GetMapType(formwork.m_Template.m_nType);
                     if (formwork.m_nRanking == 1 && formwork.m_nFinishFlag == 1)//奖杯显示状态
                     {
                         trophyObj[i].gameObject.SetActive(true);
@@ -254,8 +254,8 @@ public class UiMapWin : MonoBehaviour
 
         // Selects the page's first level. Paging forward only happens when that index exists, so
         // it is in range as long as the list holds at least one level.
-        m_nLevelItem = m_Client.m_nPlayerBase.m_lLevelItems[(m_nCurrentPage * m_nPageCount)];
-        ShowMapIndexInfo(m_nLevelItem);
+        m_LevelItem = m_Client.m_PlayerBase.m_lLevelItems[(m_nCurrentPage * m_nPageCount)];
+        ShowMapIndexInfo(m_LevelItem);
         ShowChange(parent[0]);
         ShowPage();
     }
@@ -342,7 +342,7 @@ public class UiMapWin : MonoBehaviour
         SoundManger.playOneShot(Comm.SOUND_BTN, 1f);
         // Stops when the next page would start at or past the end. With 10 levels, page 1 (levels
         // 4–7) moves on since 8 < 10, and page 2 stops since 12 ≥ 10.
-        if (m_nCurrentPage * m_nPageCount + m_nPageCount >= m_Client.m_nPlayerBase.m_lLevelItems.Count)
+        if (m_nCurrentPage * m_nPageCount + m_nPageCount >= m_Client.m_PlayerBase.m_lLevelItems.Count)
         {
             return;
         }
@@ -377,8 +377,8 @@ public class UiMapWin : MonoBehaviour
     {
         // The page count rounds up; for example, 10 levels at four per page shows "1/3". Turning
         // the page also selects its first level.
-        m_nPageLabel.text = (m_nCurrentPage + 1).ToString() + "/" + Mathf.CeilToInt((m_Client.m_nPlayerBase.m_lLevelItems.Count*1.0f)/m_nPageCount);
-        m_Client.m_nPlayerBase.m_nChangerMapIndex = m_nCurrentPage * m_nPageCount;
+        m_PageLabel.text = (m_nCurrentPage + 1).ToString() + "/" + Mathf.CeilToInt((m_Client.m_PlayerBase.m_lLevelItems.Count*1.0f)/m_nPageCount);
+        m_Client.m_PlayerBase.m_nChangerMapIndex = m_nCurrentPage * m_nPageCount;
     }
 
     /// <summary>
@@ -414,17 +414,17 @@ public class UiMapWin : MonoBehaviour
     {
         Transform infoPos = m_Win.transform.Find("levelInfo");
         UILabel infoLabel = infoPos.Find("name").GetComponent<UILabel>();
-        infoLabel.text = levelItem.m_nTemplate.m_strName;
+        infoLabel.text = levelItem.m_Template.m_strName;
 
         infoLabel = infoPos.Find("type").GetComponent<UILabel>();
-        infoLabel.text = GetMapType(levelItem.m_nTemplate.m_nType); 
+        infoLabel.text = GetMapType(levelItem.m_Template.m_nType); 
 
         infoLabel = infoPos.Find("time").GetComponent<UILabel>(); 
         // A best time is shown only for state 1, with the last three characters of the formatted
         // time dropped.
         if (levelItem.m_nState == 1)
         {
-            string tempTime = SceneWin.GetFlotString(levelItem.m_nTime);
+            string tempTime = SceneWin.GetTimeString(levelItem.m_nTime);
             infoLabel.text = "最佳记录: " + tempTime.Substring(0, tempTime.Length - 3);
         }
         else
@@ -434,11 +434,11 @@ public class UiMapWin : MonoBehaviour
 
 
         infoLabel = infoPos.Find("criclecount").GetComponent<UILabel>();
-        infoLabel.text = "圈数 " + levelItem.m_nTemplate.m_nCircle_Count;
+        infoLabel.text = "圈数 " + levelItem.m_Template.m_nCircle_Count;
 
         infoLabel = infoPos.Find("playercount").GetComponent<UILabel>();
         // The rider count adds one for the player to the AI bike list.
-        infoLabel.text = "车手数 " + (levelItem.m_nTemplate.m_nAimoto_List.Length + 1);
+        infoLabel.text = "车手数 " + (levelItem.m_Template.m_nAimoto_List.Length + 1);
 
 
         //显示达成任务
@@ -448,9 +448,9 @@ public class UiMapWin : MonoBehaviour
             
             // Only the first three win conditions are listed. m_strTask_Des is indexed by the
             // length of m_nWin_Conditions, so it must have at least as many entries, up to three.
-            if (levelItem.m_nTemplate.m_nWin_Conditions.Length > i)
+            if (levelItem.m_Template.m_nWin_Conditions.Length > i)
             {
-                infoLabel.text = levelItem.m_nTemplate.m_strTask_Des[i];
+                infoLabel.text = levelItem.m_Template.m_strTask_Des[i];
             }
             else
             {
@@ -460,7 +460,7 @@ public class UiMapWin : MonoBehaviour
 
         // With no win conditions, the first line gets a fallback saying the top three can clear
         // the level.
-        if (levelItem.m_nTemplate.m_nWin_Conditions.Length == 0)
+        if (levelItem.m_Template.m_nWin_Conditions.Length == 0)
         {
             infoLabel = infoPos.Find("condition1").GetComponent<UILabel>();
             infoLabel.text = "前三名可通关";
@@ -470,14 +470,14 @@ public class UiMapWin : MonoBehaviour
         // LOCK_NEED_GOLD.
         if (levelItem.m_nState == 2)
         {
-            m_StarBtn.SetActive(false);
+            m_StartBtn.SetActive(false);
             m_LockClearBtn.SetActive(true);
             m_LockClearBtn.GetComponentInChildren<UILabel>().text = string.Empty + Comm.LOCK_NEED_GOLD + "解锁"; ;
         }
         else
         {
             m_LockClearBtn.SetActive(false);
-            m_StarBtn.SetActive(true);
+            m_StartBtn.SetActive(true);
         }
     }
 
@@ -569,10 +569,10 @@ public class UiMapWin : MonoBehaviour
         // Turns the tapped slot into a list index and records it as the chosen level.
         int addIndex = m_nCurrentPage * m_nPageCount + index;
 
-        m_Client.m_nPlayerBase.m_nChangerMapIndex = addIndex;
+        m_Client.m_PlayerBase.m_nChangerMapIndex = addIndex;
 
-        m_nLevelItem = m_Client.m_nPlayerBase.m_lLevelItems[addIndex];
-        ShowMapIndexInfo(m_nLevelItem);
+        m_LevelItem = m_Client.m_PlayerBase.m_lLevelItems[addIndex];
+        ShowMapIndexInfo(m_LevelItem);
         ShowChange(obj.transform);
 
         ChangeMapEffect(index); 
@@ -588,15 +588,15 @@ public class UiMapWin : MonoBehaviour
 
         // The click sound plays only when the unlock goes through; otherwise the gold prompt
         // opens.
-        if (m_Client.m_nPlayerBase.m_nGold >= Comm.LOCK_NEED_GOLD)
+        if (m_Client.m_PlayerBase.m_nGold >= Comm.LOCK_NEED_GOLD)
         {
             SoundManger.playOneShot(Comm.SOUND_BTN, 1f);
-            // Unlocks m_nLevelItem, the level last shown in the info panel. It is set to state 0
+            // Unlocks m_LevelItem, the level last shown in the info panel. It is set to state 0
             // and saved before the gold is taken.
-            m_nLevelItem.m_nState = 0;
-            m_Client.m_nPlayerBase.SaveMapLevel();
-            m_Client.m_nPlayerBase.UseGold(-Comm.LOCK_NEED_GOLD);
-            m_Client.m_nPlayerBase.SaveCurrency();
+            m_LevelItem.m_nState = 0;
+            m_Client.m_PlayerBase.SaveMapLevel();
+            m_Client.m_PlayerBase.UseGold(-Comm.LOCK_NEED_GOLD);
+            m_Client.m_PlayerBase.SaveCurrency();
             m_Client.ShowBuyItemWindow();
             m_Client.m_PublicWin.ShowCurrency();
 
@@ -614,9 +614,9 @@ public class UiMapWin : MonoBehaviour
     /// <param name="index">Index.</param>
     private void Map_ItemChangeBt_Event(GameObject obj, int index) 
     {
-        // Moving on to the buy item window needs at least PHYSICL_REDUCE stamina; otherwise the
+        // Moving on to the buy item window needs at least PHYSICAL_REDUCE stamina; otherwise the
         // stamina prompt opens.
-        if (m_Client.m_nPlayerBase.m_nPhysical >= Comm.PHYSICL_REDUCE)
+        if (m_Client.m_PlayerBase.m_nPhysical >= Comm.PHYSICAL_REDUCE)
         {
             SoundManger.playOneShot(Comm.SOUND_BTN, 1f);
             m_Client.ShowBuyItemWindow();

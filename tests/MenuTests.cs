@@ -15,13 +15,13 @@ public class MenuTests
     {
         using (Play p = new Play())
         {
-            Assert.Equal(new[] { 2, 0, 0 }, p.Player.m_lMotaItmes.ConvertAll(m => m.m_nState).ToArray());
+            Assert.Equal(new[] { 2, 0, 0 }, p.Player.m_lMotoItems.ConvertAll(m => m.m_nState).ToArray());
             Assert.Equal(p.Client.m_RoadTemplateManager.m_List.Count, p.Player.m_lLevelItems.Count);
             Assert.Equal(0, p.Player.m_lLevelItems[0].m_nState);
             Assert.Equal(2, p.Player.m_lLevelItems[1].m_nState);
-            Assert.Equal(Comm.PHYSICL_MAX + "/" + Comm.PHYSICL_MAX, p.Text("UIPublicPanel/Info/Physical/count"));
-            Assert.Equal(p.Player.m_lMotaItmes[0].m_nTemplate.m_strName, p.Text("UIPublicPanel/Info/name"));
-            Assert.Equal(p.Player.m_lMotaItmes[0].m_nTemplate.m_strDes, p.Text("MainPanel/MotoDes"));
+            Assert.Equal(Comm.PHYSICAL_MAX + "/" + Comm.PHYSICAL_MAX, p.Text("UIPublicPanel/Info/Physical/count"));
+            Assert.Equal(p.Player.m_lMotoItems[0].m_Template.m_strName, p.Text("UIPublicPanel/Info/name"));
+            Assert.Equal(p.Player.m_lMotoItems[0].m_Template.m_strDes, p.Text("MainPanel/MotoDes"));
             Assert.Equal("免费大礼包", p.Text(SmallPack + "name"));
             Assert.Equal("免费获取", p.Text(SmallPack + "Buy/Label"));
             Assert.Equal(-Screen.width / 2f * p.Client.m_nRatio, p.Client.m_nLeft);
@@ -35,7 +35,7 @@ public class MenuTests
         {
             p.Do("click " + SmallPack + "Buy");
             Assert.False(p.Shown(SmallPack + "Buy"));
-            Assert.Equal(Comm.PHYSICL_MAX + 1, p.Player.m_nPhysical);
+            Assert.Equal(Comm.PHYSICAL_MAX + 1, p.Player.m_nPhysical);
             Assert.Equal(1, p.Player.m_nItemsCount[1]);
             using (Play again = p.Restart())
             {
@@ -53,12 +53,12 @@ public class MenuTests
             p.Do("click " + SmallPack + "Close", "click MainPanel/font");
             Assert.Equal(2, p.Client.m_MainWin.m_nCurrentMotoIndex);
             Assert.Equal("Main_lock_bt", p.Sprite("MainPanel/start"));
-            Assert.Equal(p.Player.m_lMotaItmes[2].m_nTemplate.m_strName, p.Text("UIPublicPanel/Info/name"));
+            Assert.Equal(p.Player.m_lMotoItems[2].m_Template.m_strName, p.Text("UIPublicPanel/Info/name"));
             p.Do("click MainPanel/start");
             Assert.Equal("川崎忍者礼包", p.Text(Pack + "name"));
             p.Do("click " + Pack + "Buy");
             Assert.Equal("支付失败", p.Text(Prompt + "text"));
-            Assert.Equal(0, p.Player.m_lMotaItmes[2].m_nState);
+            Assert.Equal(0, p.Player.m_lMotoItems[2].m_nState);
             p.Do("click " + Prompt + "ok", "click " + Pack + "Close", "click MainPanel/back");
             Assert.Equal(0, p.Client.m_MainWin.m_nCurrentMotoIndex);
             Assert.Equal("Main_Start_Bt", p.Sprite("MainPanel/start"));
@@ -156,12 +156,12 @@ public class MenuTests
             Assert.False(p.Shown("UIPublicPanel/GoldGift"));
             Assert.Equal("100000", p.Text("UIPublicPanel/Info/gold/Label"));
             p.Do("click " + Prompt + "ok", "click MainPanel/back", "click MainPanel/start", "click " + Pack + "Buy");
-            Assert.Equal(2, p.Player.m_lMotaItmes[1].m_nState);
+            Assert.Equal(2, p.Player.m_lMotoItems[1].m_nState);
             Assert.Equal(1, p.Player.m_nCurrentMotoIndex);
             using (Play again = p.Restart())
             {
                 Assert.Equal(105000, again.Player.m_nGold);
-                Assert.Equal(1, again.Player.m_lMotaItmes[1].m_nState);
+                Assert.Equal(1, again.Player.m_lMotoItems[1].m_nState);
                 Assert.Equal(2, again.Player.m_nItemsCount[0] - 1);
             }
         }
@@ -215,7 +215,7 @@ public class MenuTests
         using (Play p = new Play())
         {
             p.Do("click " + SmallPack + "Close", "click MainPanel/start");
-            p.Player.m_nPhysical = Comm.PHYSICL_REDUCE - 1;
+            p.Player.m_nPhysical = Comm.PHYSICAL_REDUCE - 1;
             p.Do("click MapPanel/start");
             Assert.True(p.Shown("UIPublicPanel/PhysicalGift/Info/Buy"));
             Assert.True(p.Shown("MapPanel/start"));
@@ -260,13 +260,13 @@ public class MenuTests
         using (Play p = new Play())
         {
             p.Player.m_nPhysical = 3;
-            p.Player.m_nGetPhysiclTime -= Comm.PHYSICL_ADD_TIME - 10;
+            p.Player.m_nGetPhysicalTime -= Comm.PHYSICAL_ADD_TIME - 10;
             p.Do("wait 1.1");
-            Assert.Equal("3/" + Comm.PHYSICL_MAX, p.Text("UIPublicPanel/Info/Physical/count"));
+            Assert.Equal("3/" + Comm.PHYSICAL_MAX, p.Text("UIPublicPanel/Info/Physical/count"));
             Assert.NotEqual("", p.Text("UIPublicPanel/Info/Physical/time"));
-            p.Player.m_nGetPhysiclTime -= 20;
+            p.Player.m_nGetPhysicalTime -= 20;
             p.Do("wait 1.1");
-            Assert.Equal("4/" + Comm.PHYSICL_MAX, p.Text("UIPublicPanel/Info/Physical/count"));
+            Assert.Equal("4/" + Comm.PHYSICAL_MAX, p.Text("UIPublicPanel/Info/Physical/count"));
         }
     }
 
@@ -291,7 +291,7 @@ public class MenuTests
     {
         using (Play p = new Play())
         {
-            p.Player.m_nGold = p.Player.m_lMotaItmes[1].m_nTemplate.m_nDiamond_Price;
+            p.Player.m_nGold = p.Player.m_lMotoItems[1].m_Template.m_nDiamond_Price;
             p.Client.ShowMotoChangerWindow();
             p.Do("click " + SmallPack + "Close", "click MotoChangePanel/back");
             Assert.False(p.Shown("MotoChangePanel/StarGame"));
@@ -302,7 +302,7 @@ public class MenuTests
             Assert.Equal("金币大礼包", p.Text(SmallPack + "name"));
             p.Do("click " + SmallPack + "Close", "click MotoChangePanel/font", "click MotoChangePanel/StarGame");
             Assert.NotNull(p.Client.m_SceneWin);
-            Assert.Equal(new[] { 1, 2, 0 }, p.Player.m_lMotaItmes.ConvertAll(m => m.m_nState).ToArray());
+            Assert.Equal(new[] { 1, 2, 0 }, p.Player.m_lMotoItems.ConvertAll(m => m.m_nState).ToArray());
             Assert.Equal(1, p.Player.m_nCurrentMotoIndex);
         }
     }

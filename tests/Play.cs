@@ -73,7 +73,7 @@ public class Play : IDisposable
 
     public PlayerBase Player
     {
-        get { return Client.m_nPlayerBase; }
+        get { return Client.m_PlayerBase; }
     }
 
     public void Dispose()

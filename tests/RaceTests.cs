@@ -203,10 +203,10 @@ public class RaceTests
             Assert.Equal("0", p.Text(Battle + "Missle/Label"));
             Until(p, () => scene.m_CarList[0].m_eStatus == CarState.STATUS.DEATH, 10);
             p.Do("click " + Battle + "Missle");
-            Assert.True(p.Client.m_SceneWin.m_bIsPase);
+            Assert.True(p.Client.m_SceneWin.m_bIsPause);
             Assert.Equal("豪华大礼包", p.Text("UIPublicPanel/GiftInfo/Info/name"));
             p.Do("click UIPublicPanel/GiftInfo/Info/Close");
-            Assert.False(p.Client.m_SceneWin.m_bIsPase);
+            Assert.False(p.Client.m_SceneWin.m_bIsPause);
             using (Play again = p.Restart())
             {
                 Assert.Equal(0, again.Player.m_nItemsCount[0]);
@@ -227,7 +227,7 @@ public class RaceTests
             Assert.NotEqual(time, p.Text(Battle + "time/Label"));
             p.Do("click " + Battle + "Interrupt", "click SceneWin/PasePanel/Exit");
             Assert.True(p.Shown("MapPanel/start"));
-            Assert.Equal(Comm.PHYSICL_MAX - Comm.PHYSICL_REDUCE, p.Player.m_nPhysical);
+            Assert.Equal(Comm.PHYSICAL_MAX - Comm.PHYSICAL_REDUCE, p.Player.m_nPhysical);
         }
     }
 
@@ -241,7 +241,7 @@ public class RaceTests
             Scene scene = Scene(p);
             Assert.Equal("排名: 第 " + scene.m_nRank + " 名", p.Text(Result + "Rank"));
             Assert.InRange(scene.m_nRank, 1, 3);
-            Assert.Equal("最终成绩: " + SceneWin.GetFlotString(scene.m_fCurrenTime), p.Text(Result + "time"));
+            Assert.Equal("最终成绩: " + SceneWin.GetTimeString(scene.m_fCurrentTime), p.Text(Result + "time"));
             Assert.EndsWith("(完成)", p.Text(Result + "condition1"));
             Assert.Equal("200", p.Text("SceneWin/TaskPanel/reward/Label"));
             p.Do("click SceneWin/TaskPanel/get");
@@ -250,7 +250,7 @@ public class RaceTests
             using (Play again = p.Restart())
             {
                 Assert.Equal(new[] { 1, 1 }, new[] { again.Player.m_lLevelItems[0].m_nState, again.Player.m_lLevelItems[0].m_nFinishFlag });
-                Assert.Equal((int)scene.m_fCurrenTime, again.Player.m_lLevelItems[0].m_nTime);
+                Assert.Equal((int)scene.m_fCurrentTime, again.Player.m_lLevelItems[0].m_nTime);
                 Assert.Equal(scene.m_nRank, again.Player.m_lLevelItems[0].m_nRanking);
                 Assert.Equal(scene.m_MotoGetItems[1] + 200, again.Player.m_nGold);
             }
@@ -269,7 +269,7 @@ public class RaceTests
             Assert.Equal("battle_fail", p.Sprite(Result + "win"));
             Assert.False(p.Shown(Result + "next"));
             Assert.Equal(2, p.Player.m_lLevelItems[1].m_nState);
-            Assert.Equal(Comm.PHYSICL_MAX - Comm.PHYSICL_REDUCE, p.Player.m_nPhysical);
+            Assert.Equal(Comm.PHYSICAL_MAX - Comm.PHYSICAL_REDUCE, p.Player.m_nPhysical);
         }
     }
 
@@ -289,7 +289,7 @@ public class RaceTests
             Assert.True(p.Shown("BuyItemPanel/StarGame"));
             Assert.Equal(1, p.Player.m_nChangerMapIndex);
             p.Do("click BuyItemPanel/StarGame", "wait 4");
-            Assert.Equal(p.Player.m_lLevelItems[1].m_nTemplate, Scene(p).m_Template);
+            Assert.Equal(p.Player.m_lLevelItems[1].m_Template, Scene(p).m_Template);
             Until(p, () => p.Shown(Result + "exit"));
             p.Do("click " + Result + "exit");
             Assert.True(p.Shown("MapPanel/start"));
@@ -304,7 +304,7 @@ public class RaceTests
             Scene scene = Scene(p);
             Until(p, () => scene.m_eStatus == SceneState.STATUS.END);
             int[] limits = scene.m_Template.m_nLimit_Time;
-            int rank = Array.FindIndex(limits, t => t >= (int)scene.m_fCurrenTime) + 1;
+            int rank = Array.FindIndex(limits, t => t >= (int)scene.m_fCurrentTime) + 1;
             Assert.InRange(rank, 1, 3);
             Assert.Equal(rank, scene.m_nRank);
             Assert.Equal(0, p.Player.m_lLevelItems[4].m_nState);

@@ -26,7 +26,7 @@ namespace AiMotoState
         private float m_nAngle = 0;
         private float m_nFieldOfView = 0;
 
-        private float m_nAgleSpeed = 0;
+        private float m_nAngleSpeed = 0;
         private float yVelocity = 0;
 
         public JumpRight(AiMoto owner)
@@ -48,7 +48,7 @@ namespace AiMotoState
             m_nTimeMax = 0.006f;
             m_nAngle = -15;
             m_nHeight = 0;
-            m_nAgleSpeed = 0;
+            m_nAngleSpeed = 0;
             m_nFieldOfView = m_pOwner.m_Win.m_Client.m_Camera.fieldOfView;
 
 
@@ -94,7 +94,7 @@ namespace AiMotoState
                 if (m_nHeight >= 10.0f / 8.0f && m_nAngle > -360)
                 {
                     m_pOwner.m_TurnObj.transform.localEulerAngles = new Vector3(0, 0, m_nAngle);
-                    m_nAngle -= m_nAgleSpeed * m_nTimeCount;
+                    m_nAngle -= m_nAngleSpeed * m_nTimeCount;
                     // Once the full turn is done the roll is snapped to zero so the sign of any
                     // overshoot past -360 is not left on the model.
                     if (m_nAngle <= -360)
@@ -102,7 +102,7 @@ namespace AiMotoState
                         //结束后矫正
                         m_pOwner.m_TurnObj.transform.localEulerAngles = new Vector3(0, 0, 0);
                     }
-                    m_nAgleSpeed += 7200f * m_nTimeCount;
+                    m_nAngleSpeed += 7200f * m_nTimeCount;
                 }
 
                 m_pOwner.Forward(m_nTimeCount, m_nHeight, false, true);
@@ -121,7 +121,7 @@ namespace AiMotoState
         private float m_nAngle = 0;
         private float m_nFieldOfView = 0;
 
-        private float m_nAgleSpeed = 0;
+        private float m_nAngleSpeed = 0;
         private float yVelocity = 0;
 
         public Jump(AiMoto owner)
@@ -140,7 +140,7 @@ namespace AiMotoState
             m_nAngle = -15;
             m_nHeight = 0;
             m_nFieldOfView = m_pOwner.m_Win.m_Client.m_Camera.fieldOfView;
-            m_nAgleSpeed = 0;
+            m_nAngleSpeed = 0;
 
 
             m_pOwner.m_SubObj.transform.localEulerAngles = new Vector3(0, 0, 0);
@@ -184,13 +184,13 @@ namespace AiMotoState
                     // Unlike JumpRight, this jump spins around the Y axis instead of rolling
                     // around Z.
                     m_pOwner.m_TurnObj.transform.localEulerAngles = new Vector3(0, m_nAngle, 0);
-                    m_nAngle -= m_nAgleSpeed * m_nTimeCount;
+                    m_nAngle -= m_nAngleSpeed * m_nTimeCount;
                     if (m_nAngle <= -360)
                     {
                         //结束后矫正
                         m_pOwner.m_TurnObj.transform.localEulerAngles = new Vector3(0, 0, 0);
                     }
-                    m_nAgleSpeed += 7200f * m_nTimeCount;
+                    m_nAngleSpeed += 7200f * m_nTimeCount;
                 }
 
                 m_pOwner.Forward(m_nTimeCount, m_nHeight, false, true);

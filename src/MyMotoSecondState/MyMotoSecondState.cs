@@ -173,7 +173,7 @@ namespace MyMotoSecondState
                     {
                         // While slow motion runs the aim sprite is moved to x 1024 to hide it,
                         // instead of being deactivated.
-                        m_pOwner.m_Win.m_AimSprte.transform.position = new Vector3(1024, 0, 0);
+                        m_pOwner.m_Win.m_AimSprite.transform.position = new Vector3(1024, 0, 0);
                         return;
                     }
 
@@ -182,7 +182,7 @@ namespace MyMotoSecondState
                     if ((m_pOwner.m_eStatus != MyMotoState.STATUS.WALK) && (m_pOwner.m_eStatus != MyMotoState.STATUS.MOVE_LEFT) && (m_pOwner.m_eStatus != MyMotoState.STATUS.MOVE_RIGHT))
                     {
                         //隐藏准心
-                        m_pOwner.m_Win.m_AimSprte.transform.position = new Vector3(1024, 0, 0);
+                        m_pOwner.m_Win.m_AimSprite.transform.position = new Vector3(1024, 0, 0);
                         return;
                     }
 
@@ -190,7 +190,7 @@ namespace MyMotoSecondState
                     if (m_pOwner.m_Win.m_Scene.m_Weapons == null)
                     {
                         //隐藏准心
-                        m_pOwner.m_Win.m_AimSprte.transform.position = new Vector3(1024, 0, 0);
+                        m_pOwner.m_Win.m_AimSprite.transform.position = new Vector3(1024, 0, 0);
                         return;
                     }
 
@@ -436,7 +436,7 @@ namespace MyMotoSecondState
             m_pOwner.m_Win.m_Scene.m_Weapons.ChangeToThrowWeapons();
 
             // The aim sprite is deactivated here, while Idle hides it by moving it off to x 1024.
-            m_pOwner.m_Win.m_AimSprte.gameObject.SetActive(false);
+            m_pOwner.m_Win.m_AimSprite.gameObject.SetActive(false);
         }
 
         public override void Execute(float nTime)

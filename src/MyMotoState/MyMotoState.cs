@@ -180,7 +180,7 @@ namespace MyMotoState
             if (m_pOwner.m_MotoDriver != null && m_pOwner.m_MotoWeapons == null)
                 m_pOwner.m_MotoDriver.CrossFade("Player1_Ride");
 
-            m_pOwner.m_Win.m_nDieTex.SetActive(false);
+            m_pOwner.m_Win.m_DieTex.SetActive(false);
         }
 
 
@@ -461,7 +461,7 @@ namespace MyMotoState
         private float m_nHeight;
         private float m_nAngle;
         private float m_nFieldOfView;
-        private float m_nAgleSpeed;
+        private float m_nAngleSpeed;
         private float yVelocity;
 
         public override void Enter()
@@ -475,7 +475,7 @@ namespace MyMotoState
             m_nAngle = 15;
             m_nHeight = 0;
             m_nFieldOfView = m_pOwner.m_Win.m_Client.m_Camera.fieldOfView;
-            m_nAgleSpeed = 0f;
+            m_nAngleSpeed = 0f;
 
             m_pOwner.m_SubObj.transform.localEulerAngles = new Vector3(0, 0, 0);
         }
@@ -521,10 +521,10 @@ namespace MyMotoState
                     if (m_nAngle < 360)
                     {
                         m_pOwner.m_TurnObj.transform.localEulerAngles = new Vector3(0, 0, m_nAngle);
-                        m_nAngle += m_nAgleSpeed * m_nTimeCount;
+                        m_nAngle += m_nAngleSpeed * m_nTimeCount;
                         if (m_nAngle >= 360)
                             m_pOwner.m_TurnObj.transform.localEulerAngles = new Vector3(0, 0, 0);
-                        m_nAgleSpeed = m_nAgleSpeed + 7200f * m_nTimeCount;
+                        m_nAngleSpeed = m_nAngleSpeed + 7200f * m_nTimeCount;
                     }
                 }
 
@@ -550,7 +550,7 @@ namespace MyMotoState
         private float m_nHeight;
         private float m_nAngle;
         private float m_nFieldOfView;
-        private float m_nAgleSpeed;
+        private float m_nAngleSpeed;
         private float yVelocity;
 
         public override void Enter()
@@ -564,7 +564,7 @@ namespace MyMotoState
             // Negative start angle and decreasing angle roll the bike the other way from JumpLeft.
             m_nAngle = -15;
             m_nHeight = 0;
-            m_nAgleSpeed = 0f;
+            m_nAngleSpeed = 0f;
             m_nFieldOfView = m_pOwner.m_Win.m_Client.m_Camera.fieldOfView;
             m_pOwner.m_SubObj.transform.localEulerAngles = new Vector3(0, 0, 0);
         }
@@ -603,10 +603,10 @@ namespace MyMotoState
                     if (m_nAngle > -360)
                     {
                         m_pOwner.m_TurnObj.transform.localEulerAngles = new Vector3(0, 0, m_nAngle);
-                        m_nAngle -= m_nAgleSpeed * m_nTimeCount;
+                        m_nAngle -= m_nAngleSpeed * m_nTimeCount;
                         if (m_nAngle <= -360)
                             m_pOwner.m_TurnObj.transform.localEulerAngles = new Vector3(0, 0, 0);
-                        m_nAgleSpeed = m_nAgleSpeed + 7200f * m_nTimeCount;
+                        m_nAngleSpeed = m_nAngleSpeed + 7200f * m_nTimeCount;
                     }
                 }
                 m_pOwner.Forward(m_nTimeCount, m_nHeight, true);
@@ -633,7 +633,7 @@ namespace MyMotoState
         private float m_nHeight;
         private float m_nAngle;
         private float m_nFieldOfView;
-        private float m_nAgleSpeed;
+        private float m_nAngleSpeed;
         private float yVelocity;
 
         public override void Enter()
@@ -646,7 +646,7 @@ namespace MyMotoState
             m_nAngle = -15;
             m_nHeight = 0;
             m_nFieldOfView = m_pOwner.m_Win.m_Client.m_Camera.fieldOfView;
-            m_nAgleSpeed = 0f;
+            m_nAngleSpeed = 0f;
             m_pOwner.m_SubObj.transform.localEulerAngles = new Vector3(0, 0, 0);
 
             // The jump animation plays only when no weapon is held.
@@ -688,10 +688,10 @@ namespace MyMotoState
                     if (m_nAngle > -360)
                     {
                         m_pOwner.m_TurnObj.transform.localEulerAngles = new Vector3(0, m_nAngle, 0);
-                        m_nAngle -= m_nAgleSpeed * m_nTimeCount;
+                        m_nAngle -= m_nAngleSpeed * m_nTimeCount;
                         if (m_nAngle <= -360)
                             m_pOwner.m_TurnObj.transform.localEulerAngles = new Vector3(0, 0, 0);
-                        m_nAgleSpeed = m_nAgleSpeed + 7200f * m_nTimeCount;
+                        m_nAngleSpeed = m_nAngleSpeed + 7200f * m_nTimeCount;
                     }
                 }
 
@@ -863,7 +863,7 @@ namespace MyMotoState
                     m_nTick = 2;
                     m_nTime = 0;
                     m_nTimeMax = 1.8f;
-                    m_pOwner.m_Win.m_nDieTex.SetActive(true);
+                    m_pOwner.m_Win.m_DieTex.SetActive(true);
                 }
             }
             else if (m_nTick == 2)
@@ -876,8 +876,8 @@ namespace MyMotoState
                     m_pOwner.m_SubObj.transform.localEulerAngles = new Vector3(0, 0, 0);
 
                     // The collision flag is set and its timer cleared before respawning.
-                    m_pOwner.m_bColliSionFlag = true;
-                    m_pOwner.m_fColliSionTime = 0;
+                    m_pOwner.m_bCollisionFlag = true;
+                    m_pOwner.m_fCollisionTime = 0;
 
                     m_pOwner.ChangeToReset();
 

@@ -325,7 +325,7 @@ namespace SceneState
 
                 for (int i=0; i<m_pOwner.m_Template.m_nLimit_Time.Length;++i)
                 {
-                    if(m_pOwner.m_Template.m_nLimit_Time[i] >= (int)m_pOwner.m_fCurrenTime)
+                    if(m_pOwner.m_Template.m_nLimit_Time[i] >= (int)m_pOwner.m_fCurrentTime)
                     {
                         m_pOwner.m_nRank = i + 1;
                         break;
@@ -334,15 +334,15 @@ namespace SceneState
               
             }
 
-            LevelItem item = Client.GetInstance().m_SceneWin.m_nLevelItem;
+            LevelItem item = Client.GetInstance().m_SceneWin.m_LevelItem;
             if (item.m_nState == 0)
             {
                 item.m_nState = 1;
             }
 
-            if (item.m_nTime > (int)m_pOwner.m_fCurrenTime || item.m_nTime == 0)
+            if (item.m_nTime > (int)m_pOwner.m_fCurrentTime || item.m_nTime == 0)
             {
-                item.m_nTime = (int)m_pOwner.m_fCurrenTime;
+                item.m_nTime = (int)m_pOwner.m_fCurrentTime;
             }
 
             if (item.m_nRanking > m_pOwner.m_nRank || item.m_nRanking == 0)
@@ -387,23 +387,23 @@ namespace SceneState
                 item.m_nFinishFlag = 1;
                 if (m_pOwner.m_nRank <= 3)
                 {
-                    Client.GetInstance().m_nPlayerBase.IsOpenNextLevel();
+                    Client.GetInstance().m_PlayerBase.IsOpenNextLevel();
                 }
                 else
                 { 
                     //完成关卡按比赛名次加完成比赛加体力减去的体力
-                    Client.GetInstance().m_nPlayerBase.UsePhysical(-Comm.PHYSICL_REDUCE, 1);
+                    Client.GetInstance().m_PlayerBase.UsePhysical(-Comm.PHYSICAL_REDUCE, 1);
                 }               
             }
             else
             {//正常完成加体力比赛开始时减去
-                Client.GetInstance().m_nPlayerBase.UsePhysical(-Comm.PHYSICL_REDUCE, 1);
+                Client.GetInstance().m_PlayerBase.UsePhysical(-Comm.PHYSICAL_REDUCE, 1);
             } 
 
 
-            Client.GetInstance().m_nPlayerBase.SaveMapLevel();
-            Client.GetInstance().m_nPlayerBase.UseGold(m_pOwner.m_MotoGetItems[1]);//1:金币
-            Client.GetInstance().m_nPlayerBase.SaveCurrency();
+            Client.GetInstance().m_PlayerBase.SaveMapLevel();
+            Client.GetInstance().m_PlayerBase.UseGold(m_pOwner.m_MotoGetItems[1]);//1:金币
+            Client.GetInstance().m_PlayerBase.SaveCurrency();
             Client.GetInstance().m_PublicWin.ShowCurrency();
         }
 
