@@ -1,12 +1,9 @@
 using UnityEngine;
 
-/// <summary>
-/// Ui bag drag.
-/// </summary>
 public class UiBagDrag : MonoBehaviour
 {
     private Client m_Client;
-	private float x;
+	private float m_nPressX;
 	void Awake()
     {
         m_Client = Client.GetInstance();	
@@ -16,20 +13,20 @@ public class UiBagDrag : MonoBehaviour
     {
         if (state)
         {
-            x = Input.mousePosition.x;
+            m_nPressX = Input.mousePosition.x;
         }
         else
         {
             
-            float ol = Input.mousePosition.x - x;
+            float nOffset = Input.mousePosition.x - m_nPressX;
 			
             // A horizontal drag of more than 10 pixels counts as a swipe. Rightward pages back and
             // leftward pages forward. Shorter drags do nothing.
-            if (ol > 10) //表示向右移动
+            if (nOffset > 10) //表示向右移动
             {
                 m_Client.m_MapWin.Map_BackBt_Event(gameObject, 0);
             }
-            else if (ol < -10) //表示向左移动
+            else if (nOffset < -10) //表示向左移动
             {
                 m_Client.m_MapWin.Map_FrontBt_Event(gameObject, 0); 
             }

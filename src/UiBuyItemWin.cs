@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Ui buy item win.
-/// </summary>
 public class UiBuyItemWin : MonoBehaviour
 {
     private Client m_Client;
@@ -37,9 +34,6 @@ public class UiBuyItemWin : MonoBehaviour
         m_LockBtn.SetActive(false);
     }
 
-    /// <summary>
-    /// Wins the event.
-    /// </summary>
     private void WinEvent() 
     {
         m_Win.transform.Find("StarGame").GetComponent<UIGameEvent>().onClick = BuyItem_StartGameBt_Event;
@@ -48,11 +42,6 @@ public class UiBuyItemWin : MonoBehaviour
         m_Win.transform.Find("lock").GetComponent<UIGameEvent>().onClick = Item_BuyBt_Event;
     }
 
-    /// <summary>
-    /// Buys the item star game bt_ event.
-    /// </summary>
-    /// <param name="obj">Object.</param>
-    /// <param name="index">Index.</param>
     private void BuyItem_StartGameBt_Event(GameObject obj,int index)
     {
         SoundManger.playOneShot(Comm.SOUND_BTN, 1f);
@@ -82,12 +71,9 @@ public class UiBuyItemWin : MonoBehaviour
 	void Update(){
 	}
 
-    /// <summary>
-    /// Shows the item list.
-    /// </summary>
     private void ShowItemList()
     {
-        Transform item = m_Win.transform.Find("List").Find("ItemList");
+        Transform itemList = m_Win.transform.Find("List").Find("ItemList");
         Transform child = null;
         UILabel label ;
         UIGameEvent eventObj ;
@@ -96,7 +82,7 @@ public class UiBuyItemWin : MonoBehaviour
         // m_nItemsCount is at least as long as ITEM_PRICE.
         for (int i = 0; i < Comm.ITEM_PRICE.Length; i++)
         {
-            child = item.Find(i.ToString());
+            child = itemList.Find(i.ToString());
             label = child.Find("count").GetComponent<UILabel>();
             label.text = m_Client.m_PlayerBase.m_nItemsCount[i].ToString();
 
@@ -108,10 +94,6 @@ public class UiBuyItemWin : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Shows the moto.
-    /// </summary>
-    /// <param name="motoItem">Moto item.</param>
     private void ShowMoto(MotoItem motoItem)
     {
         //清空之前的显示
@@ -140,19 +122,11 @@ public class UiBuyItemWin : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Ups the date item count.
-    /// </summary>
     public  void UpdateItemCount(int index)
     {
         m_Win.transform.Find("List").Find("ItemList").Find(index.ToString()).Find("count").GetComponent<UILabel>().text = m_Client.m_PlayerBase.m_nItemsCount[index].ToString();
     }
 
-    /// <summary>
-    /// Buys the item buy bt_ event.
-    /// </summary>
-    /// <param name="obj">Object.</param>
-    /// <param name="index">Index.</param>
     private void BuyItem_BuyBt_Event(GameObject obj, int index)
     {
         Debug.Log(index);
@@ -191,10 +165,6 @@ public class UiBuyItemWin : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Main_s the font bt_ event.
-    /// </summary>
-    /// <param name="index">Index.</param>
     private void Main_FrontBt_Event(GameObject obj, int index) 
     {
         SoundManger.playOneShot(Comm.SOUND_BTN, 1f);
@@ -208,9 +178,6 @@ public class UiBuyItemWin : MonoBehaviour
          ShowMoto(m_Client.m_PlayerBase.m_lMotoItems[m_nCurrentMotoIndex]);  
     }
 
-    /// <summary>
-    /// Main_s the back bt_ event.
-    /// </summary>
     private void Main_BackBt_Event(GameObject obj, int index) 
     {
         SoundManger.playOneShot(Comm.SOUND_BTN, 1f);
@@ -222,9 +189,6 @@ public class UiBuyItemWin : MonoBehaviour
         ShowMoto(m_Client.m_PlayerBase.m_lMotoItems[m_nCurrentMotoIndex]); 
     }
 
-    /// <summary>
-    /// Clears the moto modle.
-    /// </summary>
     public void ClearMotoModel()
     {
         // Destroy only takes effect at the end of the frame, so childCount stays fixed during the
@@ -236,24 +200,19 @@ public class UiBuyItemWin : MonoBehaviour
 
     }
 
-    /// <summary>
-    /// Item_s the buy bt_ event.
-    /// </summary>
-    /// <param name="obj">Object.</param>
-    /// <param name="index">Index.</param>
     public void Item_BuyBt_Event(GameObject obj, int index)
     {
         SoundManger.playOneShot(Comm.SOUND_BTN, 1f);
         //获取要购买的物品
-        MotoItem buyMotoItems = m_Client.m_PlayerBase.m_lMotoItems[m_nCurrentMotoIndex];
+        MotoItem buyMotoItem = m_Client.m_PlayerBase.m_lMotoItems[m_nCurrentMotoIndex];
 
         //判断钱是否够
-        if (m_Client.m_PlayerBase.m_nGold >= buyMotoItems.m_Template.m_nDiamond_Price)
+        if (m_Client.m_PlayerBase.m_nGold >= buyMotoItem.m_Template.m_nDiamond_Price)
         {
             // The same price field is both checked and charged. BuyMotoUpdate marks the bike as
             // owned and current before the purchase is saved.
             BuyMotoUpdate();
-            m_Client.m_PlayerBase.UseGold(-buyMotoItems.m_Template.m_nDiamond_Price);
+            m_Client.m_PlayerBase.UseGold(-buyMotoItem.m_Template.m_nDiamond_Price);
             //购买完保存摩托
             m_Client.m_PlayerBase.SaveCurrency();
             m_Client.m_PlayerBase.SaveMotoItem();

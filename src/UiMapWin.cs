@@ -1,15 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// Ui map win.
+/// Levels are shown four per page in two containers, Map1 and Map2, that take turns.
+/// m_nPageChange 0 means Map1 holds the visible page; 1 means Map2. Paging slides one container
+/// out while the other slides in.
 /// </summary>
 public class UiMapWin : MonoBehaviour
 {
-    /// <summary>
-    /// Levels are shown four per page in two containers, Map1 and Map2, that take turns.
-    /// m_nPageChange 0 means Map1 holds the visible page; 1 means Map2. Paging slides one container
-    /// out while the other slides in.
-    /// </summary>
     private Client m_Client;
     private GameObject m_Win;
     private int m_nPageCount;//每一页要显示几个
@@ -84,7 +81,7 @@ public class UiMapWin : MonoBehaviour
             m_MapTrophySprite[i] = m_MapIndexObj[i].Find("trophy").GetComponent<UISprite>();
             m_MapLockSprite[i] = m_MapIndexObj[i].Find("lock").GetComponent<UISprite>();
             m_MapLevelObj[i] = m_MapIndexObj[i].Find("level");
-            m_MapIconSprite[i] = (m_MapIndexObj[i].Find("Icon").GetComponent<UISprite>());
+            m_MapIconSprite[i] = m_MapIndexObj[i].Find("Icon").GetComponent<UISprite>();
 
             eventGame = m_MapIndexObj[i].GetComponent<UIGameEvent>();
             eventGame.onClick = Map_ChangerBt_Event;
@@ -107,7 +104,7 @@ public class UiMapWin : MonoBehaviour
             m_AMapTrophySprite[i] = m_AMapIndexObj[i].Find("trophy").GetComponent<UISprite>();
             m_AMapLockSprite[i] = m_AMapIndexObj[i].Find("lock").GetComponent<UISprite>();
             m_AMapLevelObj[i] = m_AMapIndexObj[i].Find("level");
-            m_AMapIconSprite[i] = (m_AMapIndexObj[i].Find("Icon").GetComponent<UISprite>());
+            m_AMapIconSprite[i] = m_AMapIndexObj[i].Find("Icon").GetComponent<UISprite>();
 
             eventGame = m_AMapIndexObj[i].GetComponent<UIGameEvent>();
             eventGame.onClick = Map_ChangerBt_Event;
@@ -115,7 +112,7 @@ public class UiMapWin : MonoBehaviour
         }
 
         //让战业隐藏
-        m_AMapIndexFather.transform.localPosition = new Vector3(0, 2000, 0);
+        m_AMapIndexFather.localPosition = new Vector3(0, 2000, 0);
         // ShowChange resets the previously highlighted slot, so it needs a starting value before
         // its first call.
         m_objChangeIndex = m_MapIndexObj[0];
@@ -131,9 +128,6 @@ public class UiMapWin : MonoBehaviour
 
     }
 
-    /// <summary>
-    /// Wins the event.
-    /// </summary>
     private void WinEvent() 
     {
         m_Win.transform.Find("back").GetComponent<UIGameEvent>().onClick = Map_BackBt_Event;
@@ -142,22 +136,15 @@ public class UiMapWin : MonoBehaviour
         m_LockClearBtn.GetComponent<UIGameEvent>().onClick = Map_LockClearBt_Event;
     }
 
-    /// <summary>
-    /// Shows the change.
-    /// </summary>
-    /// <param name="father">Father.</param>
     void ShowChange(Transform father)
     {
-        UISprite b = m_objChangeIndex.GetComponent<UISprite>();
-        b.spriteName = "map_frame_2";
-        b = father.GetComponent<UISprite>();
-        b.spriteName = "map_change_frame";
+        UISprite sprite = m_objChangeIndex.GetComponent<UISprite>();
+        sprite.spriteName = "map_frame_2";
+        sprite = father.GetComponent<UISprite>();
+        sprite.spriteName = "map_change_frame";
         m_objChangeIndex = father;
     }
 
-    /// <summary>
-    /// Shows the current page map.
-    /// </summary>
     public void ShowCurrentPageMap() 
     {
         Transform[] parent = null;
@@ -200,10 +187,10 @@ public class UiMapWin : MonoBehaviour
             itemIndex = m_nCurrentPage * m_nPageCount + i;
             if (itemIndex < m_Client.m_PlayerBase.m_lLevelItems.Count)
             {
-                LevelItem formwork = m_Client.m_PlayerBase.m_lLevelItems[itemIndex];
+                LevelItem levelItem = m_Client.m_PlayerBase.m_lLevelItems[itemIndex];
                 parent[i].gameObject.SetActive(true);
-                iconSprite[i].spriteName = formwork.m_Template.m_strIcon;
-                label[i].text = formwork.m_Template.m_strName;
+                iconSprite[i].spriteName = levelItem.m_Template.m_strIcon;
+                label[i].text = levelItem.m_Template.m_strName;
                 lockObj[i].gameObject.SetActive(false);
                 typeLabel[i].gameObject.SetActive(true);
                 level[i].gameObject.SetActive(true);
@@ -211,18 +198,18 @@ public class UiMapWin : MonoBehaviour
                 // State 0 is unlocked but unplayed: it shows the "new" badge and no stars. State 1
                 // is played: the trophy shows only for first place with the finish flag set, and
                 // stars come from GetStar. Any other state is locked, and only the lock is shown.
-                if (formwork.m_nState == 0)//前一关已经完成解锁
+                if (levelItem.m_nState == 0)//前一关已经完成解锁
                 {
                     trophyObj[i].gameObject.SetActive(true);
                     trophyObj[i].spriteName = "map_new";
                     trophyObj[i].MakePixelPerfect();
-                    typeLabel[i].text = GetMapType(formwork.m_Template.m_nType);
+                    typeLabel[i].text = GetMapType(levelItem.m_Template.m_nType);
                     ShowLevel(0, level[i]);
                 }
-                else if (formwork.m_nState == 1)
+                else if (levelItem.m_nState == 1)
                 {
-                    typeLabel[i].text = GetMapType(formwork.m_Template.m_nType);
-                    if (formwork.m_nRanking == 1 && formwork.m_nFinishFlag == 1)//奖杯显示状态
+                    typeLabel[i].text = GetMapType(levelItem.m_Template.m_nType);
+                    if (levelItem.m_nRanking == 1 && levelItem.m_nFinishFlag == 1)//奖杯显示状态
                     {
                         trophyObj[i].gameObject.SetActive(true);
                         trophyObj[i].spriteName = "map_trophy";
@@ -233,7 +220,7 @@ public class UiMapWin : MonoBehaviour
                         trophyObj[i].gameObject.SetActive(false);
                     }
 
-                    ShowLevel(formwork.GetStar(), level[i]);
+                    ShowLevel(levelItem.GetStar(), level[i]);
                 }
                 else
                 {
@@ -260,11 +247,6 @@ public class UiMapWin : MonoBehaviour
         ShowPage();
     }
 
-    /// <summary>
-    /// Shows the level.
-    /// </summary>
-    /// <param name="level">Level.</param>
-    /// <param name="obj">Object.</param>
     private void ShowLevel(int level, Transform obj)
     {
         UISprite sprite = null;
@@ -285,9 +267,6 @@ public class UiMapWin : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Changes the page.
-    /// </summary>
     private void ChangePage()
     {
         if (m_nPageChange == 0)
@@ -300,10 +279,6 @@ public class UiMapWin : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Moves the page.
-    /// </summary>
-    /// <param name="type">Type.</param>
     private void MovePage(int type)
     {
         TweenPosition start = null;
@@ -334,9 +309,6 @@ public class UiMapWin : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Map_s the font bt_ event.
-    /// </summary>
     public void Map_FrontBt_Event(GameObject obj, int index) 
     {
         SoundManger.playOneShot(Comm.SOUND_BTN, 1f);
@@ -354,9 +326,6 @@ public class UiMapWin : MonoBehaviour
         ShowCurrentPageMap();
     }
 
-    /// <summary>
-    /// Map_s the back bt_ event.
-    /// </summary>
     public void Map_BackBt_Event(GameObject obj, int index) 
     {
         SoundManger.playOneShot(Comm.SOUND_BTN, 1f);
@@ -370,9 +339,6 @@ public class UiMapWin : MonoBehaviour
         ShowCurrentPageMap();
     }
 
-    /// <summary>
-    /// Shows the page.
-    /// </summary>
     private void ShowPage()
     {
         // The page count rounds up; for example, 10 levels at four per page shows "1/3". Turning
@@ -381,11 +347,6 @@ public class UiMapWin : MonoBehaviour
         m_Client.m_PlayerBase.m_nChangerMapIndex = m_nCurrentPage * m_nPageCount;
     }
 
-    /// <summary>
-    /// Gets the type of the map.
-    /// </summary>
-    /// <returns>The map type.</returns>
-    /// <param name="type">Type.</param>
     private string GetMapType(int type)
     {
         // Types 1 and 2 have their own names; every other value gets the third label.
@@ -406,20 +367,16 @@ public class UiMapWin : MonoBehaviour
         return tempType;
     }
 
-    /// <summary>
-    /// Shows the map index info.
-    /// </summary>
-    /// <param name="levelItem">Level item.</param>
     private void ShowMapIndexInfo(LevelItem levelItem) 
     {
-        Transform infoPos = m_Win.transform.Find("levelInfo");
-        UILabel infoLabel = infoPos.Find("name").GetComponent<UILabel>();
+        Transform levelInfo = m_Win.transform.Find("levelInfo");
+        UILabel infoLabel = levelInfo.Find("name").GetComponent<UILabel>();
         infoLabel.text = levelItem.m_Template.m_strName;
 
-        infoLabel = infoPos.Find("type").GetComponent<UILabel>();
+        infoLabel = levelInfo.Find("type").GetComponent<UILabel>();
         infoLabel.text = GetMapType(levelItem.m_Template.m_nType); 
 
-        infoLabel = infoPos.Find("time").GetComponent<UILabel>(); 
+        infoLabel = levelInfo.Find("time").GetComponent<UILabel>(); 
         // A best time is shown only for state 1, with the last three characters of the formatted
         // time dropped.
         if (levelItem.m_nState == 1)
@@ -433,10 +390,10 @@ public class UiMapWin : MonoBehaviour
         }
 
 
-        infoLabel = infoPos.Find("criclecount").GetComponent<UILabel>();
+        infoLabel = levelInfo.Find("criclecount").GetComponent<UILabel>();
         infoLabel.text = "圈数 " + levelItem.m_Template.m_nCircle_Count;
 
-        infoLabel = infoPos.Find("playercount").GetComponent<UILabel>();
+        infoLabel = levelInfo.Find("playercount").GetComponent<UILabel>();
         // The rider count adds one for the player to the AI bike list.
         infoLabel.text = "车手数 " + (levelItem.m_Template.m_nAimoto_List.Length + 1);
 
@@ -444,7 +401,7 @@ public class UiMapWin : MonoBehaviour
         //显示达成任务
         for (int i = 0; i < 3; i++)
         {
-            infoLabel = infoPos.Find("condition" + (i+1).ToString()).GetComponent<UILabel>();
+            infoLabel = levelInfo.Find("condition" + (i+1).ToString()).GetComponent<UILabel>();
             
             // Only the first three win conditions are listed. m_strTask_Des is indexed by the
             // length of m_nWin_Conditions, so it must have at least as many entries, up to three.
@@ -462,7 +419,7 @@ public class UiMapWin : MonoBehaviour
         // the level.
         if (levelItem.m_Template.m_nWin_Conditions.Length == 0)
         {
-            infoLabel = infoPos.Find("condition1").GetComponent<UILabel>();
+            infoLabel = levelInfo.Find("condition1").GetComponent<UILabel>();
             infoLabel.text = "前三名可通关";
         }
 
@@ -472,7 +429,7 @@ public class UiMapWin : MonoBehaviour
         {
             m_StartBtn.SetActive(false);
             m_LockClearBtn.SetActive(true);
-            m_LockClearBtn.GetComponentInChildren<UILabel>().text = string.Empty + Comm.LOCK_NEED_GOLD + "解锁"; ;
+            m_LockClearBtn.GetComponentInChildren<UILabel>().text = string.Empty + Comm.LOCK_NEED_GOLD + "解锁";
         }
         else
         {
@@ -481,11 +438,6 @@ public class UiMapWin : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Gets the type of the road.
-    /// </summary>
-    /// <returns>The road type.</returns>
-    /// <param name="data">Data.</param>
     public static string[] GetRoadCondition(int[][] data) 
     {
         // Each row is [type, amount]. Every type except 0 reads the amount, and unknown types show
@@ -558,11 +510,6 @@ public class UiMapWin : MonoBehaviour
     }
 
 
-    /// <summary>
-    /// Map_s the changer bt_ event.
-    /// </summary>
-    /// <param name="obj">Object.</param>
-    /// <param name="index">Index.</param>
     private void Map_ChangerBt_Event(GameObject obj, int index) 
     {
         SoundManger.playOneShot(Comm.SOUND_BTN, 1f);
@@ -578,11 +525,6 @@ public class UiMapWin : MonoBehaviour
         ChangeMapEffect(index); 
     }
 
-    /// <summary>
-    /// Maps the lock clear bt_ event.
-    /// </summary>
-    /// <param name="obj">Object.</param>
-    /// <param name="index">Index.</param>
     private void Map_LockClearBt_Event(GameObject obj,int index) 
     {
 
@@ -607,11 +549,6 @@ public class UiMapWin : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Map_s the item change bt_ event.
-    /// </summary>
-    /// <param name="obj">Object.</param>
-    /// <param name="index">Index.</param>
     private void Map_ItemChangeBt_Event(GameObject obj, int index) 
     {
         // Moving on to the buy item window needs at least PHYSICAL_REDUCE stamina; otherwise the
