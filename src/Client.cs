@@ -88,7 +88,7 @@ public class Client : MonoBehaviour
         UIRoot root = obj.GetComponent<UIRoot>();
         // UI units per screen pixel: with an active height of 640 on a 1280 pixel screen this
         // gives 0.5.
-        m_nRatio = ((float)root.activeHeight / (float)Screen.height);
+        m_nRatio = (float)root.activeHeight / Screen.height;
         m_nLeft = (-Screen.width / 2.0f) * m_nRatio;
         m_nTop = ((Screen.height / 2.0f) - (Screen.height * 0.22f)) * m_nRatio;
 
@@ -198,8 +198,8 @@ public class Client : MonoBehaviour
 
     public GameObject LoadWindow(string name)
     {
-        GameObject LoadGameObject = Resources.Load("Windows/" + name) as GameObject;
-        GameObject obj = Instantiate(LoadGameObject) as GameObject;
+        GameObject prefab = Resources.Load("Windows/" + name) as GameObject;
+        GameObject obj = Instantiate(prefab) as GameObject;
         obj.name = name;
         obj.transform.parent = m_UiAnchor.transform;
         obj.transform.localPosition = new Vector3(0, 0, 0);
@@ -215,7 +215,6 @@ public class Client : MonoBehaviour
         {
             NGUITools.Destroy(obj);
         }
-        obj = null;
     }
 
     /// <summary>

@@ -257,7 +257,7 @@ public class MainWin : MonoBehaviour
 		m_Client.m_PlayerBase.m_lMotoItems[m_nCurrentMotoIndex].m_nState = 2;
 	}
 	
-	public void Main_SetBt_Event(GameObject ojb, int index)
+	public void Main_SetBt_Event(GameObject obj, int index)
 	{	
 		SoundManger.playOneShot(Comm.SOUND_BTN, 1);
 		
@@ -316,15 +316,15 @@ public class MainWin : MonoBehaviour
 	{
 		string strPath = "Perfabs/" + name; 
 		GameObject prefab = Resources.Load(strPath) as GameObject;
-		GameObject motoAir = Instantiate(prefab) as GameObject;
-		motoAir.name = name;
+		GameObject motoObj = Instantiate(prefab) as GameObject;
+		motoObj.name = name;
 		
-		motoAir.transform.parent = father.transform;
-		motoAir.transform.localPosition = new Vector3(0, 0, 0);
-		motoAir.transform.localEulerAngles = new Vector3(0, 0, 0);
-		motoAir.transform.localScale = new Vector3(1, 1, 1);
+		motoObj.transform.parent = father.transform;
+		motoObj.transform.localPosition = new Vector3(0, 0, 0);
+		motoObj.transform.localEulerAngles = new Vector3(0, 0, 0);
+		motoObj.transform.localScale = new Vector3(1, 1, 1);
 		
-		return motoAir;	
+		return motoObj;	
 	}
 	
 	//显示设置界面
@@ -338,13 +338,13 @@ public class MainWin : MonoBehaviour
 		{
 			label.text 			= "开";
 			// The x position moves the toggle knob: 37 means on, 120 means off.
-			label.transform.parent.transform.localPosition = new Vector3(37, 50, 0);
+			label.transform.parent.localPosition = new Vector3(37, 50, 0);
 			SoundManger.resumeMusic();
 		}
 		else
 		{
 			label.text 			= "关";
-			label.transform.parent.transform.localPosition = new Vector3(120, 50, 0);
+			label.transform.parent.localPosition = new Vector3(120, 50, 0);
 			SoundManger.pauseMusic();
 		}
 
@@ -352,12 +352,12 @@ public class MainWin : MonoBehaviour
 		if(SoundManger.isButtonSound)
 		{
 			label.text 			= "开";
-			label.transform.parent.transform.localPosition = new Vector3(37, -38, 0);
+			label.transform.parent.localPosition = new Vector3(37, -38, 0);
 		}
 		else
 		{
 			label.text 			= "关";
-			label.transform.parent.transform.localPosition = new Vector3(120, -38, 0);
+			label.transform.parent.localPosition = new Vector3(120, -38, 0);
 		}
 
 		SoundManger.playOneShot(Comm.SOUND_BTN, 1);

@@ -30,7 +30,7 @@ public class MotorCamera : MonoBehaviour {
 	void Update () 
 	{
 		if(null == target)return;
-		camera.fieldOfView = Mathf.Clamp( 060, 060, 075);
+		camera.fieldOfView = Mathf.Clamp(60, 60, 75);
 		
 		float yAngle = target.eulerAngles.y;
 		float currentYAngle = transform.eulerAngles.y;

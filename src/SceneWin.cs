@@ -115,7 +115,7 @@ public class SceneWin : MonoBehaviour
         m_TaskPrompt = m_Win.transform.Find("BattleWin").Find("TaskPrompt").GetComponent<UILabel>();
 
         m_AimSprite = m_Win.transform.Find("Aim").GetComponent<UISprite>();
-        m_AimSprite.transform.gameObject.SetActive(true);
+        m_AimSprite.gameObject.SetActive(true);
 
         //wind
         WinEvent();
@@ -134,20 +134,20 @@ public class SceneWin : MonoBehaviour
         // renamed Path1 to Path6.
         for (int i = 0; i < 6; i++)
         {
-            GameObject pObj2 = (GameObject)Resources.Load("Perfabs/Map" + m_LevelItem.GetMapId() + "_Path" + (i + 1).ToString());
-            GameObject goMap2 = (GameObject)GameObject.Instantiate(pObj2);
-            goMap2.name = "Path" + (i + 1).ToString();
-            goMap2.transform.parent = m_Client.m_MapObj.transform;
+            GameObject pathPrefab = (GameObject)Resources.Load("Perfabs/Map" + m_LevelItem.GetMapId() + "_Path" + (i + 1).ToString());
+            GameObject pathObj = (GameObject)GameObject.Instantiate(pathPrefab);
+            pathObj.name = "Path" + (i + 1).ToString();
+            pathObj.transform.parent = m_Client.m_MapObj.transform;
             Debug.Log("加载地图路径:" + "Map" + m_LevelItem.GetMapId() + "_Path" + (i + 1).ToString() + "成功！");
         }
         Debug.Log("结束加载地图路径---------");
 
         //加载被攻击的效果
-        GameObject pObj_ape = (GameObject)Resources.Load("effect/Effect_AttackTrack");
-        m_AttackEffect = (GameObject)GameObject.Instantiate(pObj_ape);
+        GameObject attackPrefab = (GameObject)Resources.Load("effect/Effect_AttackTrack");
+        m_AttackEffect = (GameObject)GameObject.Instantiate(attackPrefab);
         m_AttackEffect.name = "attack ps";
         m_AttackEffect.transform.parent = m_Client.m_MapObj.transform;
-        m_AttackEffect.transform.localScale = UnityEngine.Vector3.one;
+        m_AttackEffect.transform.localScale = Vector3.one;
         m_AttackEffect.SetActive(false);
         #endregion
 
@@ -575,9 +575,7 @@ public class SceneWin : MonoBehaviour
         Transform frame = m_ResultWin.transform.Find("Frame");
 
         m_bIsWin = true;
-        UILabel label = frame.Find("win").GetComponent<UILabel>();
-
-        label = frame.Find("Rank").GetComponent<UILabel>();
+        UILabel label = frame.Find("Rank").GetComponent<UILabel>();
         // Only the top three places count as a win. Rank 4 and below also shows the prompt object.
         if (m_Scene.m_nRank > 3)
         {
@@ -618,20 +616,20 @@ public class SceneWin : MonoBehaviour
 
             starSprite = frame.Find("condition" + (i + 1)).GetComponentInChildren<UISprite>();
             string color = string.Empty;
-            string bet = string.Empty;
+            string strResult = string.Empty;
             if (nRelationship == 0)
             {
                 if (m_Scene.m_MotoGetItems[nItemId] < nApplyValue)
                 {
                     color = "[ff0000]";
                     m_bIsWin = false;
-                    bet = "(失败)";
+                    strResult = "(失败)";
                     m_nTaskFlag[i] = 0;
                 }
                 else
                 {
                     color = "[00ff00]";
-                    bet = "(完成)";
+                    strResult = "(完成)";
                     m_nTaskFlag[i] = 1;
                 }
             }
@@ -641,13 +639,13 @@ public class SceneWin : MonoBehaviour
                 {
                     color = "[ff0000]";
                     m_bIsWin = false;
-                    bet = "(失败)";
+                    strResult = "(失败)";
                     m_nTaskFlag[i] = 0;
                 }
                 else
                 {
                     color = "[00ff00]";
-                    bet = "(完成)";
+                    strResult = "(完成)";
                     m_nTaskFlag[i] = 1;
                 }
             }
@@ -657,20 +655,20 @@ public class SceneWin : MonoBehaviour
                 {
                     color = "[ff0000]";
                     m_bIsWin = false;
-                    bet = "(失败)";
+                    strResult = "(失败)";
                     m_nTaskFlag[i] = 0;
                 }
                 else
                 {
                     color = "[00ff00]";
-                    bet = "(完成)";
+                    strResult = "(完成)";
                     m_nTaskFlag[i] = 1;
                 }
             }
 
             label = frame.Find("condition" + (i + 1)).GetComponent<UILabel>();
 
-            label.text = color + m_LevelItem.m_Template.m_strTask_Des[i] + bet;
+            label.text = color + m_LevelItem.m_Template.m_strTask_Des[i] + strResult;
         }
 
         label = frame.Find("time").GetComponent<UILabel>();
@@ -681,7 +679,7 @@ public class SceneWin : MonoBehaviour
 
         starSprite = frame.Find("win").GetComponent<UISprite>();
 
-        Transform BK=m_ResultWin.transform.Find("BK");
+        Transform bk = m_ResultWin.transform.Find("BK");
 
         if (m_bIsWin)
         {
@@ -704,10 +702,10 @@ public class SceneWin : MonoBehaviour
             SoundManger.playOneShot(Comm.SOUND_FAIL, 1);
             m_ResultWin.transform.Find("Frame").Find("next").gameObject.SetActive(false);
 
-            BK.transform.Find("1").GetComponent<UISprite>().spriteName = "battle_flay_1";
-            BK.transform.Find("1").GetComponent<UISprite>().MakePixelPerfect();
-            BK.transform.Find("2").GetComponent<UISprite>().spriteName = "battle_flay_1";
-            BK.transform.Find("2").GetComponent<UISprite>().MakePixelPerfect();
+            bk.Find("1").GetComponent<UISprite>().spriteName = "battle_flay_1";
+            bk.Find("1").GetComponent<UISprite>().MakePixelPerfect();
+            bk.Find("2").GetComponent<UISprite>().spriteName = "battle_flay_1";
+            bk.Find("2").GetComponent<UISprite>().MakePixelPerfect();
         }
 
         m_nTaskIndex = 0;
@@ -890,7 +888,7 @@ public class SceneWin : MonoBehaviour
         m_Client.m_PublicWin.ShowCurrency();
     }
 
-    private void PausePanel_ExitBt_Event(GameObject ojb, int index)
+    private void PausePanel_ExitBt_Event(GameObject obj, int index)
     {
         SoundManger.StopAnotherMusic();
 
@@ -935,13 +933,13 @@ public class SceneWin : MonoBehaviour
 
     #endregion
 
-    public static string GetTimeString(float resources)
+    public static string GetTimeString(float fSeconds)
     {
         string value = string.Empty;
 
         // Minutes come from truncating to whole seconds and dividing by 60. Values of 100 minutes
         // or more just grow the first field.
-        int time = ((int)resources) / 60;
+        int time = ((int)fSeconds) / 60;
         if (time < 10)
         {
             value += "0" + time + ":";
@@ -951,7 +949,7 @@ public class SceneWin : MonoBehaviour
             value += (time + ":");
         }
 
-        time = ((int)resources) % 60;
+        time = ((int)fSeconds) % 60;
 
         if (time < 10)
         {
@@ -961,7 +959,7 @@ public class SceneWin : MonoBehaviour
         {
             value += time;
         }
-        string s = resources.ToString("F2");
+        string s = fSeconds.ToString("F2");
         // "F2" always leaves a separator and two digits at the end, so the last three characters
         // are the hundredths part. For example, 75.456 gives "01:15" plus ".46". The rounding in
         // "F2" can differ from the whole-second truncation above, so 59.999 shows "00:59.00".

@@ -388,7 +388,7 @@ public class UIPublicWin : MonoBehaviour {
         UISprite sprite = null;
         UIGameEvent buy = null;
 
-        GiftTemplate  temp = null;
+        GiftTemplate temp = null;
 
         for (int i = 0; i < m_nGoldID.Length; i++)
         {
@@ -620,14 +620,14 @@ public class UIPublicWin : MonoBehaviour {
     }
 
     // 返回时间
-    public string GetTimeString(int resources)
+    public string GetTimeString(int nSeconds)
     {
 
         string result = string.Empty;
 
         // Minutes and seconds are each padded to two digits. 125 gives "02:05" and 600 gives
         // "10:00". Minutes are not capped, so 6000 gives "100:00".
-        int value = (resources / 60);
+        int value = (nSeconds / 60);
 
         if (value < 10)
         {
@@ -638,7 +638,7 @@ public class UIPublicWin : MonoBehaviour {
             result += value + ":";
         }
 
-        value = resources % 60;
+        value = nSeconds % 60;
 
         if (value < 10)
         {
@@ -695,24 +695,24 @@ public class UIPublicWin : MonoBehaviour {
 
     void ShopBtnChange(GameObject current)
     {
-        Transform transform = m_ShopWin.transform.Find("GoldList");
+        Transform goldList = m_ShopWin.transform.Find("GoldList");
 
         // The tab that was active is greyed using the old m_nWinIndex. Callers update the index
         // only after this call.
         if (m_nWinIndex == 1)
         {
-            transform.Find("physical").GetComponent<UISprite>().spriteName = "shop_btn_1";
-            transform.Find("physical").Find("Label").GetComponent<UILabel>().color = Color.grey;
+            goldList.Find("physical").GetComponent<UISprite>().spriteName = "shop_btn_1";
+            goldList.Find("physical").Find("Label").GetComponent<UILabel>().color = Color.grey;
         }
         else if(m_nWinIndex==2)
         {
-            transform.Find("Gold").GetComponent<UISprite>().spriteName = "shop_btn_1";
-            transform.Find("Gold").Find("Label").GetComponent<UILabel>().color = Color.grey;
+            goldList.Find("Gold").GetComponent<UISprite>().spriteName = "shop_btn_1";
+            goldList.Find("Gold").Find("Label").GetComponent<UILabel>().color = Color.grey;
         }
         else if(m_nWinIndex==3)
         {
-            transform.Find("gift").GetComponent<UISprite>().spriteName = "shop_btn_1";
-            transform.Find("gift").Find("Label").GetComponent<UILabel>().color = Color.grey;
+            goldList.Find("gift").GetComponent<UISprite>().spriteName = "shop_btn_1";
+            goldList.Find("gift").Find("Label").GetComponent<UILabel>().color = Color.grey;
         }
 
         current.GetComponent<UISprite>().spriteName = "shop_btn_2";
@@ -821,19 +821,19 @@ public class UIPublicWin : MonoBehaviour {
     {
         GameObject obj = null;
 
-        int c;
+        int nSlotCount;
         // Packs with more than two entries use the large window, which has slots "0" to "7".
         // Smaller packs use the small window, which has slots "0" and "1". A pack with more than 8
         // entries shows only its first 8.
         if (m_GiftTemplate.m_nContent.Length > 2)
         {
             obj = m_GiftInfoWin;
-            c = 8;
+            nSlotCount = 8;
         }
         else
         {
             obj = m_GiftInfoSmallWin;
-            c = 2;
+            nSlotCount = 2;
         }
 
         obj.SetActive(true);
@@ -890,7 +890,7 @@ public class UIPublicWin : MonoBehaviour {
 
         Transform trans = null;
 
-        for (int i = 0; i < c; i++)
+        for (int i = 0; i < nSlotCount; i++)
         {
             trans = obj.transform.Find("Info").Find(i.ToString());
             // Slots beyond the pack's entry count are hidden, so leftovers from the previously
@@ -898,13 +898,13 @@ public class UIPublicWin : MonoBehaviour {
             if (m_GiftTemplate.m_nContent.Length > i)
             {
                 trans.gameObject.SetActive(true);
-                label = trans.transform.Find("count").GetComponent<UILabel>();
+                label = trans.Find("count").GetComponent<UILabel>();
                 label.text = ""+m_GiftTemplate.m_nContent[i][1];
 
                 // Content entries are pairs of item id and count. Item ids start at 1, so id-1
                 // indexes m_strItemIcon, m_strItemName and m_strItemDes, which must stay in the
                 // same order as the ids handled in GetGift (1 to 11).
-                trans.transform.Find("icon").GetComponent<UISprite>().spriteName = m_strItemIcon[m_GiftTemplate.m_nContent[i][0]-1];
+                trans.Find("icon").GetComponent<UISprite>().spriteName = m_strItemIcon[m_GiftTemplate.m_nContent[i][0]-1];
                 trans.GetComponent<UIGameEvent>().onClick = Gift_TipBt_Event;
                 // The item id travels in m_nIndex so the tip can look up its name and text. A
                 // value of -1 means no tip.
@@ -1244,7 +1244,6 @@ public class UIPublicWin : MonoBehaviour {
     public void IsShowGiftBtn()
     {
         m_nGiftId = m_Client.m_PublicWin.m_n20RMBGift[UnityEngine.Random.Range(0, m_Client.m_PublicWin.m_n20RMBGift.Length)];
-        GiftTemplate template = m_Client.m_GiftTemplateManager.GetTemplate(m_nGiftId);
 
         UILabel label = m_GiftObj.GetComponentInChildren<UILabel>();
         label.text = "点我";
