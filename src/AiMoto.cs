@@ -205,22 +205,22 @@ public class AiMoto
 				}
 			}else if(n == 2){
 				//还原成此摩托的原始加成速度
-				m_nSpeed = m_nSpeed = m_Scene.m_Template.m_nAimoto_Speed[m_nIndex];
+				m_nSpeed = m_Scene.m_Template.m_nAimoto_Speed[m_nIndex];
 			}
 		}
 	}
 
 	public bool Create()
 	{
-		RoadTemplate Template = m_Scene.m_Template;
+		RoadTemplate roadTemplate = m_Scene.m_Template;
 
-		int nTemplateID = Template.m_nAimoto_List[m_nIndex];
+		int nTemplateID = roadTemplate.m_nAimoto_List[m_nIndex];
 
 		m_Template = m_Client.m_MotoTemplateManager.GetTemplate(nTemplateID);
 
-		GameObject Moto = Resources.Load ("Perfabs/" + m_Template.m_strMesh) as GameObject;
+		GameObject prefab = Resources.Load ("Perfabs/" + m_Template.m_strMesh) as GameObject;
 		try{
-			m_Obj = Object.Instantiate(Moto) as GameObject;
+			m_Obj = Object.Instantiate(prefab) as GameObject;
 		}catch (System.ArgumentException e) {
 			Debug.LogError( m_Template.m_strMesh + e.ToString());
 		}
@@ -228,7 +228,7 @@ public class AiMoto
 		m_Obj.transform.parent = m_Client.m_MapObj.transform;
 
 		//出生点
-		float[] birth = Template.m_nAimoto_Birth_Pos[m_nIndex];
+		float[] birth = roadTemplate.m_nAimoto_Birth_Pos[m_nIndex];
 		try{
 			m_Obj.transform.position = new Vector3(birth[0], 0.75f, birth[1]);
 			m_Obj.transform.localEulerAngles = new Vector3( 0f, birth[2], 0f );
@@ -241,7 +241,7 @@ public class AiMoto
 		m_LastHit = null;
 
 		try{
-			m_nSpeed = Template.m_nAimoto_Speed[m_nIndex];
+			m_nSpeed = roadTemplate.m_nAimoto_Speed[m_nIndex];
 		}catch(System.IndexOutOfRangeException ){
 			Debug.LogError("错误ai摩托速度： index = " + m_nIndex);
 			m_nSpeed = Random.Range(25f,35f);
@@ -257,7 +257,7 @@ public class AiMoto
 		m_Obj.transform.Find ("Shadow").localPosition = new Vector3 (0f, -0.1f, 0f);
 		//路径
 		m_PathList = m_Win.m_Scene.m_PathList[m_nIndex % 3];
-		m_nRoadDir = Template.m_nDir;
+		m_nRoadDir = roadTemplate.m_nDir;
 		// A forward run starts at waypoint 1, a reverse run at the last waypoint. Any other m_nDir
 		// leaves m_nCurrentPos as it was.
 		if (m_nRoadDir == 1) {
@@ -269,9 +269,9 @@ public class AiMoto
 		//车轮
 		m_TurnObj = m_SubObj.transform.Find ("TurnNode").gameObject;
 		m_WheelBackObj = m_TurnObj.transform.Find("Motorcycle").Find("WheelBack").gameObject;
-		Transform MotoDriver = m_TurnObj.transform.Find ("Player");
-		if (MotoDriver != null) {
-			m_MotoDriver = MotoDriver.animation;
+		Transform motoDriver = m_TurnObj.transform.Find ("Player");
+		if (motoDriver != null) {
+			m_MotoDriver = motoDriver.animation;
 		}
 		m_MotoPlayer = m_TurnObj.transform.Find ("Player").gameObject;
 

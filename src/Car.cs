@@ -77,14 +77,14 @@ public class Car
     public bool Create()
     {
         //构造模型
-        RoadTemplate tTemp = m_Scene.m_Template;
+        RoadTemplate roadTemplate = m_Scene.m_Template;
 
-        int nID = tTemp.m_nCar_List[m_nIndex];
+        int nID = roadTemplate.m_nCar_List[m_nIndex];
         m_Template = m_Client.m_ItemManager.GetTemplate(nID);
 
         // Trucks use path lists 3 to 5, chosen by index, so index 7 takes list 4.
         m_PathList = m_Win.m_Scene.m_PathList[(m_nIndex % 3) + 3];
-        m_nRoadDir = tTemp.m_nDir;
+        m_nRoadDir = roadTemplate.m_nDir;
         // This first target is replaced by the point after the birth position read below when
         // that position exists.
         if (m_nRoadDir == 1)
@@ -98,8 +98,8 @@ public class Car
             m_nCurrentPos = m_PathList.Length - 1;
         }
 
-        GameObject LoadGameObject = Resources.Load("Perfabs/" + m_Template.m_strMesh) as GameObject;
-        m_Obj = Object.Instantiate(LoadGameObject) as GameObject;
+        GameObject prefab = Resources.Load("Perfabs/" + m_Template.m_strMesh) as GameObject;
+        m_Obj = Object.Instantiate(prefab) as GameObject;
         m_Obj.name = (m_nIndex + 10000).ToString();
         m_Obj.transform.parent = m_Client.m_MapObj.transform;
 
@@ -107,7 +107,7 @@ public class Car
         // Update ramps it from 10 toward that value at 1 unit per second.
         m_nCurrentSpeed = m_nSpeed;
 
-        float[] nData = tTemp.m_nCar_Birth_Pos[m_nIndex];
+        float[] nData = roadTemplate.m_nCar_Birth_Pos[m_nIndex];
         // A birth entry that is too short, or whose point index is outside the path, leaves the truck at
         // its default path point and spawn transform, logging an error. Otherwise the truck
         // stands on its birth point and heads for the next point in its road direction.
@@ -125,7 +125,7 @@ public class Car
 
         try
         {
-            m_nSpeed = tTemp.m_nCar_Speed[m_nIndex];
+            m_nSpeed = roadTemplate.m_nCar_Speed[m_nIndex];
         }
         catch (System.IndexOutOfRangeException)
         {
@@ -235,7 +235,7 @@ public class Car
     }
 
 
-    #region Chage
+    #region Change
 
     public bool ChangeToNone()
     {

@@ -79,8 +79,8 @@ public class Item {
 		//加载模型
 		if( m_Template.m_strMesh != string.Empty )
 		{
-			GameObject perfab = Resources.Load( "Perfabs/"+m_Template.m_strMesh ) as GameObject;
-			m_Obj = Object.Instantiate( perfab ) as GameObject;
+			GameObject prefab = Resources.Load( "Perfabs/"+m_Template.m_strMesh ) as GameObject;
+			m_Obj = Object.Instantiate( prefab ) as GameObject;
 			if( null == m_Obj )
 			{
 				Debug.LogError( "模型名: " + m_Template.m_strMesh );
@@ -95,9 +95,8 @@ public class Item {
 			// effect object sits 0.9 higher. Create.Enter later moves m_Obj to this raised
 			// position too.
 			m_BirthPos.y += 0.9f;
-			GameObject temp;
-			temp = Resources.Load("effect/"+m_Template.m_strShow_Effect) as GameObject;
-			m_ShowObj = Object.Instantiate(temp) as GameObject;
+			GameObject effectPrefab = Resources.Load("effect/"+m_Template.m_strShow_Effect) as GameObject;
+			m_ShowObj = Object.Instantiate(effectPrefab) as GameObject;
 			if (null == m_ShowObj){
 				Debug.LogError("显示特效名: "+m_Template.m_strShow_Effect);
 			}
@@ -382,21 +381,21 @@ public class Item {
 	//前进
 	public void Forward( float nTimeCount )
 	{
-		Vector3 forwardMove = m_Obj.transform.position;
+		Vector3 startPos = m_Obj.transform.position;
 		// The move for this frame is time × speed. For example, 0.02 s at speed 10 gives 0.2
 		// units.
-		float forwardMoveLess = nTimeCount * m_nSpeed;
-		Vector3 forwardPos = forwardMove + m_Obj.transform.forward * forwardMoveLess;
+		float fMoveDistance = nTimeCount * m_nSpeed;
+		Vector3 forwardPos = startPos + m_Obj.transform.forward * fMoveDistance;
 		// The downward ray starts 1.6 above the current height so it still finds road that rises a
 		// little ahead. Mask 1 << 8 means only layer 8 counts as road.
-		collectPos.Set (forwardPos.x, forwardMove.y+1.6f, forwardPos.z);
+		collectPos.Set (forwardPos.x, startPos.y+1.6f, forwardPos.z);
 		if(Physics.Raycast( collectPos, Vector3.down, out m_Hit, 100, 1 << 8 ))
 		{
 			//物品累积移动的距离
 			if( m_Template.m_nId == 15 ){
 				// Only the missile (id 15) accumulates distance travelled, and only for moves that
 				// found road.
-				m_MissleAttackDis += forwardMoveLess;
+				m_MissleAttackDis += fMoveDistance;
 			}
 			// On a straight hit the item rides 0.8 above the road. When it has to turn, it rides
 			// 0.5 above.
@@ -409,25 +408,25 @@ public class Item {
 			// this frame.
 			for( float i = 6; i <= 90; i+=6)		//左右测试最大角度90
 			{
-				forwardPos = forwardMove + Quaternion.Euler( 0, i, 0 ) * m_Obj.transform.rotation * Vector3.forward * forwardMoveLess;
-				collectPos.Set (forwardPos.x, forwardMove.y+1.6f, forwardPos.z);
+				forwardPos = startPos + Quaternion.Euler( 0, i, 0 ) * m_Obj.transform.rotation * Vector3.forward * fMoveDistance;
+				collectPos.Set (forwardPos.x, startPos.y+1.6f, forwardPos.z);
 				if(Physics.Raycast( collectPos, Vector3.down, out m_Hit, 100, 1 << 8 ))
 				{
 					m_Obj.transform.Rotate( 0, i, 0 );
 					if( m_Template.m_nId == 15 ){
-						m_MissleAttackDis += forwardMoveLess;
+						m_MissleAttackDis += fMoveDistance;
 					}
 					m_Obj.transform.position = new Vector3(forwardPos.x, m_Hit.point.y+0.5f, forwardPos.z);
 					break;
 				}
 				
-				forwardPos = forwardMove + Quaternion.Euler( 0, -i, 0 ) * m_Obj.transform.rotation * Vector3.forward * forwardMoveLess;
-				collectPos.Set (forwardPos.x, forwardMove.y+1.6f, forwardPos.z);
+				forwardPos = startPos + Quaternion.Euler( 0, -i, 0 ) * m_Obj.transform.rotation * Vector3.forward * fMoveDistance;
+				collectPos.Set (forwardPos.x, startPos.y+1.6f, forwardPos.z);
 				if(Physics.Raycast ( collectPos, Vector3.down, out m_Hit, 100, 1 << 8 ))
 				{
 					m_Obj.transform.Rotate( 0, -i, 0 );
 					if( m_Template.m_nId == 15 ){
-						m_MissleAttackDis += forwardMoveLess;
+						m_MissleAttackDis += fMoveDistance;
 					}
 					m_Obj.transform.position = new Vector3(forwardPos.x, m_Hit.point.y+0.5f, forwardPos.z);
 					break;
@@ -549,10 +548,9 @@ public class Item {
 	{
 		SoundManger.playOneShot(Comm.MUSIC_PACKAGE,1);
 		//20元红包
-		int giftCode = 0;
 		// m_n20RMBGift must be non-empty. Random.Range with integers excludes the upper bound, so
 		// any element can be drawn.
-		giftCode = Client.GetInstance().m_PublicWin.m_n20RMBGift[Random.Range(0,Client.GetInstance().m_PublicWin.m_n20RMBGift.Length)];
+		int giftCode = Client.GetInstance().m_PublicWin.m_n20RMBGift[Random.Range(0,Client.GetInstance().m_PublicWin.m_n20RMBGift.Length)];
 		// The scene is paused while the gift info is shown.
 		Client.GetInstance().m_SceneWin.m_bIsPause = true;
 		Client.GetInstance().m_PublicWin.m_nGiftType =11;
@@ -770,10 +768,10 @@ namespace ItemState
 					//累积秒
 					m_nTimeCount = m_nTime;
 					m_nTime = 0.0f;
-					float fMove = Vector3.Distance( m_TargetPos, m_pOwner.m_Obj.transform.position );
+					float fDistance = Vector3.Distance( m_TargetPos, m_pOwner.m_Obj.transform.position );
 					//計算距離/秒，如果剩差距離等秒所移動的距離 > 秒所移動的距離，則不能到達，相反則可到達
 					float fPatrolSpeed = m_nTimeCount * 6.0f;	//6
-					if( fMove > fPatrolSpeed )
+					if( fDistance > fPatrolSpeed )
 					{
 						m_pOwner.m_Obj.transform.position = Vector3.MoveTowards( m_pOwner.m_Obj.transform.position, m_TargetPos, fPatrolSpeed);
 					}
@@ -860,7 +858,7 @@ namespace ItemState
 	public class GoldAttrace : State<Item>  
 	{
 		//初始坐标
-		private Vector3 pos;
+		private Vector3 m_StartPos;
 
 		public GoldAttrace( Item owner ){
 			m_pOwner = owner;
@@ -875,7 +873,7 @@ namespace ItemState
 			m_nFrame = 0;
 			//自己增加金币
 			m_pOwner.m_Scene.m_MyMoto.Gold();
-			pos = m_pOwner.m_Obj.transform.localPosition;
+			m_StartPos = m_pOwner.m_Obj.transform.localPosition;
 			//增加计时器，防止低帧率金币比人移动快
 			m_nTimeCount = 0;
 			//增加金币吸收特效
@@ -898,16 +896,16 @@ namespace ItemState
 					Vector3 motoPos = m_pOwner.m_Scene.m_MyMoto.m_Obj.transform.localPosition;
 					float nDis = Vector3.Distance( m_pOwner.m_Obj.transform.localPosition, motoPos );
 					//设置磁铁监控帧数
-					int monit = 2;
+					int nFrameMax = 2;
 					if (m_pOwner.m_Scene.m_MyMoto.m_bMagnet) 
 					{
-						monit = 8;
+						nFrameMax = 8;
 					}
 					// The coin flies for at most 3 steps (9 with a magnet) or until within 1 unit.
 					// It then snaps onto the bike and dies next update.
-					if( nDis > 1.0f && m_nFrame <= monit )
+					if( nDis > 1.0f && m_nFrame <= nFrameMax )
 					{
-						m_pOwner.m_Obj.transform.localPosition = Vector3.MoveTowards( pos, motoPos, m_nTimeCount * 35);//35
+						m_pOwner.m_Obj.transform.localPosition = Vector3.MoveTowards( m_StartPos, motoPos, m_nTimeCount * 35);//35
 							
 						//左右闪动两下下
 						if( m_nFrame % 2 == 0 )

@@ -284,11 +284,6 @@ public class MyMoto
            
             m_objWeapons.transform.localPosition = Vector3.zero;
             m_objWeapons.transform.localEulerAngles = Vector3.zero;
-            if(m_TurnObj.transform.Find("Player").Find("Root") != null) {
-                float x = m_TurnObj.transform.Find("Player").Find("Root").transform.lossyScale.x;
-                float y = m_TurnObj.transform.Find("Player").Find("Root").transform.lossyScale.y;
-                float z = m_TurnObj.transform.Find("Player").Find("Root").transform.lossyScale.z;
-            }
         }
         //获取场景出生地点
         RoadTemplate template = m_Client.m_SceneWin.m_Scene.m_Template;
@@ -323,41 +318,41 @@ public class MyMoto
         Transform rightSparks = m_TurnObj.transform.Find("RSparks");
         if (rightSparks == null)
         {
-            GameObject sparksTmp = UnityEngine.Object.Instantiate(sparks) as GameObject;
-            sparksTmp.name = "RSparks";
-            sparksTmp.transform.parent = m_TurnObj.transform;
-            sparksTmp.transform.localPosition = new Vector3(0.3534843f, 0f, 0.267811f);
-            sparksTmp.transform.localEulerAngles = new Vector3(-30f, -180f, 0f);
-            rightSparks = sparksTmp.transform;
+            GameObject sparksObj = UnityEngine.Object.Instantiate(sparks) as GameObject;
+            sparksObj.name = "RSparks";
+            sparksObj.transform.parent = m_TurnObj.transform;
+            sparksObj.transform.localPosition = new Vector3(0.3534843f, 0f, 0.267811f);
+            sparksObj.transform.localEulerAngles = new Vector3(-30f, -180f, 0f);
+            rightSparks = sparksObj.transform;
         }
 		m_RSparks = rightSparks.GetComponent<ParticleSystem>();
 
-        GameObject magnetObj = Resources.Load("effect/effect_pick_magnet") as GameObject;
-        m_MagnetEffect = UnityEngine.Object.Instantiate(magnetObj) as GameObject;
+        GameObject effectPrefab = Resources.Load("effect/effect_pick_magnet") as GameObject;
+        m_MagnetEffect = UnityEngine.Object.Instantiate(effectPrefab) as GameObject;
         m_MagnetEffect.name = "magnetEffect";
         m_MagnetEffect.transform.parent = m_TurnObj.transform;
         m_MagnetEffect.transform.localPosition = new Vector3(0f, -0.6f, 0f);
         m_MagnetEffect.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
         m_MagnetEffect.SetActive(false);
 
-        magnetObj = Resources.Load("effect/Effect_GetGold") as GameObject;
-        m_GoldEffect = UnityEngine.Object.Instantiate(magnetObj) as GameObject;
+        effectPrefab = Resources.Load("effect/Effect_GetGold") as GameObject;
+        m_GoldEffect = UnityEngine.Object.Instantiate(effectPrefab) as GameObject;
         m_GoldEffect.name = "goldEffect";
         m_GoldEffect.transform.parent = m_TurnObj.transform;
         m_GoldEffect.transform.localPosition = new Vector3(0f, -0.6f, 0f);
         m_GoldEffect.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
         m_GoldEffect.SetActive(false);
 
-        magnetObj = Resources.Load("effect/Effect_GetN2O") as GameObject;
-        m_GetN2OEffect = UnityEngine.Object.Instantiate(magnetObj) as GameObject;
+        effectPrefab = Resources.Load("effect/Effect_GetN2O") as GameObject;
+        m_GetN2OEffect = UnityEngine.Object.Instantiate(effectPrefab) as GameObject;
         m_GetN2OEffect.name = "getn20Effect";
         m_GetN2OEffect.transform.parent = m_TurnObj.transform;
         m_GetN2OEffect.transform.localPosition = new Vector3(0f, 1.29f, 0f);
         m_GetN2OEffect.transform.localEulerAngles = new Vector3(180f, 0f, 0f);
         m_GetN2OEffect.SetActive(false);
 
-        magnetObj = Resources.Load("effect/Effect_Speed") as GameObject;
-        m_AddSpeedPs = UnityEngine.Object.Instantiate(magnetObj) as GameObject;
+        effectPrefab = Resources.Load("effect/Effect_Speed") as GameObject;
+        m_AddSpeedPs = UnityEngine.Object.Instantiate(effectPrefab) as GameObject;
         m_AddSpeedPs.name = "speedEffect";
         m_AddSpeedPs.transform.parent = m_TurnObj.transform;
         m_AddSpeedPs.transform.localPosition = new Vector3(0f, 0f, 0f);
@@ -365,8 +360,8 @@ public class MyMoto
         m_AddSpeedPs.transform.localScale = new Vector3(1.3f, 1.3f, 1.3f);
         m_AddSpeedPs.SetActive(false);
 
-        magnetObj = Resources.Load("effect/Effect_Screen") as GameObject;
-        m_ScreenEffect = UnityEngine.Object.Instantiate(magnetObj) as GameObject;
+        effectPrefab = Resources.Load("effect/Effect_Screen") as GameObject;
+        m_ScreenEffect = UnityEngine.Object.Instantiate(effectPrefab) as GameObject;
         m_ScreenEffect.name = "screenEffect";
         m_ScreenEffect.transform.parent = m_TurnObj.transform;
         m_ScreenEffect.transform.localPosition = new Vector3(0f, 0f, 0f);
@@ -1059,7 +1054,7 @@ public class MyMoto
 
             if (nIndex < 8)
             {
-                return m_Win.m_Scene.m_MotoList[nIndex] as AiMoto;
+                return m_Win.m_Scene.m_MotoList[nIndex];
             }
             else
             {
@@ -1083,7 +1078,7 @@ public class MyMoto
 
             if (nIndex < 8)
             {
-                return m_Win.m_Scene.m_MotoList[nIndex] as AiMoto;
+                return m_Win.m_Scene.m_MotoList[nIndex];
             }
             else
             {
@@ -1109,7 +1104,7 @@ public class MyMoto
             if (nIndex < 8)
             {
                
-                return m_Win.m_Scene.m_MotoList[nIndex] as AiMoto;
+                return m_Win.m_Scene.m_MotoList[nIndex];
             }
             else
             {
@@ -1147,9 +1142,9 @@ public class MyMoto
 
             if (nIndex < 8)
             {
-                float nScale = Vector3.Distance(m_Hit.transform.position, m_Obj.transform.position);
-                if(nScale > 3)
-                    return m_Win.m_Scene.m_MotoList[nIndex] as AiMoto;
+                float nTargetDistance = Vector3.Distance(m_Hit.transform.position, m_Obj.transform.position);
+                if(nTargetDistance > 3)
+                    return m_Win.m_Scene.m_MotoList[nIndex];
             }
 
         }

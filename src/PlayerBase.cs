@@ -302,7 +302,7 @@ public class PlayerBase
 	{
 		DateTime nowTime = DateTime.Now;
 		DateTime firstTime = new DateTime (1970, 1, 1, 8, 0, 0);
-		firstTime = firstTime.AddSeconds ((double)m_nGetPhysicalTime);
+		firstTime = firstTime.AddSeconds (m_nGetPhysicalTime);
 		TimeSpan timeSpan = nowTime - firstTime;
 		// Only whole refill periods count. For example, with PHYSICAL_ADD_TIME 300, 700 s gives 2
 		// points.

@@ -33,15 +33,15 @@ public class Scene
     public MyMoto m_MyMoto; //玩家
     public AiMoto[] m_MotoList; //Ai玩家列表
     public List<Item> m_ItemList; //道具物列表（可获得）
-    public System.Collections.ArrayList m_ItemUpdateList; //当前更新的道具
-    public System.Collections.ArrayList m_GoldList; //金币物列表（必获得）
-    public System.Collections.ArrayList m_BreachList; //打砸物列表
-    public System.Collections.ArrayList m_BreachCarList; //撞车列表
+    public ArrayList m_ItemUpdateList; //当前更新的道具
+    public ArrayList m_GoldList; //金币物列表（必获得）
+    public ArrayList m_BreachList; //打砸物列表
+    public ArrayList m_BreachCarList; //撞车列表
 
     public Item m_MissleItem; //玩家发射的导弹物品（摩托车自带）
     public Item m_Weapons; //玩家拥有的武器
 
-    public UnityEngine.Vector3[][] m_PathList = new Vector3[6][]; //坐标
+    public Vector3[][] m_PathList = new Vector3[6][]; //坐标
 
 
     public int[] m_MotoGetItems; //摩托车获得的物品
@@ -71,10 +71,10 @@ public class Scene
     public Scene()
     {
         m_Client = Client.GetInstance();
-        m_ItemUpdateList = new System.Collections.ArrayList();
-        m_GoldList = new System.Collections.ArrayList();
-        m_BreachList = new System.Collections.ArrayList();
-        m_BreachCarList = new System.Collections.ArrayList();
+        m_ItemUpdateList = new ArrayList();
+        m_GoldList = new ArrayList();
+        m_BreachList = new ArrayList();
+        m_BreachCarList = new ArrayList();
 
         m_eStatus = SceneState.STATUS.NONE;
         m_StateMachine = new StateMachine<Scene>(this);
@@ -246,23 +246,23 @@ public class Scene
 
     public void DebugPrint()
     {
-        string myps = string.Empty;
+        string strRanks = string.Empty;
         for (int i = 0; i < m_MotoRankList.Count; i++)
         {
             MotoRank rank = m_MotoRankList[i];
-            myps += "[index = " + rank.Index + ", distance = " + rank.Distance + ", ";
+            strRanks += "[index = " + rank.Index + ", distance = " + rank.Distance + ", ";
             if (rank.Index != 8)
             {
-                myps += m_MotoList[rank.Index].m_nSpeed + ", count = " + m_MotoList[rank.Index].m_nRoadCount + "]";
+                strRanks += m_MotoList[rank.Index].m_nSpeed + ", count = " + m_MotoList[rank.Index].m_nRoadCount + "]";
 
             }
             else
             {
-                myps += m_MyMoto.m_nSpeed + ", count = " + m_MyMoto.m_nRoadCount + "]";
+                strRanks += m_MyMoto.m_nSpeed + ", count = " + m_MyMoto.m_nRoadCount + "]";
 
             }
         }
-        Debug.LogWarning("排名: " + myps);
+        Debug.LogWarning("排名: " + strRanks);
     }
 
     /// <summary>
@@ -300,13 +300,13 @@ public class Scene
     /// </summary>
     public void JumpCamera(float height,float fieldOfView)
     {
-        float farlie = height / 2.5f;
+        float nHeightRatio = height / 2.5f;
         float angleY = Mathf.SmoothDampAngle(m_Camera.transform.eulerAngles.y, m_MyMoto.m_Obj.transform.eulerAngles.y, ref yVelocity, m_nSmooth);
         m_Camera.transform.eulerAngles = new Vector3(m_nAngle, angleY, 0);
         Vector3 direction = m_Camera.transform.rotation * -Vector3.forward;
         m_Camera.transform.position = m_MyMoto.m_SubObj.transform.position + new Vector3(0f, m_nHeight, 0f) + direction * m_nDistance;
 
-        m_Camera.fieldOfView = fieldOfView - farlie * 15;
+        m_Camera.fieldOfView = fieldOfView - nHeightRatio * 15;
     }
 
     /// <summary>

@@ -46,7 +46,7 @@ namespace ItemState
 
             m_AttackTrans = Client.GetInstance().m_SceneWin.m_AttackEffect.transform;
             m_AttackTrans.gameObject.SetActive(true);
-            m_AttackTrans.transform.position = new Vector3(pos.x, pos.y, pos.z);
+            m_AttackTrans.position = new Vector3(pos.x, pos.y, pos.z);
             // Starts at 1.2 times the player's speed and gains 30 units per second each step.
             m_pOwner.m_nSpeed = m_pOwner.m_Scene.m_MyMoto.m_nSpeed * 1.2f;
 

@@ -338,7 +338,6 @@ namespace MyMotoState
                     m_nTime = 0;
 
                     float angle = 0f;
-                    float angle2 = 0f;
 
                     // The yaw per step is the turn rate times elapsed time. Example: 33 deg/s over
                     // a 0.006 s step turns about 0.2 degrees.
