@@ -390,7 +390,7 @@ public class AiMoto
 	/// travelled on the current piece. This reads m_Hit, so it must be called right after the
 	/// ground raycast in Forward.
 	/// </summary>
-	public void Rank(float d)
+	public void Rank(float nDistance)
 	{
 		if (m_LastHit != null) {
 			// A new ground piece (different name) adds the gap between the two piece positions and
@@ -401,7 +401,7 @@ public class AiMoto
 				m_nRankLength = 0;
 				m_nRoadCount++;
 			}
-			m_nRankLength += d;
+			m_nRankLength += nDistance;
 			m_nSceneDistance = m_nFixedDistance + m_nRankLength;
 		} else {
 			// On the first call everything is zeroed, which overwrites the birth distance set in

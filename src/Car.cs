@@ -113,9 +113,9 @@ public class Car
         // stands on its birth point and heads for the next point in its road direction.
         try
         {
-            Vector3 nBirthPos = m_PathList[(int)nData[0]];
+            Vector3 birthPos = m_PathList[(int)nData[0]];
             m_Obj.transform.localEulerAngles = new Vector3(0, nData[1], 0);
-            m_Obj.transform.position = nBirthPos;
+            m_Obj.transform.position = birthPos;
             m_nCurrentPos = ((int)nData[0] + m_nRoadDir + m_PathList.Length) % m_PathList.Length;
         }
         catch (System.IndexOutOfRangeException)
@@ -180,21 +180,21 @@ public class Car
 
     public void Forward(float nTimeCount, float nHeight, bool bRotation)
     {
-        float nSpeed = nTimeCount * m_nCurrentSpeed * m_nSlow;
-        Vector3 nCurrentPos;
-        Vector3 nTargetPos;
+        float nMoveDistance = nTimeCount * m_nCurrentSpeed * m_nSlow;
+        Vector3 currentPos;
+        Vector3 targetPos;
 
         // At most two tries per step: when the current target is closer than this step's travel,
         // the index moves on and the next point is tried; the leftover distance is lost.
         for (int nCount = 0; nCount < 2; nCount++)
         {
-            nCurrentPos = m_Obj.transform.position;
-            nTargetPos = m_PathList[m_nCurrentPos];
-            Vector3 nDir = nTargetPos - nCurrentPos;
-            float nMagnitude = nDir.magnitude;
+            currentPos = m_Obj.transform.position;
+            targetPos = m_PathList[m_nCurrentPos];
+            Vector3 dir = targetPos - currentPos;
+            float nMagnitude = dir.magnitude;
 
             // The zero check keeps the division below from dividing by a zero length.
-            if (nMagnitude < nSpeed || nMagnitude == 0)
+            if (nMagnitude < nMoveDistance || nMagnitude == 0)
             {
                 //改变方向P
                 if (m_nRoadDir == 1)
@@ -218,7 +218,7 @@ public class Car
                 }
                 // The target rotation faces the next point; the turn is applied gradually only
                 // while moving.
-                m_TargetQuat = Quaternion.LookRotation(m_PathList[m_nCurrentPos] - nCurrentPos);
+                m_TargetQuat = Quaternion.LookRotation(m_PathList[m_nCurrentPos] - currentPos);
             }
             else
             {
@@ -228,7 +228,7 @@ public class Car
                     // 22% of the turn.
                     m_Obj.transform.rotation = Quaternion.Lerp(m_Obj.transform.rotation, m_TargetQuat, nTimeCount * 100f * 0.366f);
                 }
-                m_Obj.transform.position = nCurrentPos + (nDir / nMagnitude) * nSpeed;
+                m_Obj.transform.position = currentPos + (dir / nMagnitude) * nMoveDistance;
                 return;
             }
         }

@@ -204,11 +204,11 @@ public class Item {
 		// With bFlag the box becomes an nSize cube. Without it, the height doubles the current y,
 		// e.g. y = 1 gives (nSize, 2, nSize).
 		BoxCollider box = m_Obj.GetComponent<BoxCollider>();
-		float fX = box.size.y * 2.0f;
+		float fY = box.size.y * 2.0f;
 		if (bFlag) {
-			fX = nSize;
+			fY = nSize;
 		}
-		box.size = new Vector3( nSize, fX, nSize );
+		box.size = new Vector3( nSize, fY, nSize );
 	}
 	//收集物品
 	public void Collect(int nIndex)
@@ -406,13 +406,13 @@ public class Item {
 			// No road straight ahead: the loop tries 6, 12 … 90 degrees, right before left at each
 			// angle, and takes the first turn that lands on road. If none does, the item stays put
 			// this frame.
-			for( float i = 6; i <= 90; i+=6)		//左右测试最大角度90
+			for( float fAngle = 6; fAngle <= 90; fAngle+=6)		//左右测试最大角度90
 			{
-				forwardPos = startPos + Quaternion.Euler( 0, i, 0 ) * m_Obj.transform.rotation * Vector3.forward * fMoveDistance;
+				forwardPos = startPos + Quaternion.Euler( 0, fAngle, 0 ) * m_Obj.transform.rotation * Vector3.forward * fMoveDistance;
 				collectPos.Set (forwardPos.x, startPos.y+1.6f, forwardPos.z);
 				if(Physics.Raycast( collectPos, Vector3.down, out m_Hit, 100, 1 << 8 ))
 				{
-					m_Obj.transform.Rotate( 0, i, 0 );
+					m_Obj.transform.Rotate( 0, fAngle, 0 );
 					if( m_Template.m_nId == 15 ){
 						m_MissleAttackDis += fMoveDistance;
 					}
@@ -420,11 +420,11 @@ public class Item {
 					break;
 				}
 				
-				forwardPos = startPos + Quaternion.Euler( 0, -i, 0 ) * m_Obj.transform.rotation * Vector3.forward * fMoveDistance;
+				forwardPos = startPos + Quaternion.Euler( 0, -fAngle, 0 ) * m_Obj.transform.rotation * Vector3.forward * fMoveDistance;
 				collectPos.Set (forwardPos.x, startPos.y+1.6f, forwardPos.z);
 				if(Physics.Raycast ( collectPos, Vector3.down, out m_Hit, 100, 1 << 8 ))
 				{
-					m_Obj.transform.Rotate( 0, -i, 0 );
+					m_Obj.transform.Rotate( 0, -fAngle, 0 );
 					if( m_Template.m_nId == 15 ){
 						m_MissleAttackDis += fMoveDistance;
 					}
@@ -550,11 +550,11 @@ public class Item {
 		//20元红包
 		// m_n20RMBGift must be non-empty. Random.Range with integers excludes the upper bound, so
 		// any element can be drawn.
-		int giftCode = Client.GetInstance().m_PublicWin.m_n20RMBGift[Random.Range(0,Client.GetInstance().m_PublicWin.m_n20RMBGift.Length)];
+		int nGiftId = Client.GetInstance().m_PublicWin.m_n20RMBGift[Random.Range(0,Client.GetInstance().m_PublicWin.m_n20RMBGift.Length)];
 		// The scene is paused while the gift info is shown.
 		Client.GetInstance().m_SceneWin.m_bIsPause = true;
 		Client.GetInstance().m_PublicWin.m_nGiftType =11;
-		Client.GetInstance().m_PublicWin.m_GiftTemplate = Client.GetInstance().m_GiftTemplateManager.GetTemplate(giftCode);
+		Client.GetInstance().m_PublicWin.m_GiftTemplate = Client.GetInstance().m_GiftTemplateManager.GetTemplate(nGiftId);
 		Client.GetInstance().m_PublicWin.ShowGiftInfo();
 		// Only the effect object is hidden; the item is not sent to Death.
 		m_ShowObj.SetActive (false);
@@ -770,10 +770,10 @@ namespace ItemState
 					m_nTime = 0.0f;
 					float fDistance = Vector3.Distance( m_TargetPos, m_pOwner.m_Obj.transform.position );
 					//計算距離/秒，如果剩差距離等秒所移動的距離 > 秒所移動的距離，則不能到達，相反則可到達
-					float fPatrolSpeed = m_nTimeCount * 6.0f;	//6
-					if( fDistance > fPatrolSpeed )
+					float fPatrolStep = m_nTimeCount * 6.0f;	//6
+					if( fDistance > fPatrolStep )
 					{
-						m_pOwner.m_Obj.transform.position = Vector3.MoveTowards( m_pOwner.m_Obj.transform.position, m_TargetPos, fPatrolSpeed);
+						m_pOwner.m_Obj.transform.position = Vector3.MoveTowards( m_pOwner.m_Obj.transform.position, m_TargetPos, fPatrolStep);
 					}
 					else
 					{

@@ -246,8 +246,8 @@ public class MyMoto
      
 		m_Template = m_Client.m_PlayerBase.GetCurrentTemplate();
 
-        GameObject objLoad = Resources.Load("Perfabs/" + m_Template.m_strMesh) as GameObject;
-		m_Obj = UnityEngine.Object.Instantiate(objLoad) as GameObject;
+        GameObject prefab = Resources.Load("Perfabs/" + m_Template.m_strMesh) as GameObject;
+		m_Obj = UnityEngine.Object.Instantiate(prefab) as GameObject;
 		// The object name is the bike index. Raycast code parses hit names back into indices, so
 		// it must stay numeric.
 		m_Obj.name = m_nIndex.ToString();
@@ -746,24 +746,24 @@ public class MyMoto
         {
             m_strLastHitName = obj.name;
         }
-        Vector3 v = Vector3.zero;
+        Vector3 force;
         float nForward = 40f;
         
         // The bike's side is taken in the prop's own frame, the frame the force is given in.
         if (Vector3.Dot(m_Obj.transform.position - obj.transform.position, obj.transform.right) < 0)
         {
-            v = obj.transform.TransformDirection(new Vector3(5, 0, nForward));
+            force = obj.transform.TransformDirection(new Vector3(5, 0, nForward));
         }
         else
         {
-            v = obj.transform.TransformDirection(new Vector3(-5, 0, nForward));
+            force = obj.transform.TransformDirection(new Vector3(-5, 0, nForward));
         }
 
 
 
 
 
-        obj.transform.gameObject.rigidbody.AddForce(v * 15);
+        obj.rigidbody.AddForce(force * 15);
         //加分
         m_Win.m_Scene.m_MotoGetItems[id]++;
         //减速
@@ -881,7 +881,7 @@ public class MyMoto
 
 
     // 计算场景的公式
-    public void Rank(float d)
+    public void Rank(float nDistance)
     {
         //在同一模块内
         if (m_LastHit != null )
@@ -898,7 +898,7 @@ public class MyMoto
                 
             }
 
-            m_nRankLength += d;                                         
+            m_nRankLength += nDistance;                                         
             m_nSceneDistance = m_nFixedDistance + m_nRankLength;          
         }
         else
@@ -957,14 +957,12 @@ public class MyMoto
             // stays where it is this frame.
             bool bOk = false;
 
-            for (float deltaI = 6; deltaI <= 90; deltaI += 6)
+            for (float fAngle = 6; fAngle <= 90; fAngle += 6)
             {
-                int nLayer1 = 256;
-
-                lastPos = pos + Quaternion.Euler(0, deltaI, 0) * m_Obj.transform.rotation * Vector3.forward * distance;
+                lastPos = pos + Quaternion.Euler(0, fAngle, 0) * m_Obj.transform.rotation * Vector3.forward * distance;
                 frontCollectPos = new Vector3(lastPos.x, pos.y + 1.6f, lastPos.z);
                
-                if (Physics.Raycast(frontCollectPos, Vector3.down, out m_Hit, 100, nLayer1))
+                if (Physics.Raycast(frontCollectPos, Vector3.down, out m_Hit, 100, nLayer))
                 {
                     m_LSparks.Play();
                     if(bIsRank)
@@ -975,7 +973,7 @@ public class MyMoto
                     if (m_nCurrentSpeed <= 3f)
                         m_nCurrentSpeed = 3f;
 
-                    m_Obj.transform.Rotate(0, deltaI, 0);
+                    m_Obj.transform.Rotate(0, fAngle, 0);
                     m_Obj.transform.position = new Vector3(lastPos.x, m_Hit.point.y + 0.5f, lastPos.z);
                     m_SubObj.transform.localPosition = new Vector3(m_OffsetPos.x,
                         m_OffsetPos.y + nHeight, m_OffsetPos.z);
@@ -984,9 +982,9 @@ public class MyMoto
                 }
                 else
                 {
-                    lastPos = pos + Quaternion.Euler(0, -1 * deltaI, 0) *  m_Obj.transform.rotation * Vector3.forward * distance;
+                    lastPos = pos + Quaternion.Euler(0, -1 * fAngle, 0) *  m_Obj.transform.rotation * Vector3.forward * distance;
                     frontCollectPos = new Vector3(lastPos.x, pos.y + 1.6f, lastPos.z);
-                    if (Physics.Raycast(frontCollectPos, Vector3.down, out m_Hit, 100, nLayer1))
+                    if (Physics.Raycast(frontCollectPos, Vector3.down, out m_Hit, 100, nLayer))
                     {
                         m_RSparks.Play();
                         if (bIsRank)
@@ -998,7 +996,7 @@ public class MyMoto
                         if (m_nCurrentSpeed <= 3f)
                             m_nCurrentSpeed = 3f;
 
-                        m_Obj.transform.Rotate(0, -1 * deltaI, 0);
+                        m_Obj.transform.Rotate(0, -1 * fAngle, 0);
                         m_Obj.transform.position = new Vector3(lastPos.x, m_Hit.point.y + 0.5f, lastPos.z);
                         m_SubObj.transform.localPosition = new Vector3(m_OffsetPos.x,
                             m_OffsetPos.y + nHeight, m_OffsetPos.z);
@@ -1024,16 +1022,16 @@ public class MyMoto
     public float AngleBetweenForward2Vector(Vector3 vectorAim)
     {
         vectorAim.y = 0;
-        float f = 0f;
+        float fAngle;
         if (vectorAim.x > 0f)
         {
-            f = Vector3.Angle(this.m_Obj.transform.forward, vectorAim);
+            fAngle = Vector3.Angle(this.m_Obj.transform.forward, vectorAim);
         }
         else
         {
-            f = 360 - Vector3.Angle(this.m_Obj.transform.forward, vectorAim);
+            fAngle = 360 - Vector3.Angle(this.m_Obj.transform.forward, vectorAim);
         }
-        return f;
+        return fAngle;
         
 
     }
@@ -1158,13 +1156,13 @@ public class MyMoto
     /// </summary>
     public Item CheckItem()
     {
-        int nLayer1 = 16384;
+        int nLayer = 16384;
         Vector3 frontCollectPos = new Vector3(m_Obj.transform.position.x, m_SubObj.transform.position.y + 0.5f, m_Obj.transform.position.z);
 
         Debug.DrawRay(frontCollectPos, m_Obj.transform.forward * 3.6f, Color.red);
 
 
-        if (Physics.Raycast(frontCollectPos, m_Obj.transform.forward, out m_Hit, 3.6f, nLayer1))
+        if (Physics.Raycast(frontCollectPos, m_Obj.transform.forward, out m_Hit, 3.6f, nLayer))
         {
             int nIndex = int.Parse(m_Hit.transform.gameObject.name);
             if (nIndex < 10000)

@@ -358,10 +358,10 @@ public class Scene
         Debug.Log("开始加载地图道具路径---------" );
         for (int i = 0; i < m_Template.m_nItem_List.Length && m_Template.m_nItem_List[0].Length > 0; i++)
         {
-            GameObject objMap = Resources.Load("Perfabs/Map" + m_Template.m_nMapid + "_" + m_Template.m_nItempathid + "_Item" + (i + 1)) as GameObject;
-            GameObject objInstance = GameObject.Instantiate(objMap) as GameObject;
-            objInstance.name = "Path" + (i + 1);
-            objInstance.transform.parent = m_Client.m_MapObj.transform;
+            GameObject itemPathPrefab = Resources.Load("Perfabs/Map" + m_Template.m_nMapid + "_" + m_Template.m_nItempathid + "_Item" + (i + 1)) as GameObject;
+            GameObject itemPathObj = GameObject.Instantiate(itemPathPrefab) as GameObject;
+            itemPathObj.name = "Path" + (i + 1);
+            itemPathObj.transform.parent = m_Client.m_MapObj.transform;
             
             Debug.Log("加载地图道具路径：" + "Map" + m_Template.m_nMapid + "_" + m_Template.m_nItempathid + "_Item" + (i + 1) + "成功！");
             Vector3[] paths = iTweenPath.GetPath("Map" + m_Template.m_nMapid + "_" + m_Template.m_nItempathid + "_Item" + (i + 1));

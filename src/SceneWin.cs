@@ -123,10 +123,10 @@ public class SceneWin : MonoBehaviour
         //加载地图
         #region 加载地图
         //加载地形
-        GameObject pObj = (GameObject)Resources.Load("Perfabs/Map" + m_LevelItem.GetMapId());
-        GameObject goMap = (GameObject)GameObject.Instantiate(pObj);
-        goMap.transform.parent = m_Client.m_MapObj.transform;
-        Debug.Log("加载地图场景:" + pObj.name + "成功！");
+        GameObject mapPrefab = (GameObject)Resources.Load("Perfabs/Map" + m_LevelItem.GetMapId());
+        GameObject mapObj = (GameObject)GameObject.Instantiate(mapPrefab);
+        mapObj.transform.parent = m_Client.m_MapObj.transform;
+        Debug.Log("加载地图场景:" + mapPrefab.name + "成功！");
 
         //加载地图路径
         Debug.Log("开始加载地图路径---------");
@@ -532,8 +532,8 @@ public class SceneWin : MonoBehaviour
 		// The needle fraction divides the current speed, plus up to 1 of random jitter, by the
 		// template top speed plus 4. Zero speed puts the pointer at 270 degrees, and full scale
 		// puts it at 0. A speed above the divisor pushes the angle negative.
-		float speed =(m_Scene.m_MyMoto.m_nCurrentSpeed+Random.Range(0 ,1.0f))/(m_Scene.m_MyMoto.m_Template.m_nSpeed+2+2);
-		m_PointerSprite.transform.localEulerAngles = new Vector3(0.0f, 0.0f, 270f*(1-speed));
+		float fSpeedRatio =(m_Scene.m_MyMoto.m_nCurrentSpeed+Random.Range(0 ,1.0f))/(m_Scene.m_MyMoto.m_Template.m_nSpeed+2+2);
+		m_PointerSprite.transform.localEulerAngles = new Vector3(0.0f, 0.0f, 270f*(1-fSpeedRatio));
     }
 
     public void ShowSceneCircle()
@@ -614,7 +614,6 @@ public class SceneWin : MonoBehaviour
             int nApplyValue = m_LevelItem.m_Template.m_nWin_Conditions[i][1];
             int nRelationship = m_LevelItem.m_Template.m_nWin_Conditions[i][2];
 
-            starSprite = frame.Find("condition" + (i + 1)).GetComponentInChildren<UISprite>();
             string color = string.Empty;
             string strResult = string.Empty;
             if (nRelationship == 0)
@@ -677,13 +676,13 @@ public class SceneWin : MonoBehaviour
         label = frame.Find("gold").GetComponentInChildren<UILabel>();
         label.text = "" + m_Scene.m_MotoGetItems[1];
 
-        starSprite = frame.Find("win").GetComponent<UISprite>();
+        UISprite winSprite = frame.Find("win").GetComponent<UISprite>();
 
         Transform bk = m_ResultWin.transform.Find("BK");
 
         if (m_bIsWin)
         {
-            starSprite.spriteName = "battle_sucess";
+            winSprite.spriteName = "battle_sucess";
             SoundManger.playOneShot(Comm.SOUND_SUCCESS, 1);
 
             // Next is offered only on a win, and only when a later level exists in the level list.
@@ -698,7 +697,7 @@ public class SceneWin : MonoBehaviour
         }
         else
         {
-            starSprite.spriteName = "battle_fail";
+            winSprite.spriteName = "battle_fail";
             SoundManger.playOneShot(Comm.SOUND_FAIL, 1);
             m_ResultWin.transform.Find("Frame").Find("next").gameObject.SetActive(false);
 

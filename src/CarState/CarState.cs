@@ -54,12 +54,12 @@ namespace CarState {
             m_nTime = 0;
             m_nTimeMax = 0.01f;
 
-            Vector3 nCurrentPos = m_pOwner.m_Obj.transform.position;
-            Vector3 nTargetPos = m_pOwner.m_PathList[m_pOwner.m_nCurrentPos];
-            Vector3 nDir = nTargetPos - nCurrentPos;
+            Vector3 currentPos = m_pOwner.m_Obj.transform.position;
+            Vector3 targetPos = m_pOwner.m_PathList[m_pOwner.m_nCurrentPos];
+            Vector3 dir = targetPos - currentPos;
             // The truck is faced toward its first target before it moves, so Walk does not start
             // with a sudden turn.
-            m_pOwner.m_TargetQuat = Quaternion.LookRotation(nDir);
+            m_pOwner.m_TargetQuat = Quaternion.LookRotation(dir);
         }
 
         public override void Execute(float nTime)

@@ -14,7 +14,7 @@ namespace ItemState
         /// <summary>
         /// 0 means no target, 1 means m_TargetCar, 2 means m_TargetItem.
         /// </summary>
-        private int m_nTargetIndex = 0;
+        private int m_nTargetType = 0;
 
         public Missle(Item owner)
         {
@@ -72,7 +72,7 @@ namespace ItemState
                         if (car.m_eStatus != CarState.STATUS.DEATH && Vector3.Distance(car.m_Obj.transform.position, m_pOwner.m_Obj.transform.position) < 13)
                         {
                             m_TargetCar = car;
-                            m_nTargetIndex = 1;
+                            m_nTargetType = 1;
 
                             m_nTick = 2;
                             break;
@@ -85,7 +85,7 @@ namespace ItemState
                         if (item.m_eStatus != STATUS.DEATH && Vector3.Distance(item.m_Obj.transform.position, m_pOwner.m_Obj.transform.position) < 13)
                         {
                             m_TargetItem = item;
-                            m_nTargetIndex = 2;
+                            m_nTargetType = 2;
 
                             m_nTick = 2;
                             break;
@@ -114,13 +114,13 @@ namespace ItemState
                     m_nTime = 0.0f;
 
                     Vector3 targetPos = Vector3.zero;
-                    // If m_nTargetIndex is neither 1 nor 2, targetPos stays at the origin and the
+                    // If m_nTargetType is neither 1 nor 2, targetPos stays at the origin and the
                     // distance test below still runs this step.
-                    if (m_nTargetIndex == 1)
+                    if (m_nTargetType == 1)
                     {
                         targetPos = m_TargetCar.m_Obj.transform.position;
                     }
-                    else if (m_nTargetIndex == 2)
+                    else if (m_nTargetType == 2)
                     {
                         targetPos = m_TargetItem.m_Obj.transform.position;
                     }
@@ -139,7 +139,7 @@ namespace ItemState
                         ps.Play();
                         SoundManger.playOneShot(Comm.DAODAN_BAOZHA, 1.0f);
 
-                        if (m_nTargetIndex == 1)
+                        if (m_nTargetType == 1)
                         {
                             m_TargetCar.ChangeToStop();
                         }
@@ -151,9 +151,9 @@ namespace ItemState
                     else
                     {
                         Vector3 startPos = m_pOwner.m_Obj.transform.position;
-                        Vector3 dis = targetPos - startPos;
+                        Vector3 dir = targetPos - startPos;
 
-                        Quaternion q = Quaternion.LookRotation(dis);
+                        Quaternion q = Quaternion.LookRotation(dir);
                         // Turn rate scales with step length: a 0.06 s step blends 0.216 of the way
                         // toward facing the target.
                         m_pOwner.m_Obj.transform.rotation = Quaternion.Lerp(m_pOwner.m_Obj.transform.rotation, q, m_nTimeCount * 3.6f);
@@ -169,11 +169,11 @@ namespace ItemState
                 m_nTime += nTime;
                 if (m_nTime > m_nTimeMax)
                 {
-                    if (m_nTargetIndex == 1)
+                    if (m_nTargetType == 1)
                     {
                         m_TargetCar.ChangeToDeath();
                     }
-                    else if (m_nTargetIndex == 2)
+                    else if (m_nTargetType == 2)
                     {
                         m_TargetItem.ChangeToBreach();
                     }

@@ -8,7 +8,7 @@ namespace ItemState
     /// </summary>
     public class PickWeapons : State<Item>
     {
-        private GameObject m_Obj = null;
+        private GameObject m_WeaponCopy = null;
         public PickWeapons(Item owner)
         {
             m_pOwner = owner;
@@ -71,23 +71,23 @@ namespace ItemState
             }
 
             // Instantiate runs after m_Obj was deactivated, so the copy starts inactive too.
-            m_Obj = (GameObject)Object.Instantiate(m_pOwner.m_Obj);
-            if (m_Obj != null && m_pOwner.m_Scene.m_MyMoto.m_objWeapons != null)
+            m_WeaponCopy = (GameObject)Object.Instantiate(m_pOwner.m_Obj);
+            if (m_WeaponCopy != null && m_pOwner.m_Scene.m_MyMoto.m_objWeapons != null)
             {
-                m_Obj.transform.parent = m_pOwner.m_Scene.m_MyMoto.m_objWeapons.transform;
-                string[] nameSplit = m_Obj.transform.name.Split('(');
+                m_WeaponCopy.transform.parent = m_pOwner.m_Scene.m_MyMoto.m_objWeapons.transform;
+                string[] nameSplit = m_WeaponCopy.transform.name.Split('(');
                 // Strips the "(Clone)" suffix Unity appends, leaving the prefab's name.
-                m_Obj.transform.name = nameSplit[0];
+                m_WeaponCopy.transform.name = nameSplit[0];
 
-                m_Obj.transform.localPosition = new Vector3(0, 0, 0);
-                m_Obj.transform.localEulerAngles = new Vector3(0, 0, 0);
-                m_Obj.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+                m_WeaponCopy.transform.localPosition = new Vector3(0, 0, 0);
+                m_WeaponCopy.transform.localEulerAngles = new Vector3(0, 0, 0);
+                m_WeaponCopy.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
 
                 // Collider is turned off so the held copy cannot trigger pickups or hits.
-                m_Obj.transform.GetComponent<BoxCollider>().enabled = false;
+                m_WeaponCopy.transform.GetComponent<BoxCollider>().enabled = false;
 
-                m_Obj.SetActive(false);
-                m_pOwner.m_Scene.m_MyMoto.m_MotoWeapons = m_Obj;
+                m_WeaponCopy.SetActive(false);
+                m_pOwner.m_Scene.m_MyMoto.m_MotoWeapons = m_WeaponCopy;
             }
         }
 
@@ -112,7 +112,7 @@ namespace ItemState
 
                     try
                     {
-                        m_Obj.SetActive(true);
+                        m_WeaponCopy.SetActive(true);
                     }
                     catch (MissingReferenceException ex)
                     {

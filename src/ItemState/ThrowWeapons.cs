@@ -69,11 +69,11 @@ namespace ItemState
                     {
                         Vector3 startPos = m_AttackTrans.position;
                         Vector3 targetPoint = m_pOwner.m_Scene.m_MyMoto.m_TargetMoto.m_Obj.transform.position;
-                        Vector3 dis = targetPoint - startPos;
+                        Vector3 toTarget = targetPoint - startPos;
 
-                        m_AttackTrans.rotation = Quaternion.LookRotation(dis);
+                        m_AttackTrans.rotation = Quaternion.LookRotation(toTarget);
 
-                        float mag = dis.magnitude;
+                        float mag = toTarget.magnitude;
                         float amount = m_nTimeCount * m_pOwner.m_nSpeed;
                         m_pOwner.m_nSpeed += m_nTimeCount * 30;
                         // Arrives when the next step would overshoot or when within 3 units.
@@ -88,7 +88,7 @@ namespace ItemState
                         else
                         {
                             // Advances exactly amount units along the direction to the target.
-                            m_AttackTrans.position = startPos + dis / mag * amount;
+                            m_AttackTrans.position = startPos + toTarget / mag * amount;
                             m_AttackTrans.position = new Vector3(m_AttackTrans.position.x, 1, m_AttackTrans.position.z);//武器飞出高度为1
                         }
                     }

@@ -106,14 +106,11 @@ namespace MyMotoSecondState
 
                     // Left is checked first, then right, then forward, so at most one attack
                     // starts per step and a left target wins over the others.
-                    AiMoto am;
-                    bool bAttack;
-
-                    bAttack = false;
-                    am = m_pOwner.CheckLeftAttack();
-                    if (am != null)
+                    bool bAttack = false;
+                    AiMoto targetMoto = m_pOwner.CheckLeftAttack();
+                    if (targetMoto != null)
                     {
-                        m_pOwner.m_TargetMoto = am;
+                        m_pOwner.m_TargetMoto = targetMoto;
                         // m_nDir tells the slow-motion scene state the side of the attack: 1 left,
                         // -1 right, 0 forward.
                         m_pOwner.m_Win.m_Scene.m_StateSlow.m_nDir = 1;
@@ -124,10 +121,10 @@ namespace MyMotoSecondState
                     }
                     else
                     {
-                        am = m_pOwner.CheckRightAttack();
-                        if (am != null)
+                        targetMoto = m_pOwner.CheckRightAttack();
+                        if (targetMoto != null)
                         {
-                            m_pOwner.m_TargetMoto = am;
+                            m_pOwner.m_TargetMoto = targetMoto;
                             m_pOwner.m_Win.m_Scene.m_StateSlow.m_nDir = -1;
 
                             m_pOwner.ChangeToSecondAttackRight();
@@ -136,10 +133,10 @@ namespace MyMotoSecondState
                         }
                         else
                         {
-                            am = m_pOwner.CheckForwardAttack();
-                            if (am != null)
+                            targetMoto = m_pOwner.CheckForwardAttack();
+                            if (targetMoto != null)
                             {
-                                m_pOwner.m_TargetMoto = am;
+                                m_pOwner.m_TargetMoto = targetMoto;
                                 m_pOwner.m_Win.m_Scene.m_StateSlow.m_nDir = 0;
 
                                 m_pOwner.ChangeToSecondAttackForward();
@@ -201,13 +198,13 @@ namespace MyMotoSecondState
 
                     // A single forward search with 36 as its argument supplies the target for the
                     // throw.
-                    AiMoto am = m_pOwner.CheckForwardAttack(36f);
-                    if (am != null)
+                    AiMoto targetMoto = m_pOwner.CheckForwardAttack(36f);
+                    if (targetMoto != null)
                     {
                         // A rider already being hit or resetting is not targeted again.
-                        if (am.m_eStatus != AiMotoState.STATUS.HIT && am.m_eStatus != AiMotoState.STATUS.RESET)
+                        if (targetMoto.m_eStatus != AiMotoState.STATUS.HIT && targetMoto.m_eStatus != AiMotoState.STATUS.RESET)
                         {
-                            m_pOwner.m_Win.m_Scene.m_MyMoto.m_TargetMoto = am;
+                            m_pOwner.m_Win.m_Scene.m_MyMoto.m_TargetMoto = targetMoto;
                             m_pOwner.ChangeToSecondAutoAttack();
 
                             // -1 ends this Idle instance; the next attack or throw check needs a

@@ -355,27 +355,27 @@ namespace SceneState
             
             for (int i = 0; i < m_pOwner.m_Template.m_nWin_Conditions.Length; i++)//规则
             {
-                int nIndex = m_pOwner.m_Template.m_nWin_Conditions[i][0];
-                int nTypeValue = m_pOwner.m_Template.m_nWin_Conditions[i][1];
-                int nType = m_pOwner.m_Template.m_nWin_Conditions[i][2];
+                int nItemId = m_pOwner.m_Template.m_nWin_Conditions[i][0];
+                int nApplyValue = m_pOwner.m_Template.m_nWin_Conditions[i][1];
+                int nRelationship = m_pOwner.m_Template.m_nWin_Conditions[i][2];
 
-                if (nType == 0)//1,打砸失败
+                if (nRelationship == 0)//1,打砸失败
                 {
-                    if (m_pOwner.m_MotoGetItems[nIndex] < nTypeValue)
+                    if (m_pOwner.m_MotoGetItems[nItemId] < nApplyValue)
                     {
                         bWin = false;
                     }
                 }
-                else if (nType == 1)//2,获取数值类，大于多少个道具值失败
+                else if (nRelationship == 1)//2,获取数值类，大于多少个道具值失败
                 {
-                    if (m_pOwner.m_MotoGetItems[nIndex] >= nTypeValue)
+                    if (m_pOwner.m_MotoGetItems[nItemId] >= nApplyValue)
                     {
                         bWin = false;
                     }
                 }
-                else if (nType == 2)//3.死亡次数
+                else if (nRelationship == 2)//3.死亡次数
                 {
-                    if (m_pOwner.m_MyMoto.m_nDieCount > nTypeValue)
+                    if (m_pOwner.m_MyMoto.m_nDieCount > nApplyValue)
                     {
                         bWin = false;
                     }
