@@ -18,19 +18,19 @@ public class GiftTemplateManager{
         // matching template is stored at another index.
         if (nId > 0 && nId - 1 < m_List.Count)
         {
-            GiftTemplate t = (GiftTemplate)m_List[nId - 1];
-            if (t.m_nId == nId)
+            GiftTemplate template = (GiftTemplate)m_List[nId - 1];
+            if (template.m_nId == nId)
             {
-                return t;
+                return template;
             }
 
             // This fallback scan finds the ID when the list order no longer matches the IDs.
             for (int i = 0; i < m_List.Count; i++)
             {
-                t = (GiftTemplate)m_List[i];
-                if (t.m_nId == nId)
+                template = (GiftTemplate)m_List[i];
+                if (template.m_nId == nId)
                 {
-                    return t;
+                    return template;
                 }
             }
         }

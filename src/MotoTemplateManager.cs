@@ -19,13 +19,13 @@ public class MotoTemplateManager
 		// greater than Count, return null without scanning.
 		if(nId > 0 && nId - 1 < m_List.Count)
 		{
-			MotoTemplate hp = (MotoTemplate)m_List[nId - 1];
-			if(hp.m_nId == nId)return hp;
+			MotoTemplate template = (MotoTemplate)m_List[nId - 1];
+			if(template.m_nId == nId)return template;
 			
 			for(int i = 0; i < m_List.Count; i++)
 			{
-				hp = (MotoTemplate)m_List[i];
-				if(hp.m_nId == nId)return hp;
+				template = (MotoTemplate)m_List[i];
+				if(template.m_nId == nId)return template;
 			}
 		}
 		return null;

@@ -291,18 +291,18 @@ public class UIPublicWin : MonoBehaviour {
             int id;
             // Going back from the item shop offers a random pack from one of two pools, chosen by
             // time of day.
-            if (m_Client.m_PublicWin.GetDateType() == 1)
+            if (GetDateType() == 1)
             {
-                id = m_Client.m_PublicWin.m_n10RMBGift[UnityEngine.Random.Range(0, m_Client.m_PublicWin.m_n10RMBGift.Length)];
+                id = m_n10RMBGift[UnityEngine.Random.Range(0, m_n10RMBGift.Length)];
             }
             else
             {
-                id = m_Client.m_PublicWin.m_n20RMBGift[UnityEngine.Random.Range(0, m_Client.m_PublicWin.m_n20RMBGift.Length)];
+                id = m_n20RMBGift[UnityEngine.Random.Range(0, m_n20RMBGift.Length)];
             }
 
-            m_Client.m_PublicWin.m_GiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(id);
+            m_GiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(id);
 
-            m_Client.m_PublicWin.ShowGiftInfo();
+            ShowGiftInfo();
         }
     }
 
@@ -388,33 +388,33 @@ public class UIPublicWin : MonoBehaviour {
         UISprite sprite = null;
         UIGameEvent buy = null;
 
-        GiftTemplate temp = null;
+        GiftTemplate template = null;
 
         for (int i = 0; i < m_nGoldID.Length; i++)
         {
-            temp = m_Client.m_GiftTemplateManager.GetTemplate(m_nGoldID[i]);
+            template = m_Client.m_GiftTemplateManager.GetTemplate(m_nGoldID[i]);
 
             item = m_BuyGoldWin.transform.Find("Item" + i);
             label = item.Find("name").GetComponent<UILabel>();
-            label.text = temp.m_strName;
+            label.text = template.m_strName;
             label = item.Find("price").GetComponent<UILabel>();
-            label.text = "现仅需"+temp.m_nPrice+"元";
+            label.text = "现仅需"+template.m_nPrice+"元";
 
             label = item.Find("Count").GetComponent<UILabel>();
             // Template 10 shows a fixed amount text instead of its description.
-            if (temp.m_nId == 10)
+            if (template.m_nId == 10)
             {
                 label.text = "10W金币";
             }
             else
             {
-                label.text = temp.m_strDes;
+                label.text = template.m_strDes;
             }
 
             sprite = item.Find("Flag").GetComponent<UISprite>();
-            sprite.spriteName = temp.m_strLogo;
+            sprite.spriteName = template.m_strLogo;
             sprite = item.Find("Sprite").GetComponent<UISprite>();
-            sprite.spriteName = temp.m_strIcon;
+            sprite.spriteName = template.m_strIcon;
 
             buy = item.Find("Buy").GetComponent<UIGameEvent>();
             buy.onClick = BuyGold_BuyBt_Event;
@@ -433,37 +433,36 @@ public class UIPublicWin : MonoBehaviour {
         UISprite sprite = null;
         UIGameEvent buy = null;
 
-        GiftTemplate temp = null;
+        GiftTemplate template = null;
 
         for (int i = 0; i < m_nPhysicalID.Length; i++)
         {
-            temp = m_Client.m_GiftTemplateManager.GetTemplate(m_nPhysicalID[i]);
+            template = m_Client.m_GiftTemplateManager.GetTemplate(m_nPhysicalID[i]);
 
             item = m_PhysicalWin.transform.Find("Item" + i);
             label = item.Find("name").GetComponent<UILabel>();
 
             // Template 9 raises the stamina cap, so its label says so. The other stamina packs
             // restore the amount in their first content entry.
-            if (temp.m_nId == 9)
+            if (template.m_nId == 9)
             {
-                label.text = "体力上限+" + temp.m_nContent[0][1];
+                label.text = "体力上限+" + template.m_nContent[0][1];
             }
             else
             {
-                label.text = "恢复" + temp.m_nContent[0][1] + "体力";
+                label.text = "恢复" + template.m_nContent[0][1] + "体力";
             }
 
             label = item.Find("price").GetComponent<UILabel>();
-            label.text = "现仅需" + temp.m_nPrice + "元";
+            label.text = "现仅需" + template.m_nPrice + "元";
 
             label = item.Find("Count").GetComponent<UILabel>();
-            label.text = temp.m_strName;
             label.text = string.Empty;
 
             sprite = item.Find("Flag").GetComponent<UISprite>();
-            sprite.spriteName = temp.m_strLogo;
+            sprite.spriteName = template.m_strLogo;
             sprite = item.Find("Sprite").GetComponent<UISprite>();
-            sprite.spriteName = temp.m_strIcon;
+            sprite.spriteName = template.m_strIcon;
 
             buy = item.Find("Buy").GetComponent<UIGameEvent>();
             buy.onClick = BuyPhysical_BuyBt_Event;
@@ -483,13 +482,13 @@ public class UIPublicWin : MonoBehaviour {
         UISprite sprite = null;
         UIGameEvent buy = null;
 
-        GiftTemplate temp = null;
+        GiftTemplate template = null;
 
         // The loop runs over the 9 item slots and reads m_nGiftID by the same index, so both
         // arrays must keep the same length and order.
         for (int i = 0; i < m_GiftObjList.Length; i++)
         {
-            temp = m_Client.m_GiftTemplateManager.GetTemplate(m_nGiftID[i]);
+            template = m_Client.m_GiftTemplateManager.GetTemplate(m_nGiftID[i]);
             item = m_GiftObjList[i];
 
             // Slots hidden earlier are skipped. Once a bought pack is hidden below, rebuilding the
@@ -503,12 +502,12 @@ public class UIPublicWin : MonoBehaviour {
             label.text = string.Empty;
 
             label = item.Find("name").GetComponent<UILabel>();
-            label.text = temp.m_strName;
+            label.text = template.m_strName;
 
             sprite = item.Find("Flag").GetComponent<UISprite>();
-            sprite.spriteName = temp.m_strLogo;
+            sprite.spriteName = template.m_strLogo;
             sprite = item.Find("Sprite").GetComponent<UISprite>();
-            sprite.spriteName = temp.m_strIcon;
+            sprite.spriteName = template.m_strIcon;
 
             buy = item.Find("Buy").GetComponent<UIGameEvent>();
             buy.onClick = BuyGift_BuyBt_Event;
@@ -519,7 +518,7 @@ public class UIPublicWin : MonoBehaviour {
 
             // Templates 5 and 6 show a price text chosen by the SDK's phone type. Any other type
             // falls back to the template price.
-            if (temp.m_nId == 5 || temp.m_nId == 6)
+            if (template.m_nId == 5 || template.m_nId == 6)
             {
                 if (m_Client.m_RunSdk.GetPhoneType() == 3)
                 {
@@ -535,12 +534,12 @@ public class UIPublicWin : MonoBehaviour {
                 }
                 else
                 {
-                    label.text = "现仅需" + temp.m_nPrice + "元";
+                    label.text = "现仅需" + template.m_nPrice + "元";
                 }
 
                 // Each of these two packs is hidden once its purchase flag is set.
-                if ((temp.m_nId == 6 && m_Client.m_PlayerBase.m_nBuyHappyGift == 1) 
-                    || (temp.m_nId == 5 && m_Client.m_PlayerBase.m_nBuyNewGift == 1))
+                if ((template.m_nId == 6 && m_Client.m_PlayerBase.m_nBuyHappyGift == 1) 
+                    || (template.m_nId == 5 && m_Client.m_PlayerBase.m_nBuyNewGift == 1))
                 {
                     item.gameObject.SetActive(false);
                 }
@@ -555,7 +554,7 @@ public class UIPublicWin : MonoBehaviour {
             }
             else
             {
-                label.text = "现仅需" + temp.m_nPrice+"元";
+                label.text = "现仅需" + template.m_nPrice+"元";
             }
         }
     }
@@ -935,25 +934,25 @@ public class UIPublicWin : MonoBehaviour {
     //金币礼包
     public void ShowGoldGiftWin()
     {
-        GiftTemplate temp = m_Client.m_GiftTemplateManager.GetTemplate(m_nGoldID[0]);
+        GiftTemplate template = m_Client.m_GiftTemplateManager.GetTemplate(m_nGoldID[0]);
 
         Transform trans = m_GoldGiftWin.transform.Find("Info");
 
         UILabel label = trans.Find("name").GetComponent<UILabel>();
-        label.text = temp.m_strName;
+        label.text = template.m_strName;
 
         label = trans.Find("gold").GetComponentInChildren<UILabel>();
         label.text = "10W金币";
 
         label = trans.Find("prompt").GetComponent<UILabel>();
-        label.text = "现仅需" + temp.m_nPrice + "元";
+        label.text = "现仅需" + template.m_nPrice + "元";
 
         trans.Find("Buy").GetComponentInChildren<UILabel>().text = m_strBtnName;
     }
     public void GoldGift_BuyBt_Event(GameObject obj, int index)
     {
-        GiftTemplate temp = m_Client.m_GiftTemplateManager.GetTemplate(m_nGoldID[0]);
-        m_Client.m_RunSdk.Order(temp.m_nSdk_Id);
+        GiftTemplate template = m_Client.m_GiftTemplateManager.GetTemplate(m_nGoldID[0]);
+        m_Client.m_RunSdk.Order(template.m_nSdk_Id);
     }
     public void GoldGift_CloseBt_Event(GameObject obj, int index)
     {
@@ -971,25 +970,25 @@ public class UIPublicWin : MonoBehaviour {
     //体力礼包
     public void ShowPhysicalGiftWin()
     {
-        GiftTemplate temp = m_Client.m_GiftTemplateManager.GetTemplate(m_nPhysicalID[0]);
+        GiftTemplate template = m_Client.m_GiftTemplateManager.GetTemplate(m_nPhysicalID[0]);
 
         Transform trans = m_PhysicalGiftWin.transform.Find("Info");
 
         UILabel label = trans.Find("name").GetComponent<UILabel>();
-        label.text = temp.m_strName;
+        label.text = template.m_strName;
 
         label = trans.Find("Physical").GetComponentInChildren<UILabel>();
-        label.text = "恢复" + temp.m_nContent[0][1] + "体力";
+        label.text = "恢复" + template.m_nContent[0][1] + "体力";
 
         label = trans.Find("prompt").GetComponent<UILabel>();
-        label.text = "现仅需" + temp.m_nPrice + "元";
+        label.text = "现仅需" + template.m_nPrice + "元";
 
         trans.Find("Buy").GetComponentInChildren<UILabel>().text = m_strBtnName;
     }
     public void PhysicalGift_BuyBt_Event(GameObject obj, int index)
     {
-        GiftTemplate temp = m_Client.m_GiftTemplateManager.GetTemplate(m_nPhysicalID[0]);
-        m_Client.m_RunSdk.Order(temp.m_nSdk_Id);
+        GiftTemplate template = m_Client.m_GiftTemplateManager.GetTemplate(m_nPhysicalID[0]);
+        m_Client.m_RunSdk.Order(template.m_nSdk_Id);
     }
     public void PhysicalGift_CloseBt_Event(GameObject obj, int index)
     {
@@ -1238,12 +1237,12 @@ public class UIPublicWin : MonoBehaviour {
         // first pick happens in IsShowGiftBtn.
         m_GiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(m_nGiftId);
         ShowGiftInfo();
-        m_nGiftId = m_Client.m_PublicWin.m_n20RMBGift[UnityEngine.Random.Range(0, m_Client.m_PublicWin.m_n20RMBGift.Length)];
+        m_nGiftId = m_n20RMBGift[UnityEngine.Random.Range(0, m_n20RMBGift.Length)];
     }
 
     public void IsShowGiftBtn()
     {
-        m_nGiftId = m_Client.m_PublicWin.m_n20RMBGift[UnityEngine.Random.Range(0, m_Client.m_PublicWin.m_n20RMBGift.Length)];
+        m_nGiftId = m_n20RMBGift[UnityEngine.Random.Range(0, m_n20RMBGift.Length)];
 
         UILabel label = m_GiftObj.GetComponentInChildren<UILabel>();
         label.text = "点我";

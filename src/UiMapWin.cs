@@ -37,7 +37,7 @@ public class UiMapWin : MonoBehaviour
     private int m_nPageChange;
     private LevelItem m_LevelItem;
     private UILabel m_PageLabel;
-    private Transform m_objChangeIndex;//要改变的目标, 有底色的
+    private Transform m_SelectedSlot;//要改变的目标, 有底色的
     public int m_nItemGiftID=19;
 
     void Awake()
@@ -115,7 +115,7 @@ public class UiMapWin : MonoBehaviour
         m_AMapIndexFather.localPosition = new Vector3(0, 2000, 0);
         // ShowChange resets the previously highlighted slot, so it needs a starting value before
         // its first call.
-        m_objChangeIndex = m_MapIndexObj[0];
+        m_SelectedSlot = m_MapIndexObj[0];
         ShowCurrentPageMap();
         WinEvent();
         m_Client.m_PublicWin.ShowReturnBtn();
@@ -138,11 +138,11 @@ public class UiMapWin : MonoBehaviour
 
     void ShowChange(Transform father)
     {
-        UISprite sprite = m_objChangeIndex.GetComponent<UISprite>();
+        UISprite sprite = m_SelectedSlot.GetComponent<UISprite>();
         sprite.spriteName = "map_frame_2";
         sprite = father.GetComponent<UISprite>();
         sprite.spriteName = "map_change_frame";
-        m_objChangeIndex = father;
+        m_SelectedSlot = father;
     }
 
     public void ShowCurrentPageMap() 
@@ -514,11 +514,11 @@ public class UiMapWin : MonoBehaviour
     {
         SoundManger.playOneShot(Comm.SOUND_BTN, 1f);
         // Turns the tapped slot into a list index and records it as the chosen level.
-        int addIndex = m_nCurrentPage * m_nPageCount + index;
+        int nLevelIndex = m_nCurrentPage * m_nPageCount + index;
 
-        m_Client.m_PlayerBase.m_nChangerMapIndex = addIndex;
+        m_Client.m_PlayerBase.m_nChangerMapIndex = nLevelIndex;
 
-        m_LevelItem = m_Client.m_PlayerBase.m_lLevelItems[addIndex];
+        m_LevelItem = m_Client.m_PlayerBase.m_lLevelItems[nLevelIndex];
         ShowMapIndexInfo(m_LevelItem);
         ShowChange(obj.transform);
 
@@ -572,13 +572,13 @@ public class UiMapWin : MonoBehaviour
         Vector3 begin = new Vector3(-280 + index % 2 * 210, 70 - Mathf.Clamp(index - 1, 0, 1) * 130, 0);
         Vector3 end = new Vector3(233, 15, 0);
 
-        Transform obj=m_Win.transform.Find("levelInfo");
-        TweenPosBegin(obj.GetComponent<TweenPosition>(), begin, end, 0.5f, 0);
+        Transform levelInfo=m_Win.transform.Find("levelInfo");
+        TweenPosBegin(levelInfo.GetComponent<TweenPosition>(), begin, end, 0.5f, 0);
 
         begin = new Vector3(0, 0, 0);
         end = new Vector3(1, 1, 1);
 
-        TweenScaleBegin(obj.GetComponent<TweenScale>(), begin, end, 0.5f, 0);
+        TweenScaleBegin(levelInfo.GetComponent<TweenScale>(), begin, end, 0.5f, 0);
     }
 
     public static void TweenPosBegin(TweenPosition tweenPos, Vector3 from, Vector3 to, float duration, float delay)
